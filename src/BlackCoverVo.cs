@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class BlackCoverVo : BuildingStuffVoBasic
+{
+    public bool isHide;
+}

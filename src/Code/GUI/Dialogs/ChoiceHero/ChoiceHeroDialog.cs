@@ -1,0 +1,11 @@
+using UnityEngine;
+namespace Code.GUI.Dialogs.ChoiceHero
+{
+	/// <summary>
+	/// No behaviour beyond the base dialog.
+	/// </summary>
+	public class ChoiceHeroDialog : CEDialogBasic
+	{
+ 
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class GameOverBtn : MonoBehaviour
+{
+    public void OnClickGameOverBtn()
+    {
+        VoManger.instance.gameVo.isValidData = false;
+
+        SceneManager.LoadScene("Welcome");
+    }
+}

@@ -1,0 +1,28 @@
+/// <summary>
+/// 显示玩家目前的悲惨状态
+/// </summary>
+public class PlayerHealthTipsCp : CEDialogComponent
+{
+    public CETextField playerStatusTipsTF;
+
+    public override void OnShow()
+    {
+        CopyEngineFacade.NOTIFY.AddListener("notify::playerVoPropertyChange", Refresh);
+    }
+
+    public override void OnHide()
+    {
+        CopyEngineFacade.NOTIFY.RemoveListener("notify::playerVoPropertyChange", Refresh);
+    }
+
+    /// <summary>
+    /// Called only on property-change events; nothing fills the text when the dialog first shows.
+    /// </summary>
+    public void Refresh()
+    {
+        if (playerStatusTipsTF != null)
+        {
+            playerStatusTipsTF.text = GameLogicUtils.GetTipsTextByPlayerStatus();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class RandomTargetCreateVo : BuildingStuffVoBasic
+{
+    public string targetPrefabID;
+}

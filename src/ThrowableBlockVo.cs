@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class ThrowableBlockVo : BuildingStuffVoBasic
+{
+    public int blood = 0;
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class ThrowableItemMolotov : MonoBehaviour , IThrowableObject {
+    public GameObject BulletPrefab;
+
+    public GameObject ExplodeEffectPrefab;
+    
+    GameObject mThrower;
+
+    /// <summary>
+    /// Any collision bursts the bottle: it spawns the fire fragments and an effect, then destroys
+    /// itself and is not pooled.
+    /// </summary>
+    void OnCollisionEnter2D(Collision2D coll)
+    {
+         MolotovBulletGroup bullet = GeneralUtils.CECloneFromPool(BulletPrefab, transform.position).GetComponent<MolotovBulletGroup>();
+         // Set before Explode so every fragment gets the thrower as its attacker.
+         bullet.attacker = mThrower;
+         bullet.Explode();
+         GeneralUtils.CECloneFromPool(ExplodeEffectPrefab, transform.position);
+         Destroy(gameObject);
+    }
+
+    public float throwStrength { get { return 11f; } }
+
+    public float torqueStrength { get { return 10f; } }
+
+    public GameObject thrower { set { mThrower = value; } }
+}
