@@ -59,7 +59,7 @@ public class ActorHitNumEffect : MonoBehaviour
         }
         else
         {
-            string missTxt = DorvaRioFacade.I18N.GetText("Common_Miss");
+            string missTxt = CopyEngineFacade.I18N.GetText("Common_Miss");
             mTF.text = "<color=white>" + missTxt + "</color>";
         }
 

@@ -22,7 +22,7 @@ public class ChangeWeaponActionBD : Action
             mCurrentWeaponGo = null;
         }
 
-        if (bodyObjectHolder.CurrentCommand.weaponMeta.weaponType != WeaponType.HAND) // 如果是徒手 就不换了
+        if (bodyObjectHolder.CurrentCommand.weaponMeta.weaponType != MetaWeaponInfo.WEAPON_TYPE.NONE) // 如果是徒手 就不换了
         {
             mCurrentWeaponGo = GeneralUtils.CECloneFromPool(bodyObjectHolder.CurrentCommand.weaponMeta.WeaponPrefab);
             mCurrentWeaponGo.transform.parent = bodyObjectHolder.weaponRigTrans;

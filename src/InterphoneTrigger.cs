@@ -13,8 +13,8 @@ public class InterphoneTrigger : MonoBehaviour
 	void Start () 
 	{
 		// If the switch is already set, this hint was shown before and the trigger is removed.
-		// With None, the hint shows on every visit.
-		if(switchType != BooleanSwitchVo.SWITCH.None && VoManger.instance.gameVo.switchVo.HasSwitch(switchType))
+		// With NONE, the hint shows on every visit.
+		if(switchType != BooleanSwitchVo.SWITCH.NONE && VoManger.instance.gameVo.switchVo.HasSwitch(switchType))
 		{
 			Destroy(this.gameObject);
 		}
@@ -31,7 +31,7 @@ public class InterphoneTrigger : MonoBehaviour
 		}
 		string interPhoneMsg = CopyEngineFacade.I18N.GetText(i18nKey);
 		CopyEngineFacade.NOTIFY.Broadcast("notfy:showInterphoneTips", interPhoneMsg);
-		if(switchType != BooleanSwitchVo.SWITCH.None)
+		if(switchType != BooleanSwitchVo.SWITCH.NONE)
 		{
 			VoManger.instance.gameVo.switchVo.SetSwitch(switchType);
 		}

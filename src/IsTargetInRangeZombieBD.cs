@@ -47,7 +47,7 @@ public class IsTargetInRangeZombieBD : Conditional
             // its x scale. Example: art faces left (-1) with scale.x -2 gives +2, so it faces
             // right.
             float currentScaleX =
-                mZombieObjectHolder.metaActorProperty.originalFaceTo == COMMON_DIRECTION.LEFT ? -1 : 1;
+                mZombieObjectHolder.metaActorProperty.originalFaceTo == GlobalConfig.DIRECTION_2D.LEFT ? -1 : 1;
             currentScaleX *= gameObject.transform.localScale.x;
             // Attack range only counts in front of the zombie; a target the same distance behind
             // it fails.

@@ -25,7 +25,7 @@ public class LoadingFacade : MonoBehaviour
     private System.Collections.IEnumerator StartLoading()
     {
         yield return new WaitForSeconds(3);
-        if (VoManger.instance.blackBoard.enterSceneType == EnterSceneType.Tutorial)
+        if (VoManger.instance.blackBoard.enterSceneType == Code.Data.Vo.BlackBoard.BlackBoardVo.LOADING_ENTER_MAIN_SCENE.GAME_NORMAL)
         {
             SceneManager.LoadScene("MainScene");
         }

@@ -8,6 +8,7 @@ public class LoginVerifyLogic : MonoBehaviour
     public GameObject cdKeyPanel;
     public GameObject bg;
     public TextMeshProUGUI cdKeyInputTF;
+    public string serverAddress = "http://203.0.113.10:8080";
 
     public void Run()
     {
@@ -24,7 +25,7 @@ public class LoginVerifyLogic : MonoBehaviour
             bg.SetActive(true);
             loadingOverlay.SetActive(true);
             
-            new HTTPRequest(new System.Uri("http://203.0.113.10:8080/login/open"), (request, response) =>
+            new HTTPRequest(new System.Uri(serverAddress + "/login/open"), (request, response) =>
             {
                 if (response != null && response.DataAsText == "ok")
                 {
@@ -47,7 +48,7 @@ public class LoginVerifyLogic : MonoBehaviour
     public void OnClickVerifyCDKeyBtn()
     {
         var inputContent = cdKeyInputTF.text.Replace("\u200B", string.Empty);
-        var requestURL = "http://203.0.113.10:8080/login/code?data=" + inputContent;
+        var requestURL = serverAddress + "/login/code?data=" + inputContent;
         
         new HTTPRequest(new System.Uri(requestURL), (request, response) =>
         {

@@ -112,9 +112,9 @@ public class PlayerBDHanlder
     public void SetWeaponMeta(MetaWeaponInfo _meta, GameObject _weaponGo)
     {
         this.mCurrentWeaponMeta = _meta;
-        // Gun and shell points are only looked up for non-GENERL shooting weapons. The old ones
+        // Gun and shell points are only looked up for non-NONE shooting weapons. The old ones
         // stay otherwise, which matters for shooting in OnReceiveAttackEvent.
-        if (this.mCurrentWeaponMeta.weaponType != WEAPON_TYPE.GENERL && this.mCurrentWeaponMeta.isShootBullet)
+        if (this.mCurrentWeaponMeta.weaponType != MetaWeaponInfo.WEAPON_TYPE.NONE && this.mCurrentWeaponMeta.isShootBullet)
         {
             this.mGunPointPH = _weaponGo.transform.Find("sparkPH");
             this.mShellPointPH = _weaponGo.transform.Find("shellPH");

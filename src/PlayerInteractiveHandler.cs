@@ -119,7 +119,7 @@ public class PlayerInteractiveHandler
 
         // Bare hands have no prefab, so mCurrentWeaponGo stays null and that null is what reaches
         // mPlayer.ChangeWeapon.
-        if (mCurrentWeaponMeta.weaponType != WeaponType.HAND) // 如果是徒手 就不换了
+        if (mCurrentWeaponMeta.weaponType != MetaWeaponInfo.WEAPON_TYPE.NONE) // 如果是徒手 就不换了
         {
             mCurrentWeaponGo = GeneralUtils.CECloneFromPool(mCurrentWeaponMeta.WeaponPrefab);
             mCurrentWeaponGo.transform.parent = mWeaponRigTrans;

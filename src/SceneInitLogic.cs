@@ -37,7 +37,7 @@ public class SceneInitLogic : MonoBehaviour
 		}
 		// Music follows the safe-house flag for every scene type.
 		SoundManger.instance.SwitchBgMusic(
-			buildVo.isSetAsSafeHouse?SoundManger.BG.InGameSafeHouse:SoundManger.BG.InGame
+			buildVo.isSetAsSafeHouse?SoundManger.BG.InGameSafeHouse:SoundManger.BG.InGameNormal
 		);
 		
 		// Removes only this component, so setup runs once per scene load.

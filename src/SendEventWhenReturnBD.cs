@@ -35,7 +35,7 @@ public class SendEventWhenReturnBD : Decorator
         if (isSendNotify)
         {
             // Also broadcast game-wide under the same key when isSendNotify is set.
-            DorvaRioFacade.NOTIFY.Broadcast(eventKey.ToString());
+            CopyEngineFacade.NOTIFY.Broadcast(eventKey.ToString());
         }
 
         return status;

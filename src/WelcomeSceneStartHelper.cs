@@ -12,6 +12,8 @@ public class WelcomeSceneStartHelper : MonoBehaviour
         if (!VoManger.instance.appVo.isNotBrandNew)
         {
             GameStatistics.instance.Register();
+            VoManger.instance.appVo.isNotBrandNew = true;
+            VoManger.instance.Save();
         }
         GameStatistics.instance.Login();
 

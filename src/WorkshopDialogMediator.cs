@@ -124,7 +124,7 @@ public class WorkshopDialogMediator : CEMediatorBasic
         } {
             // The rest buff ends sleepBuffTime seconds after the date reached once the sleep time
             // has been added above.
-            Buff.BuffVo buff = new Buff.BuffVo();
+            Code.Data.Vo.Player.Buff.BuffVo buff = new Code.Data.Vo.Player.Buff.BuffVo();
             buff.buffID = "Buff001";
             buff.durationTime = sleepInfo.sleepBuffTime;
             buff.finishTime = (int)VoManger.instance.gameVo.date.secondFromStart + buff.durationTime;

@@ -186,9 +186,8 @@ namespace ES3Types
 
         /// <summary>
         /// After loading, the slot entries are separate objects. Each one is replaced by the
-        /// matching bag item found by metaID, so slot and bag share one instance. A slot becomes
-        /// null if no bag item matches or the saved slot entry was not worn. The array must not be
-        /// null.
+        /// worn bag item with the same metaID, so slot and bag share one instance. A slot becomes
+        /// null if no worn bag item matches. The array must not be null.
         /// </summary>
         private void LinkQuickReferenceItemVoWithBag(ref ItemVo[] _targetArray, List<ItemVo> _bagList)
         {
@@ -197,7 +196,7 @@ namespace ES3Types
                 ItemVo _vo = _targetArray[i];
                 if (_vo != null)
                 {
-                    _targetArray[i] = _bagList.Find(x => x.metaID == _vo.metaID && _vo.isWear);
+                    _targetArray[i] = _bagList.Find(x => x.metaID == _vo.metaID && x.isWear);
                 }
             }
         }

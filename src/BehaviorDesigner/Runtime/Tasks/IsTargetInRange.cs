@@ -11,7 +11,7 @@ namespace BehaviorDesigner.Runtime.Tasks
     [TaskDescription("目标是否在指定范围内")]
     public class IsTargetInRange : Conditional
     {
-        public BDConfig.AIM_TYPE aimType = BDConfig.AIM_TYPE.GameObject;
+        public BDConfig.AIM_TYPE aimType = BDConfig.AIM_TYPE.TARGET;
         [Tooltip("当前角色的Vo")]
         public SharedActorAttributeData vo;
         [Tooltip("需要检测的Range类型")]
@@ -34,7 +34,7 @@ namespace BehaviorDesigner.Runtime.Tasks
         {
 
             // A point target needs no null check. Only an object target can be missing.
-            if (aimType == BDConfig.AIM_TYPE.GameObject)
+            if (aimType == BDConfig.AIM_TYPE.TARGET)
             {
                 if (target == null || target.Value == null)
                     return TaskStatus.Failure;
@@ -80,14 +80,14 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         private float GetTargetPosX()
         {
-            if (aimType == BDConfig.AIM_TYPE.GameObject)
+            if (aimType == BDConfig.AIM_TYPE.TARGET)
                 return target.Value.transform.position.x;
             return targetPosV2.Value.x;
         }
 
         private float GetTargetPosY()
         {
-            if (aimType == BDConfig.AIM_TYPE.GameObject)
+            if (aimType == BDConfig.AIM_TYPE.TARGET)
                 return target.Value.transform.position.y;
             return targetPosV2.Value.y;
         }

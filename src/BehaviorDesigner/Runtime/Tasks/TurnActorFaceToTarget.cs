@@ -14,7 +14,7 @@ namespace BehaviorDesigner.Runtime.Tasks
     {
         [Tooltip("The GameObject that the task operates on. If null the task GameObject is used.")]
         public SharedGameObject targetGameObject;
-        public BDConfig.AIM_TYPE aimType = BDConfig.AIM_TYPE.GameObject;
+        public BDConfig.AIM_TYPE aimType = BDConfig.AIM_TYPE.TARGET;
         [Tooltip("当前角色的Vo")]
         public SharedActorAttributeData vo;
         [Tooltip("待检测目标")]
@@ -42,7 +42,7 @@ namespace BehaviorDesigner.Runtime.Tasks
         public override TaskStatus OnUpdate()
         {
             // A point target needs no null check. Only an object target can be missing.
-            if (aimType == BDConfig.AIM_TYPE.GameObject)
+            if (aimType == BDConfig.AIM_TYPE.TARGET)
             {
                 if (target == null || target.Value == null)
                     return TaskStatus.Failure;
@@ -53,7 +53,7 @@ namespace BehaviorDesigner.Runtime.Tasks
             // Example: the sprite is drawn facing LEFT and the target is to the right, so sign is
             // 1 and actorFaceToNum is -1. The X scale becomes -mDefaultScale, which mirrors the
             // sprite to face right.
-            var actorFaceToNum = vo.Value.originalFaceTo == ActorAttributeData.ActorFaceTo.LEFT ? -1 : 1;
+            var actorFaceToNum = vo.Value.originalFaceTo == GlobalConfig.DIRECTION_2D.LEFT ? -1 : 1;
             actorFaceToNum *= sign;
             // The Y scale is set to the X magnitude.
             rigidbody2D.transform.localScale = new Vector2(mDefaultScale * actorFaceToNum, mDefaultScale);
@@ -62,7 +62,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         private float GetTargetPosX()
         {
-            if (aimType == BDConfig.AIM_TYPE.GameObject)
+            if (aimType == BDConfig.AIM_TYPE.TARGET)
                 return target.Value.transform.position.x;
             return targetPosV2.Value.x;
         }
