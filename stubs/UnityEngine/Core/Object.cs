@@ -68,11 +68,9 @@ namespace UnityEngine
                 if (g.destroyed) return;
                 g.tf.parentTf?.children.Remove(g.tf);
                 g.tf.parentTf = null;
-                foreach (var x in tree)
-                {
-                    GameObject.all.RemoveAll(a => ReferenceEquals(a, x));
-                    EngineHost.behaviours.RemoveAll(b => ReferenceEquals(b.go, x));
-                }
+                var gone = new HashSet<GameObject>(tree, ReferenceEqualityComparer.Instance);
+                GameObject.all.RemoveAll(gone.Contains);
+                EngineHost.behaviours.RemoveAll(b => gone.Contains(b.go));
                 foreach (var x in tree) { x.destroyed = true; foreach (var c in x.comps) c.destroyed = true; }
             }
             else if (o is Transform) Debug.LogError("Destroying the transform component is not allowed.");

@@ -1,0 +1,63 @@
+// Starts the game as the engine would: sets the folders, starts the licence server stand-in, loads the first
+// scene "Welcome", runs a few game seconds and prints what the game logged and shows.
+using System;
+using System.Linq;
+using BestHTTP;
+using LicenceServer;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+    public static void Main()
+    {
+        var licenceServer = new LicenceServerStandIn();
+        WelcomeScene.licenceServerAddress = licenceServer.Start();
+        EngineHost.RegisterScene("Welcome", WelcomeScene.Build);
+
+        Console.WriteLine("== Welcome scene, data folder " + Application.persistentDataPath);
+        SceneManager.LoadScene("Welcome");
+        RunFor(1f);
+        Show();
+
+        Console.WriteLine("== A CD key is typed and verified");
+        var loginVerify = UnityEngine.Object.FindObjectOfType<LoginVerifyLogic>();
+        loginVerify.cdKeyInputTF.text = "ABCD-1234";
+        loginVerify.OnClickVerifyCDKeyBtn();
+        RunFor(1f);
+        Show();
+
+        Console.WriteLine("== Welcome loaded again in the same process");
+        SceneManager.LoadScene("Welcome");
+        RunFor(1f);
+        Show();
+        licenceServer.Stop();
+    }
+
+    // Steps frames while the login requests are answered by the server stand-in.
+    private static void RunFor(float seconds)
+    {
+        EngineHost.Step();
+        HTTPRequest.WaitAll(TimeSpan.FromSeconds(5));
+        EngineHost.StepSeconds(seconds);
+    }
+
+    private static Transform Canvas(string path)
+    {
+        return GameObject.Find("Canvas").transform.Find(path);
+    }
+
+    private static void Show()
+    {
+        var vo = VoManger.instance;
+        Console.WriteLine("texts loaded: Error_06 = " + CopyEngineFacade.I18N.GetText("Error_06"));
+        Console.WriteLine("sound manager kept: " + (SoundManger.instance != null));
+        Console.WriteLine("saved run valid: " + vo.gameVo.isValidData + ", load-game button shown: " +
+                          Canvas("LoadGameBtn").gameObject.activeSelf);
+        Console.WriteLine("login allowed: " + vo.appVo.isAllowLogin + ", CD-key panel shown: " +
+                          (Canvas("LoginVerify/CDKeyPanel")?.gameObject.activeSelf ?? false));
+        var shown = UnityEngine.Object.FindObjectsOfType<GUIFlyMsg>().Where(m => m.gameObject.activeSelf)
+            .Select(m => m.msgTF.text);
+        Console.WriteLine("fly messages shown: " + string.Join(" | ", shown));
+    }
+}
