@@ -88,14 +88,12 @@ namespace UnityEngine
         // Active objects by name; a name with '/' is a path whose first part names an object ("/x" a root one).
         public static GameObject Find(string name)
         {
-            if (!name.Contains('/')) return all.FirstOrDefault(g => g.m_name == name && g.activeInHierarchy);
             bool rootOnly = name.StartsWith("/");
-            var path = name.TrimStart('/');
-            int cut = path.IndexOf('/');
-            foreach (var g in all.ToArray())
-                if (g.m_name == path.Substring(0, cut) && (!rootOnly || g.tf.parentTf is null))
+            var parts = name.TrimStart('/').Split('/', 2);
+            foreach (var g in all)
+                if (g.m_name == parts[0] && (!rootOnly || g.tf.parentTf is null))
                 {
-                    var t = g.tf.Find(path.Substring(cut + 1));
+                    var t = parts.Length > 1 ? g.tf.Find(parts[1]) : g.tf;
                     if (t is not null && t.go.activeInHierarchy) return t.go;
                 }
             return null;

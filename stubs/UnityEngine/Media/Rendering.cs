@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine (engine): renderers, Sprite, Camera and ParticleSystem. They hold their values and draw nothing.
 using System;
 using System.Linq;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -46,15 +47,30 @@ namespace UnityEngine
         public float duration = 5f, startLifetime = 5f;
         public bool loop = true, playOnAwake = true;
 
-        bool played;
-        float start = Time.time;
+        bool playing, wasActive;
+        float start;
 
-        public void Play() { played = true; start = Time.time; }
+        // Like the engine, a play-on-awake system starts each time its object becomes active.
+        [ModuleInitializer]
+        internal static void Hook() => EngineHost.Tick += _ =>
+        {
+            foreach (var g in GameObject.AllLive) foreach (var p in g.GetComponents<ParticleSystem>()) p.Watch();
+        };
+
+        void Watch()
+        {
+            bool active = gameObject.activeInHierarchy;
+            if (active && !wasActive && playOnAwake) Play();
+            if (!active) playing = false;
+            wasActive = active;
+        }
+
+        public void Play() { playing = true; start = Time.time; }
 
         // Alive while emitting (looping, or within its duration) or while its last particles live.
         public bool IsAlive(bool withChildren) =>
             (withChildren ? GetComponentsInChildren<ParticleSystem>() : new[] { this }).Any(p => p.Alive);
 
-        bool Alive => (played || playOnAwake) && (loop || Time.time - start < duration + startLifetime);
+        bool Alive { get { Watch(); return playing && (loop || Time.time - start < duration + startLifetime); } }
     }
 }

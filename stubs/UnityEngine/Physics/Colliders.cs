@@ -25,7 +25,7 @@ namespace UnityEngine
 
         internal static IEnumerable<Collider2D> Active()
         {
-            foreach (var go in new List<GameObject>(GameObject.AllLive))
+            foreach (var go in GameObject.AllLive)
                 if (go.activeInHierarchy)
                     foreach (var c in go.GetComponents<Collider2D>())
                         if (c.enabled) yield return c;

@@ -72,7 +72,7 @@ namespace UnityEngine
 
         static void FixedStep(float dt)
         {
-            foreach (var go in GameObject.AllLive.ToList())
+            foreach (var go in GameObject.AllLive)
                 if (go.activeInHierarchy)
                     foreach (var rb in go.GetComponents<Rigidbody2D>()) rb.Step(dt);
 
