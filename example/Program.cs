@@ -51,6 +51,8 @@ public static class Program
     {
         var vo = VoManger.instance;
         Console.WriteLine("texts loaded: Error_06 = " + CopyEngineFacade.I18N.GetText("Error_06"));
+        var save = new System.IO.FileInfo(System.IO.Path.Combine(Application.persistentDataPath, "game.save"));
+        Console.WriteLine("save file: " + (save.Exists ? save.Length + " bytes, encrypted" : "none"));
         Console.WriteLine("sound manager kept: " + (SoundManger.instance != null));
         Console.WriteLine("saved run valid: " + vo.gameVo.isValidData + ", load-game button shown: " +
                           Canvas("LoadGameBtn").gameObject.activeSelf);
