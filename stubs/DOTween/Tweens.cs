@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening.Core;
+using DG.Tweening.Core.Surrogates;
+using DG.Tweening.Plugins.Options;
 
 namespace DG.Tweening.Plugins.Options
 {
@@ -196,12 +198,10 @@ namespace DG.Tweening
 
         public static Sequence Sequence() { return new Sequence(); }
 
-        public static TweenerCore<Core.Surrogates.ColorWrapper, Core.Surrogates.ColorWrapper, Plugins.Options.ColorOptions> To(
-            DOGetter<Core.Surrogates.ColorWrapper> getter, DOSetter<Core.Surrogates.ColorWrapper> setter,
-            Core.Surrogates.ColorWrapper endValue, float duration)
+        public static TweenerCore<ColorWrapper, ColorWrapper, ColorOptions> To(DOGetter<ColorWrapper> getter,
+            DOSetter<ColorWrapper> setter, ColorWrapper endValue, float duration)
         {
-            return Make<Core.Surrogates.ColorWrapper, Plugins.Options.ColorOptions>(null, getter, setter, endValue, duration,
-                (a, b, t) => ShortcutExtensions.Lerp(a, b, t), (a, b) => ShortcutExtensions.Add(a, b));
+            return Make<ColorWrapper, ColorOptions>(null, getter, setter, endValue, duration, ShortcutExtensions.Lerp, ShortcutExtensions.Add);
         }
 
         public static int Kill(object target)
