@@ -128,6 +128,7 @@ public class BigMapPlayer : BigMapActorBasic
             if (rp.currentBlood <= 0)
             {
                 mLogicManger.OnPlayerDiedOnRoad();
+                return;
             }
         }
         //增加时间

@@ -23,7 +23,7 @@ public class BossInMapInitAndChaseLogic : MonoBehaviour
         VoManger.instance.mapVo.bossList.ForEach((BigMapActorVo bossVo) =>
         {
             InMapBossLogicAgent agent = new InMapBossLogicAgent();
-            agent.Initialize(bossVo, bossStartPosArray[UnityEngine.Random.Range(0, bossStartPosArray.Length - 1)]);
+            agent.Initialize(bossVo, bossStartPosArray[UnityEngine.Random.Range(0, bossStartPosArray.Length)]);
             mAllBossLogicAgentList.Add(agent);
         });
 

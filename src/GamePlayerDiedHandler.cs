@@ -20,8 +20,8 @@ public class GamePlayerDiedHandler : CEMediatorBasic
 
     private void OnReceivePlayerDied()
     {
-        // Listening stops after the first death so repeated death notices open only one lose
-        // dialog.
+        // Listening stops until the run goes on (revive or restart), so repeated death notices
+        // open only one lose dialog.
         CopyEngineFacade.NOTIFY.RemoveListener("notify::CallToHandlerPlayerDied", this.OnReceivePlayerDied);
         CEDialogManger.instance.PopDialog("GameLoseDialog");
         CopyEngineFacade.NOTIFY.Broadcast("notify::InGameNotifyPlayerDied");
@@ -33,6 +33,7 @@ public class GamePlayerDiedHandler : CEMediatorBasic
         // Revival costs 100 coins; nothing here checks the balance first.
         VoManger.instance.appVo.coins -= 100;
         VoManger.instance.gameVo.rebornTime++;
+        CopyEngineFacade.NOTIFY.AddListener("notify::CallToHandlerPlayerDied", this.OnReceivePlayerDied);
         VoManger.instance.playerVo.property.currentBlood = VoManger.instance.playerVo.property.maxBlood;
         VoManger.instance.playerVo.property.currentEnergy = VoManger.instance.playerVo.property.maxEnergy;
         VoManger.instance.playerVo.property.currentHungry = VoManger.instance.playerVo.property.maxHungry;
@@ -81,6 +82,7 @@ public class GamePlayerDiedHandler : CEMediatorBasic
             boxLevel = 4;
         }
         VoManger.instance.appVo.boxNum += boxLevel;
+        CopyEngineFacade.NOTIFY.AddListener("notify::CallToHandlerPlayerDied", this.OnReceivePlayerDied);
         // Marks the save as finished before writing it, so this run cannot be continued.
         VoManger.instance.gameVo.isValidData = false;
         VoManger.instance.Save();

@@ -40,10 +40,10 @@ public class GameSceneTickLogic : MonoBehaviour
                 }
                 else
                 {
-                    //统一耗尽
-                    vo.SubHungry(6);
                     // Hunger below 6 costs the shortfall as blood, e.g. hunger 2 loses 4 blood.
                     var subBlood = Mathf.FloorToInt((6 - vo.currentHungry) * 1f);
+                    //统一耗尽
+                    vo.SubHungry(6);
                     vo.SubBlood(subBlood);
                     if (vo.currentBlood <= 0)
                     {

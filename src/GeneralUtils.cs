@@ -38,7 +38,7 @@ public static class GeneralUtils
     {
         for (var i = arr.Length - 1; i > 0; i--)
         {
-            var rand = Random.Range(0, i);
+            var rand = Random.Range(0, i + 1);
             var tempItem = arr[i];
             arr[i] = arr[rand];
             arr[rand] = tempItem;
@@ -61,7 +61,7 @@ public static class GeneralUtils
     {
         for (var i = _list.Count - 1; i > 0; i--)
         {
-            var rand = Random.Range(0, i);
+            var rand = Random.Range(0, i + 1);
             var tempItem = _list[i];
             _list[i] = _list[rand];
             _list[rand] = tempItem;

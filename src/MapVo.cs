@@ -59,12 +59,12 @@ public class MapVo
 
     public void MarkTileNoForgOfWar(int _tileX, int _tileY)
     {
-        // Bounds are inclusive of maxTileX and maxTileY.
-        if (_tileX < 0 || _tileX > maxTileX)
+        // Tiles run from 0 to maxTileX - 1 and maxTileY - 1.
+        if (_tileX < 0 || _tileX >= maxTileX)
         {
             return;
         }
-        if (_tileY < 0 || _tileY > maxTileY)
+        if (_tileY < 0 || _tileY >= maxTileY)
         {
             return;
         }

@@ -46,13 +46,13 @@ public class MetaItemDropInfo {
             int maxWeight = 0;
             if (dropBatchMaxWeightDic.TryGetValue(pair.Key, out maxWeight)) {
                 // The int overload excludes maxWeight, so the roll runs from 0 to maxWeight-1.
-                // With weights 3 and 7, rolls 0 to 3 pick the first row.
+                // With weights 3 and 7, rolls 0 to 2 pick the first row.
                 int randomWeight = Random.Range(0, maxWeight);
                 int currentWeight = 0;
                 for(int i = 0; i < pair.Value.Count; ++i) {
                     MetaItemDropBatch metaBatch = pair.Value[i];
                     currentWeight += metaBatch.weight;
-                    if (currentWeight >= randomWeight) {
+                    if (currentWeight > randomWeight) {
                         ItemVo vo = GetOrCreateItemVo(metaBatch.itemID, list);
                         vo.num = vo.num + metaBatch.num;
                         break;

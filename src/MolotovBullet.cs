@@ -28,7 +28,7 @@ public class MolotovBullet : CEExplosion2DChild {
                 mIsDuringDestory = true;
                 GameObject fireObj = GeneralUtils.CECloneFromPool(FirePrefab, transform.position);
                 MolotovFire fire = fireObj.GetComponent<MolotovFire>();
-                fire.attacker = attacker;
+                fire.attacker = ((MolotovBulletGroup)mParent).attacker;
                 ParticleSystem particle = fireObj.GetComponent<ParticleSystem>();
                 particle.Play();
                 mParent.OnChildExplodeFinish();

@@ -146,7 +146,7 @@ public class SoundManger : MonoBehaviour
             case BG.InGameNormal:
                 return bgNormal;
             case BG.InGameSafeHouse:
-                return bgBigMap;
+                return bgSafeHouse;
             case BG.NONE:
                 break;
             case BG.InGameBoss:
