@@ -2,22 +2,10 @@ using System.Linq;
 using Code.Data.Vo.Building.Stuff;
 using UnityEngine;
 
-// The host's part for the chest, storage, bag, equipment, info and trade tests (issue 9): the dialog Canvas with the
-// fly messages, the init helper (mediators, texts, sound) and a new run's data; the scene objects the jobs start from.
+// The host's part for the chest, storage, bag, equipment, info and trade tests (issue 9): the scene objects the
+// jobs start from, in the safe-house scene of SafeHouseHost.
 public static class ItemDialogsHost
 {
-    public static void Build()
-    {
-        var canvas = new GameObject("Canvas");
-        new GameObject("CopyEngineInitHelper").AddComponent<CopyEngineInitHelper>();
-        var fly = new GameObject("GUIFlyMsgManger").AddComponent<GUIFlyMsgManger>();
-        fly.transform.SetParent(canvas.transform, false);
-        fly.FlyMsgPrefab = Resources.Load<GameObject>("Prefab/GUI/GUIFlyMsg");
-        fly.flyMsgStartPH = canvas;
-        VoManger.instance.CreateNewGameData();
-        EngineHost.Step(1);
-    }
-
     // A chest as a room holds it, in the building the player has entered; its loot is rolled on its first frame.
     public static SceneChestBox Chest(string buildingType)
     {

@@ -9,7 +9,7 @@ using static ItemDialogsHost;
 // Chests, safe-house storage, the bag, equipment, item and buff info, trading (J26, J43–J47).
 public class ItemDialogsTests : GameTest
 {
-    public ItemDialogsTests() => Build();
+    public ItemDialogsTests() => SafeHouseHost.Build();
 
     [Fact]
     public void J26_SearchChestTakesPutsPicksAllAndRemovesTheEmptiedChest()

@@ -190,7 +190,7 @@ public class PlayerTests : GameTest
         var enemy = Dummy.At(4);
         enemy.blood = 1000;
 
-        Touch(enemy).OnTapOnEnemey(null);
+        Touch(enemy).OnTapNPC(null);
         host.Seconds(4);
 
         Assert.Equal(2, enemy.hits.Count);
@@ -406,6 +406,11 @@ public class PlayerTests : GameTest
         Assert.True(tips.localScale.x > 0);
         host.Seconds(1);
         Assert.False(arrow.GetBool("isShow"));
+        var hat = Give("Item2001", 1);
+        Vo.equipmentList[0] = hat;
+        hat.isWear = true;
+        host.Frame(2);
+        Assert.Equal("Item2001_M_hat", host.player.transform.Find("Skeleton/head/hat").GetComponent<SpriteRenderer>().sprite.name);
     }
 
     [Fact]

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// The host's part of a safe-house room for the workshop, clock and buff tests (issue 10): the dialog Canvas with the
+// The host's part of a safe-house room for the workshop, clock, buff and item dialog tests: the dialog Canvas with the
 // fly messages, the init helper (mediators, texts, sound) and a new run's data; the room's furniture.
 public static class SafeHouseHost
 {
