@@ -45,13 +45,11 @@ public class ChangeCameraLightByGameTime : MonoBehaviour
 		else if(dateTime.hour >= DAY_END && dateTime.hour < NIGHT_START)
 		{
 			float transitionHours = 0.5f;
-			// tempHour is a whole number, so it is 0 here and the first blend always runs.
-			// Example: 20:15 gives 15/30 = 0.5 between day and nightFall.
+			// Example: 20:15 gives 15/30 = 0.5 between day and nightFall, 20:45 the same between
+			// nightFall and night.
 			float tempHour = dateTime.hour - DAY_END;
-			if (tempHour < transitionHours)
+			if (tempHour + dateTime.min / 60f < transitionHours)
 			{
-				// The Color.Lerp parameter is clamped at 1, so minutes past 30 hold the end
-				// colour.
 				float currentMins = tempHour * 60 + dateTime.min;
 				mCameraLight.ambientLight = Color.Lerp(day, nightFall, currentMins / (transitionHours * 60));
 			}
@@ -68,7 +66,7 @@ public class ChangeCameraLightByGameTime : MonoBehaviour
 			// arithmetic.
 			float transitionHours = 0.5f;
 			float tempHour = dateTime.hour - NIGHT_END;
-			if (tempHour < transitionHours)
+			if (tempHour + dateTime.min / 60f < transitionHours)
 			{
 				float currentMins = tempHour * 60 + dateTime.min;
 				mCameraLight.ambientLight = Color.Lerp(night, dayBreak,  currentMins / (transitionHours * 60));

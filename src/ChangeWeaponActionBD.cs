@@ -37,8 +37,7 @@ public class ChangeWeaponActionBD : Action
             mBulletIconGo = null;
         }
 
-        // gunPointPH and shellPH come from the new gun model. A gun meta whose type is HAND would
-        // leave mCurrentWeaponGo null here and throw.
+        // gunPointPH and shellPH come from the new gun model.
         if (bodyObjectHolder.CurrentCommand.weaponMeta.isShootBullet)
         {
             mBulletIconGo = GeneralUtils.CECloneFromPool(bodyObjectHolder.CurrentCommand.weaponMeta.BulletIconPrefab);

@@ -17,9 +17,8 @@ public class DevCommonBtn : MonoBehaviour
     public void AddGameTime( int _addMin)
     {
         var gameVoDate = VoManger.instance.gameVo.date;
-        // The argument is added as-is to secondFromStart. Recalculate then refreshes the date
-        // fields derived from it.
-        gameVoDate.secondFromStart = gameVoDate.secondFromStart + _addMin;
+        // Recalculate refreshes the date fields derived from secondFromStart.
+        gameVoDate.secondFromStart = gameVoDate.secondFromStart + _addMin * 60;
         gameVoDate.Recalculate();
     }
     
@@ -51,8 +50,8 @@ public class DevCommonBtn : MonoBehaviour
 
     public void OpenSearchChestDialog()
     {
-        // The second argument, 1, is passed straight through to the dialog.
-        CEDialogManger.instance.PopDialog("SearchChestDialog",1);
+        // Opens the chest with UID "1" in the building the player has entered.
+        CEDialogManger.instance.PopDialog("SearchChestDialog","1");
     }
 
     public void OpenSafeHouseStorageBoxDialog()

@@ -5,8 +5,7 @@ public class DevOpenDialogBtn : MonoBehaviour
 {
     public void OpenChoiceFloorDialog()
     {
-        // The method name says choice floor, but this opens the bag dialog.
-        CEDialogManger.instance.PopDialog("BagDialog");
+        CEDialogManger.instance.PopDialog("ElevatorChoiceFloorDialog");
     }
 
 }

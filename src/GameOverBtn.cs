@@ -6,6 +6,7 @@ public class GameOverBtn : MonoBehaviour
     public void OnClickGameOverBtn()
     {
         VoManger.instance.gameVo.isValidData = false;
+        VoManger.instance.Save();
 
         SceneManager.LoadScene("Welcome");
     }

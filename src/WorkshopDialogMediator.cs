@@ -34,7 +34,7 @@ public class WorkshopDialogMediator : CEMediatorBasic
         for (int i = 0; i < nextLevelupInfo.itemCost.Length; i++)
         {
             MetaCombineInfo itemCost = nextLevelupInfo.itemCost[i];
-            PlayerVoHanlder.UseNoDurabilityItem(itemCost.metaID, itemCost.num);
+            PlayerVoHanlder.SubNoDurabilityItem(itemCost.metaID, itemCost.num);
         }
         VoManger.instance.playerVo.property.SubEnergy(nextLevelupInfo.energyCost);
         VoManger.instance.gameVo.date.AddSecond(nextLevelupInfo.timeCost);

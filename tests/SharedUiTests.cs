@@ -301,8 +301,6 @@ public class DevToolsTests : GameTest
         Assert.Contains("<color=red>" + Text("Error_01"), ShownMessages());
         dev.OpenGameLoseDialog();
         Assert.NotNull(Find<GameLoseDialog>());
-        go.AddComponent<DevOpenDialogBtn>().OpenChoiceFloorDialog();
-        Assert.NotNull(Find<PlayerBagDialog>());
         go.AddComponent<DevOpenTradeDialogBtn>().OpenTradeDialog();
         Assert.NotNull(Find<TradeNPCDialog>());
 

@@ -110,9 +110,9 @@ namespace ES3Types
 	}
 
 	/// <summary>
-	/// Writes and reads the player's weapon index, properties, bag and the three quick slot arrays.
+	/// Writes and reads the player's weapon index, properties, bag, buffs and the three quick slot arrays.
 	/// </summary>
-	[ES3PropertiesAttribute("selectWeaponIndex", "property", "bagList", "equipmentList", "useableItemList", "weaponList")]
+	[ES3PropertiesAttribute("selectWeaponIndex", "property", "bagList", "buffVoList", "equipmentList", "useableItemList", "weaponList")]
 	public class ES3Type_PlayerVo : ES3ObjectType
 	{
 		public static ES3Type Instance = null;
@@ -125,6 +125,7 @@ namespace ES3Types
 			writer.WriteProperty("selectWeaponIndex", instance.selectWeaponIndex, ES3Type_int.Instance);
 			writer.WriteProperty("property", instance.property);
 			writer.WriteProperty("bagList", instance.bagList);
+			writer.WriteProperty("buffVoList", instance.buffVoList);
 			writer.WriteProperty("equipmentList", instance.equipmentList);
 			writer.WriteProperty("useableItemList", instance.useableItemList);
 			writer.WriteProperty("weaponList", instance.weaponList);
@@ -148,6 +149,9 @@ namespace ES3Types
 						break;
 					case "bagList":
 						instance.bagList = reader.Read<System.Collections.Generic.List<ItemVo>>();
+						break;
+					case "buffVoList":
+						instance.buffVoList = reader.Read<System.Collections.Generic.List<Code.Data.Vo.Player.Buff.BuffVo>>();
 						break;
 					case "equipmentList":
 						instance.equipmentList = reader.Read<ItemVo[]>();
