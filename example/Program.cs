@@ -20,6 +20,10 @@ public static class Program
         RunFor(1f);
         Show();
 
+        Console.WriteLine("== A registered mediator answers its notice: tool slot 2 picked");
+        CopyEngineFacade.NOTIFY.Broadcast("notify::ChoiceToolsDialogClickLeftIcon", 2);
+        Console.WriteLine("selected tool slot: " + VoManger.instance.blackBoard.choiceToolSelectIndex);
+
         Console.WriteLine("== A CD key is typed and verified");
         var loginVerify = UnityEngine.Object.FindObjectOfType<LoginVerifyLogic>();
         loginVerify.cdKeyInputTF.text = "ABCD-1234";
