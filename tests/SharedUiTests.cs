@@ -283,6 +283,13 @@ public class DevToolsTests : GameTest
         Enter(cheat, "11231");
         Assert.Equal(vo.playerVo.property.maxBlood, vo.playerVo.property.currentBlood);
         Assert.Equal(string.Empty, cheat.password);
+
+        Enter(cheat, "3213");
+        Enter(cheat, "21213");
+        var bag = vo.playerVo.bagList;
+        Assert.Equal(4 + 19 + 4 + 7 + 22, bag.Count);
+        Assert.Equal((1, 30, 1), ((int)bag.Find(i => i.metaID == "Item4019").num, (int)bag.Find(i => i.metaID == "Item1018").num, (int)bag.Find(i => i.metaID == "Item2022").num));
+        Assert.All(bag.Where(i => i.meta.type == MetaItem.ITEM_TYPE.WEAPON), i => Assert.True(CopyEngineFacade.RES.GetRes<MetaWeaponInfo>("Meta/Weapon/" + i.metaID).attackValue > 0, i.metaID));
     }
 
     [Fact]
