@@ -27,11 +27,6 @@ public class CEDialogManger
         return DoPopDialog(_name, dialog => dialog.OnShow(_arg1, _arg2));
     }
 
-    public CEDialogBasic PopDialog<T, U, V>(string _name, T _arg1, U _arg2, V _arg3)
-    {
-        return DoPopDialog(_name, dialog => dialog.OnShow(_arg1, _arg2, _arg3));
-    }
-
     /// <summary>
     /// Initialize, then the dialog's own OnShow, then the sub-components' OnShow: sub-components
     /// read what the dialog's OnShow has set.

@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class ReYunGame
 {
-    public enum Gender { reyun_m, reyun_f, reyun_o }
+    public enum Gender { reyun_o }
 
     public static readonly ReYunGame Instance = new ReYunGame();
 

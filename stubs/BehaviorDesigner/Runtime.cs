@@ -88,8 +88,6 @@ namespace BehaviorDesigner.Runtime
 
         public void RegisterEvent(string name, System.Action handler) { Register(name, handler); }
         public void RegisterEvent<T>(string name, System.Action<T> handler) { Register(name, handler); }
-        public void RegisterEvent<T, U>(string name, System.Action<T, U> handler) { Register(name, handler); }
-        public void RegisterEvent<T, U, V>(string name, System.Action<T, U, V> handler) { Register(name, handler); }
         public void UnregisterEvent(string name, System.Action handler) { Unregister(name, handler); }
         public void UnregisterEvent<T>(string name, System.Action<T> handler) { Unregister(name, handler); }
         public void SendEvent(string name) { Handler<System.Action>(name)?.Invoke(); }

@@ -65,7 +65,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
     public enum Ease { Linear, OutQuad, InBack, OutBack }
-    public enum LoopType { Restart, Yoyo }
+    public enum LoopType { Yoyo }
     public enum PathType { Linear }
     public enum PathMode { Ignore }
 
@@ -74,7 +74,6 @@ namespace DG.Tweening
         internal readonly object target;
         internal float duration, delay, elapsed;
         internal int loops = 1;
-        internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
         internal bool isRelative, started, completed, killed;
         internal TweenCallback onComplete, onUpdate;
@@ -99,7 +98,7 @@ namespace DG.Tweening
             bool done = duration <= 0 || loops >= 0 && time >= duration * loops;
             int loop = done ? Math.Max(loops, 1) - 1 : (int)(time / duration);
             float position = done ? 1 : (time - loop * duration) / duration;
-            if (loopType == LoopType.Yoyo && loop % 2 == 1) position = 1 - position;
+            if (loop % 2 == 1) position = 1 - position;
             Apply(position);
             onUpdate?.Invoke();
             if (done && !completed)
@@ -234,7 +233,6 @@ namespace DG.Tweening
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
         {
             t.loops = loops == 0 ? 1 : loops;
-            t.loopType = loopType;
             return t;
         }
     }

@@ -1,6 +1,6 @@
 // Stand-in for Easy Save 3 (ES3, global namespace): keyed values saved to Application.persistentDataPath/<file> as
 // one JSON document {key: {"__type": ..., "value": ...}}, written by Newtonsoft.Json with Unity's field rules, the
-// whole file AES-encrypted when the settings ask for it. The ES3Type classes found in the loaded assemblies are
+// whole file AES-encrypted with the settings' password. The ES3Type classes found in the loaded assemblies are
 // called for the types they cover, wherever such a value occurs in the saved object graph.
 using System;
 using System.Collections;
@@ -18,7 +18,7 @@ using UnityEngine;
 
 public static class ES3
 {
-    public enum EncryptionType { None, AES }
+    public enum EncryptionType { AES }
 
     public static void Save<T>(string key, T value, ES3Settings settings)
     {
@@ -54,8 +54,7 @@ public static class ES3
         if (!File.Exists(file))
             return null;
         var bytes = File.ReadAllBytes(file);
-        if (settings.encryptionType == EncryptionType.AES)
-            bytes = Decrypt(bytes, settings.encryptionPassword);
+        bytes = Decrypt(bytes, settings.encryptionPassword);
         return JObject.Parse(Encoding.UTF8.GetString(bytes));
     }
 
@@ -64,8 +63,7 @@ public static class ES3
         var file = FullPath(settings);
         Directory.CreateDirectory(Path.GetDirectoryName(file));
         var bytes = Encoding.UTF8.GetBytes(root.ToString(Formatting.None));
-        if (settings.encryptionType == EncryptionType.AES)
-            bytes = Encrypt(bytes, settings.encryptionPassword);
+        bytes = Encrypt(bytes, settings.encryptionPassword);
         File.WriteAllBytes(file, bytes);
     }
 
@@ -100,13 +98,11 @@ public static class ES3
 public class ES3Settings
 {
     public string path;
-    public ES3.EncryptionType encryptionType;
     public string encryptionPassword;
 
     public ES3Settings(string path, ES3.EncryptionType encryptionType, string encryptionPassword)
     {
         this.path = path;
-        this.encryptionType = encryptionType;
         this.encryptionPassword = encryptionPassword;
     }
 }

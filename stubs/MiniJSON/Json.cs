@@ -1,6 +1,5 @@
 // Stand-in for MiniJSON: parses JSON text, through Newtonsoft.Json, into Dictionary<string, object> (objects),
 // List<object> (arrays), string, long, double, bool and null.
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json;

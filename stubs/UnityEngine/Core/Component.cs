@@ -12,15 +12,13 @@ namespace UnityEngine
 
         public GameObject gameObject => go;
         public Transform transform => go.tf;
-        public string tag { get => go.tag; set => go.tag = value; }
+        public string tag => go.tag;
 
         public bool CompareTag(string value) => go.tag == value;
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
+        public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>(bool includeInactive = false) => go.GetComponentInParent<T>(includeInactive);
+        public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
     }
 
     public class Behaviour : Component
@@ -74,11 +72,6 @@ namespace UnityEngine
             EngineHost.coroutines.Add(c);
             c.Advance();
             return c;
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.done = true;
         }
 
         public void StopAllCoroutines()

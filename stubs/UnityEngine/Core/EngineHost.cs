@@ -37,7 +37,7 @@ namespace UnityEngine
         {
             for (int i = 0; i < frames; i++)
             {
-                Time.deltaTime = Time.fixedDeltaTime = deltaTime;
+                Time.deltaTime = deltaTime;
                 now += deltaTime;
                 Time.frameCount++;
                 for (bool any = true; any;)
@@ -59,8 +59,7 @@ namespace UnityEngine
             }
         }
 
-        public static void StepSeconds(float seconds, float deltaTime = 1f / 60f) =>
-            Step((int)Math.Ceiling(seconds / deltaTime - 1e-4), deltaTime);
+        public static void StepSeconds(float seconds) => Step((int)Math.Ceiling(seconds / (1f / 60f) - 1e-4));
 
         public static void Reset()
         {
@@ -74,7 +73,7 @@ namespace UnityEngine
             GameObject.all.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear(); deferred.Clear();
             defer = assetMode = 0;
             Resources.cache.Clear();
-            now = 0; Time.frameCount = 0; Time.deltaTime = Time.fixedDeltaTime = 1f / 60f;
+            now = 0; Time.frameCount = 0; Time.deltaTime = 1f / 60f;
             SceneManager.activeName = "";
             Resetting?.Invoke();
         }
@@ -156,7 +155,6 @@ namespace UnityEngine
     {
         public static float time => (float)EngineHost.now;
         public static float deltaTime { get; internal set; } = 1f / 60f;
-        public static float fixedDeltaTime { get; internal set; } = 1f / 60f;
         public static int frameCount { get; internal set; }
     }
 

@@ -40,8 +40,6 @@ namespace UnityEngine
             foreach (var g in Subtree()) g.RefreshSelf();
         }
 
-        public bool CompareTag(string value) => tag == value;
-
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         public Component AddComponent(Type type)
@@ -61,7 +59,7 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => comps.FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
@@ -77,21 +75,20 @@ namespace UnityEngine
                 if (includeInactive || ch.go.active) Collect(ch.go, found, includeInactive);
         }
 
-        public T GetComponentInParent<T>(bool includeInactive = false)
+        public T GetComponentInParent<T>()
         {
             for (var t = tf; t is not null; t = t.parentTf)
-                if (includeInactive || t.go.activeInHierarchy)
+                if (t.go.activeInHierarchy)
                     foreach (var c in t.go.comps) if (c is T r) return r;
             return default;
         }
 
-        // Active objects by name; a name with '/' is a path whose first part names an object ("/x" a root one).
+        // Active objects by name; a name with '/' is a path whose first part names an object.
         public static GameObject Find(string name)
         {
-            bool rootOnly = name.StartsWith("/");
-            var parts = name.TrimStart('/').Split('/', 2);
+            var parts = name.Split('/', 2);
             foreach (var g in all)
-                if (g.m_name == parts[0] && (!rootOnly || g.tf.parentTf is null))
+                if (g.m_name == parts[0])
                 {
                     var t = parts.Length > 1 ? g.tf.Find(parts[1]) : g.tf;
                     if (t is not null && t.go.activeInHierarchy) return t.go;

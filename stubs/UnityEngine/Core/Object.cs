@@ -24,7 +24,6 @@ namespace UnityEngine
 
         public static bool operator ==(Object a, Object b) => IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
         public override string ToString() => destroyed ? "null" : name + " (" + GetType().FullName + ")";
@@ -32,7 +31,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, default, default);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, default, default);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, true, position, rotation);
 
         public static void Destroy(Object obj, float t = 0f)
         {
@@ -164,7 +162,7 @@ namespace UnityEngine
         }
 
         // References into the copied hierarchy point at the copies; collections, [Serializable] data and the stand-ins'
-        // own data objects (e.g. UnityEvent) are copied, not shared; runtime listeners (delegates) are not carried over.
+        // own data objects (e.g. AnimatorControllerParameter) are copied, not shared; runtime listeners (delegates) are not carried over.
         static object CloneValue(object v, Dictionary<object, object> map, int depth)
         {
             switch (v)

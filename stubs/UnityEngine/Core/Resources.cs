@@ -94,15 +94,10 @@ namespace UnityEngine
         {
             foreach (var p in fields.Properties())
             {
-                MemberInfo m = null;
-                for (var t = target.GetType(); m == null && t != null; t = t.BaseType)
-                    m = (MemberInfo)t.GetField(p.Name, Members) ?? t.GetProperties(Members).FirstOrDefault(x => x.Name == p.Name && x.SetMethod != null);
-                if (m == null) { Debug.LogWarning(target.GetType().Name + " has no field '" + p.Name + "'"); continue; }
-                try
-                {
-                    if (m is FieldInfo f) f.SetValue(target, Convert(p.Value, f.FieldType, root));
-                    else ((PropertyInfo)m).SetValue(target, Convert(p.Value, ((PropertyInfo)m).PropertyType, root));
-                }
+                FieldInfo f = null;
+                for (var t = target.GetType(); f == null && t != null; t = t.BaseType) f = t.GetField(p.Name, Members);
+                if (f == null) { Debug.LogWarning(target.GetType().Name + " has no field '" + p.Name + "'"); continue; }
+                try { f.SetValue(target, Convert(p.Value, f.FieldType, root)); }
                 catch (Exception e) { Debug.LogWarning(target.GetType().Name + "." + p.Name + ": " + e.Message); }
             }
         }

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.SceneManagement (engine): LoadScene runs what the host registered for the scene name.
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
@@ -20,12 +20,9 @@ namespace UnityEngine.SceneManagement
         // (OnDisable, OnDestroy), then the registered build runs and its objects wake once all exist.
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
-            if (mode == LoadSceneMode.Single)
-            {
-                foreach (var g in GameObject.all.ToArray())
-                    if (!g.destroyed && g.tf.parentTf is null && !g.keep) Object.DestroyNow(g);
-                activeName = sceneName;
-            }
+            foreach (var g in GameObject.all.ToArray())
+                if (!g.destroyed && g.tf.parentTf is null && !g.keep) Object.DestroyNow(g);
+            activeName = sceneName;
             if (EngineHost.scenes.TryGetValue(sceneName, out var build)) EngineHost.Defer(build);
             else Debug.LogWarning("Scene '" + sceneName + "' is not registered with the host; nothing built.");
         }

@@ -34,7 +34,6 @@ namespace UnityEngine
                 else { ay = MathF.Atan2(-m20, m00); az = 0; }
                 return new Vector3(Wrap(ax * Mathf.Rad2Deg), Wrap(ay * Mathf.Rad2Deg), Wrap(az * Mathf.Rad2Deg));
             }
-            set => this = Euler(value);
         }
 
         static float Wrap(float a) { a %= 360f; return a < 0 ? a + 360f : a + 0f; }

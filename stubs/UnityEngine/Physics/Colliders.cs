@@ -123,8 +123,7 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; }
-        public Collider2D otherCollider { get; }
         public GameObject gameObject => collider.gameObject;
-        internal Collision2D(Collider2D collider, Collider2D otherCollider) { this.collider = collider; this.otherCollider = otherCollider; }
+        internal Collision2D(Collider2D collider) { this.collider = collider; }
     }
 }

@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Impulse }
 
     public struct RaycastHit2D
     {
@@ -106,7 +106,7 @@ namespace UnityEngine
         static void Notify(Collider2D self, Collider2D other, bool trigger, string message)
         {
             if (self == null) return;
-            object arg = trigger ? other : new Collision2D(other, self);
+            object arg = trigger ? other : new Collision2D(other);
             self.gameObject.Dispatch(message, arg);
             var body = self.attachedRigidbody;
             if (body != null && body.gameObject != self.gameObject) body.gameObject.Dispatch(message, arg);

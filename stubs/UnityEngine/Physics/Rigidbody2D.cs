@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (engine): Rigidbody2D integrated each fixed step (gravity, forces, torque, drag); no solver.
+// Stand-in for UnityEngine (engine): Rigidbody2D integrated each fixed step (gravity, impulses, torque, drag); no solver.
 using System;
 
 namespace UnityEngine
@@ -9,14 +9,9 @@ namespace UnityEngine
         public float angularVelocity, mass = 1f, gravityScale = 1f, drag, angularDrag = 0.05f;
         public bool isKinematic;
 
-        Vector2 force;
         float torque, stillTime;
 
-        public void AddForce(Vector2 f, ForceMode2D mode)
-        {
-            if (mode == ForceMode2D.Impulse) velocity += f * (1f / mass);
-            else force += f;
-        }
+        public void AddForce(Vector2 f, ForceMode2D mode) => velocity += f * (1f / mass);
 
         public void AddTorque(float t) => torque += t;
 
@@ -35,12 +30,11 @@ namespace UnityEngine
         {
             if (!isKinematic)
             {
-                velocity += (new Vector2(0, -9.81f * gravityScale) + force * (1f / mass)) * dt;
+                velocity += new Vector2(0, -9.81f * gravityScale) * dt;
                 angularVelocity += torque / Inertia() * Mathf.Rad2Deg * dt;
                 velocity = velocity * (1f / (1f + drag * dt));
                 angularVelocity /= 1f + angularDrag * dt;
             }
-            force = Vector2.zero;
             torque = 0;
             transform.position += (Vector3)(velocity * dt);
             if (angularVelocity != 0) transform.Rotate(0, 0, angularVelocity * dt);

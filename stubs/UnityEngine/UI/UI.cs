@@ -1,8 +1,7 @@
 // Stand-in for UnityEngine.UI and UnityEngine.EventSystems (engine UI): widgets hold their values;
-// Button and Toggle run their listeners, ToggleGroup keeps one toggle on.
+// ToggleGroup keeps one toggle on.
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.Events;
 
 namespace UnityEngine.EventSystems
 {
@@ -36,15 +35,11 @@ namespace UnityEngine.UI
         public bool interactable = true;
     }
 
-    public class Button : Selectable
-    {
-        public UnityEvent onClick = new UnityEvent();
-    }
+    public class Button : Selectable { }
 
     public class Toggle : Selectable
     {
         public ToggleGroup group;
-        public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
         [SerializeField] bool m_IsOn;
 
         public bool isOn
@@ -57,7 +52,6 @@ namespace UnityEngine.UI
                 if (!value && grouped && !group.allowSwitchOff && !group.ActiveToggles().Any(t => t != this)) return;
                 m_IsOn = value;
                 if (value && grouped) group.NotifyToggleOn(this);
-                onValueChanged.Invoke(value);
             }
         }
     }
