@@ -35,6 +35,8 @@ public class DevGenerateScene : MonoBehaviour
     IEnumerator Gen()
     {
         FillVoMangerWithFakeData.FillData();
+        // The generators read the building type from the entered building's vo (zombies, rebuilds).
+        VoManger.instance.mapVo.currentEnterBuildVo.metaBuildingType = buildingID;
         Destroy(sceneRootTrans.Find("BuildingStart").gameObject);
         Destroy(sceneRootTrans.Find("ActorRoot").gameObject);
         yield return new WaitForSeconds(.2f);

@@ -14,7 +14,7 @@ using Xunit;
 // folder, a fixed random seed; the console output is captured in `Log`.
 public abstract class GameTest : IDisposable
 {
-    private static readonly LicenceServerStandIn licenceServer = new LicenceServerStandIn();
+    protected static readonly LicenceServerStandIn licenceServer = new LicenceServerStandIn();
     private static readonly string licenceServerAddress = licenceServer.Start();
     private readonly TextWriter console = Console.Out;
     private readonly StringWriter log = new StringWriter();

@@ -2,6 +2,7 @@ using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using Code.InGame.GamePlay.Actor.New.Task.Action.Animation;
 using Code.InGame.GamePlay.Actor.New.Task.Action.Logic;
+using Code.InGame.GamePlay.Actor.New.Task.Action.Event;
 using UnityEngine;
 using Status = BehaviorDesigner.Runtime.Tasks.TaskStatus;
 
@@ -21,6 +22,7 @@ public class PlayerHost
     readonly IsHitDoorOrWallBD wall, between;
     readonly MoveOrStopActorBD move;
     readonly SendEventWhenReturnBD quitSearch, quitAttack;
+    readonly SendEventBD searchLoading;
     readonly AnimationWaitForEventBD searchFinish;
     readonly BeatenThenBreak beaten;
     readonly PlayerAttackAimBD aim;
@@ -62,6 +64,8 @@ public class PlayerHost
         var trigger = Task<AnimationTriggerBD>();
         trigger.trigger = AnimationConfig.TRIGGER.playSearchTrigger;
         searchTrigger = trigger;
+        (searchLoading = Task<SendEventBD>()).eventKey = BDConfig.EVENT.START_PLAY_SEARCH_LOADING;
+        searchLoading.isSendNotify = true;
         (searchFinish = Task<AnimationWaitForEventBD>()).eventKey = AnimationConfig.EVENT.SEARCH_FINISH;
         beaten = Task<BeatenThenBreak>();
         search = Task<SearchItemBD>();
@@ -171,6 +175,7 @@ public class PlayerHost
             if (stage == 2)
             {
                 searchTrigger.OnUpdate();
+                searchLoading.OnUpdate();
                 searchFinish.OnStart();
             }
         }

@@ -138,16 +138,22 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void Search_AHitDuringTheSearchBreaksItOff()
+    public void Search_TheLoadingBarFillsAndAHitBreaksTheSearchOff()
     {
         var host = Scene();
         var chest = Chest(2);
         Step();
         chest.GetComponent<GameObjectTouchNotify>().OnTapExploreItem(null);
         host.Seconds(1.5f);
+        // The tree's search branch sends START_PLAY_SEARCH_LOADING as a notice: the follow node's bar fills.
+        var bar = host.holder.followNode.transform.Find("SearchLoadingBar/Progress");
+        Assert.True(bar.gameObject.activeSelf);
+        Assert.InRange(bar.localScale.x, 0.01f, 0.9f);
 
+        Random.InitState(1); // no heavy hit (BEATEN would abort the branch without the quit)
         host.holder.OnReceiveHitInfo(new HitInfoData { attackValue = 5 });
         host.Frame();
+        Assert.False(bar.gameObject.activeSelf);
         host.searchState.OnStateExit(null, default, 0);
         host.Frame(2);
 
@@ -279,7 +285,7 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void Throw_TheGlowStickGlowsForItsTimeAndTheTrapAndRoadBlockStayInTheBuildingSave()
+    public void Throw_TheGlowStickGlowsAndTheSavedTrapStabsBadGuysAndTheRoadBlockBreaks()
     {
         var host = Scene();
         var buttons = new[] { "Item3003", "Item3004", "Item3005" }.Select((id, i) => ItemButton(Give(id, 1), i)).ToArray();
@@ -297,7 +303,20 @@ public class PlayerTests : GameTest
         var saved = VoManger.instance.mapVo.currentEnterBuildVo.allActiveCreateStuffList.OfType<ThrowableBlockVo>();
         Assert.Equal(new[] { "Item3004:3", "Item3005:100" }, saved.Select(v => v.prefabID + ":" + v.blood));
         Assert.All(Vo.useableItemList.Take(3), Assert.Null);
+        // A bad guy steps on the trap: a stab a second, one use each, and after 3 it breaks.
+        var trap = Find<ThrowableItemStab>();
+        var body = trap.GetComponent<Rigidbody2D>(); // it lands (the physics stand-in has no floor contact)
+        (body.velocity, body.isKinematic, trap.transform.position) = (Vector2.zero, true, new Vector3(8, 0.1f, 0));
+        var enemy = Dummy.At(8);
+        var block = Find<RoadBlock>();
+        block.OnReceiveHitInfo(new HitInfoData { attackValue = 60 });
+        Assert.Equal(40, saved.Last().blood);
+        block.OnReceiveHitInfo(new HitInfoData { attackValue = 40 });
         host.Seconds(18.5f);
+        Assert.Equal(new[] { 10, 10, 10 }, enemy.hits.Select(h => h.attackValue));
+        Assert.Same(host.player, enemy.hits[0].attacker);
+        Assert.True(trap == null && block == null);
+        Assert.Empty(saved);
         Assert.True(stick.GetBool("glowEnding"));
         Assert.False(stick.gameObject.activeSelf);
     }
@@ -358,21 +377,27 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void J36_HitsTakeBloodAndShowTheBarAndAtZeroTheDeathNoticeEndsThePlayer()
+    public void J36_HitsTakeBloodShowTheBarRollAHeavyHitAndAtZeroEndThePlayer()
     {
         var host = Scene();
         Vo.property.currentBlood = 30;
 
         host.holder.OnReceiveHitInfo(new HitInfoData { attackValue = 0 });
+        Random.InitState(9); // this roll is a heavy hit (11 %)
         host.holder.OnReceiveHitInfo(new HitInfoData { attackValue = 10 });
         host.Frame();
 
+        Assert.Equal(CMD.BEATEN, host.Command.commandType);
         Assert.Equal(20, (int)Vo.property.currentBlood);
         Assert.True(host.holder.bloodBar.progress.gameObject.activeSelf);
         Assert.Equal(0.1f, host.holder.bloodBar.progress.transform.localScale.x, 3);
         Assert.Contains("<color=red>- 10</color>", HitTexts());
+        Random.InitState(1);
+        host.holder.OnReceiveHitInfo(new HitInfoData { attackValue = 5 });
+        host.Frame();
+        Assert.Equal(CMD.IDEL, host.Command.commandType);
 
-        host.holder.OnReceiveHitInfo(new HitInfoData { attackValue = 25 });
+        host.holder.OnReceiveHitInfo(new HitInfoData { attackValue = 15 });
         host.Frame(2);
 
         Assert.Equal(0, (int)Vo.property.currentBlood);

@@ -139,6 +139,16 @@ public class SharedUiTests : GameTest
         Assert.Same(go, Clone("Prefab/FX/HitNum"));
         go.GetComponent<ActorHitNumEffect>().PlayEffect(0, false);
         Assert.Equal("<color=white>" + Text("Common_Miss") + "</color>", text.text);
+
+        // Positive numbers stay hidden during their delay, then show and go back to the pool.
+        RunSeconds(1f);
+        Clone("Prefab/FX/HitNum").GetComponent<ActorHitNumEffect>().PlayPositiveEffect("+5", 0.5f);
+        RunSeconds(0.4f);
+        Assert.Equal(("+5", 0f), (text.text, text.alpha));
+        RunSeconds(0.3f);
+        Assert.Equal(1f, text.alpha);
+        RunSeconds(1f);
+        Assert.False(go.activeSelf);
     }
 
     [Fact]
@@ -164,6 +174,19 @@ public class SharedUiTests : GameTest
         Assert.True(plain == null);
         RunSeconds(0.6f);
         Assert.True(blocker == null);
+
+        // A body left to come to rest fades out, then is destroyed.
+        var shell = new GameObject("Shell");
+        shell.SetActive(false);
+        var body = shell.AddComponent<Rigidbody2D>();
+        (body.gravityScale, body.drag, body.velocity) = (0, 10, new Vector2(3, 0));
+        shell.AddComponent<SpriteRenderer>();
+        shell.AddComponent<SelfDestoryable>().type = SelfDestoryable.TYPE.PHYISC_2D_SLEEP;
+        shell.SetActive(true);
+        RunSeconds(1.3f);
+        Assert.InRange(shell.GetComponent<SpriteRenderer>().color.a, 0.01f, 0.99f);
+        RunSeconds(0.5f);
+        Assert.True(shell == null);
     }
 
     [Fact]
@@ -308,6 +331,15 @@ public class DevToolsTests : GameTest
         Assert.Contains("<color=red>" + Text("Error_01"), ShownMessages());
         dev.OpenGameLoseDialog();
         Assert.NotNull(Find<GameLoseDialog>());
+        dev.OpenFixWorkshopDialog("Bed");
+        Assert.Equal(string.Format(Text("Dialog_FixWorkshop_01"), Text("Bed_Name")), Find<FixWorkshopDialog>().titleTF.text);
+        dev.OpenToolWorkshopDialog();
+        dev.OpenFoodWorkshopDialog();
+        Assert.Equal(new[] { "Food", "Tool" }, Object.FindObjectsOfType<ToolWorkshopDialog>().Select(d => d.workshopType).OrderBy(t => t));
+        dev.OpenBedWorkshopDialog();
+        Assert.NotNull(Find<BedWorkshopDialog>());
+        dev.OpenSafeHouseStorageBoxDialog();
+        Assert.Single(Object.FindObjectsOfType<ItemSwithDialog>(), d => d.isSafeHouseStorage);
         go.AddComponent<DevOpenTradeDialogBtn>().OpenTradeDialog();
         Assert.NotNull(Find<TradeNPCDialog>());
 
@@ -336,6 +368,36 @@ public class DevToolsTests : GameTest
         Assert.Equal(200, (int)vo.playerVo.property.currentBlood);
         Assert.Equal(12, vo.gameVo.date.day);
         Assert.True(vo.mapVo.currentEnterBuildVo.isSetAsSafeHouse);
+    }
+
+    [Fact]
+    public void J70_DevGenerateSceneBuildsTheNamedBuildingAndRebuildsItFromVo()
+    {
+        new GameObject("Init").AddComponent<CopyEngineInitHelper>();
+        new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>().gameObject.AddComponent<Com.LuisPedroFonseca.ProCamera2D.ProCamera2DNumericBoundaries>();
+        var root = new GameObject("SceneRoot").transform;
+        foreach (var name in new[] { "BuildingStart", "ActorRoot", "BuildingEnd" }) new GameObject(name).transform.SetParent(root);
+        new GameObject("Fake").AddComponent<FillVoMangerWithFakeData>();
+        var dev = new GameObject("Dev").AddComponent<DevGenerateScene>();
+        dev.sceneRootTrans = root;
+        Step();
+        string[] Built() => root.Find("BuildingStart").GetComponentsInChildren<SceneActiveCreateStuffBasic>().Select(s => s.prefabID + s.transform.localPosition).OrderBy(s => s).ToArray();
+
+        dev.buildingID = "PoliceStation";
+        dev.Generate();
+        RunSeconds(0.5f);
+        var vo = VoManger.instance.mapVo.currentEnterBuildVo;
+        Assert.Equal((3, 2, 40), (vo.tileXNum, vo.tileYNum, SceneGeneratorFacade.instance.GetLightWorkingPrecent()));
+        var built = Built();
+        Assert.Contains(built, s => s.StartsWith("Room_Lift_1"));
+        var zombies = root.Find("ActorRoot").GetComponentsInChildren<Code.InGame.GamePlay.Actor.Common.ObjectHolder.ZombieObjectHolder>();
+        Assert.NotEmpty(zombies);
+        Assert.All(zombies, z => Assert.Contains(z.metaID, new[] { "Z008", "Z009" }));
+
+        dev.ReCreateFromVo();
+        RunSeconds(0.5f);
+        Assert.Equal(built, Built());
+        Assert.Equal(40, SceneGeneratorFacade.instance.GetLightWorkingPrecent());
     }
 
     [Fact]

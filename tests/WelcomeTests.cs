@@ -42,6 +42,7 @@ public class WelcomeTests : GameTest
     [Fact]
     public void J02_FreshStartRegistersHidesLoadGameAndStartsLoginCheck()
     {
+        licenceServer.Received.Clear();
         LoadWelcome();
 
         Assert.False(VoManger.instance.gameVo.isValidData);
@@ -49,7 +50,8 @@ public class WelcomeTests : GameTest
         Assert.Contains("ReYun Game_Register", Log);
         Assert.Contains("ReYun Game_Login", Log);
         Assert.True(VoManger.instance.appVo.isNotBrandNew);
-        Assert.True(Find<LoginVerifyLogic>().loadingOverlay.activeSelf);
+        AnswerRequests();
+        Assert.Contains("/login/open", licenceServer.Received);
     }
 
     [Fact]
