@@ -414,8 +414,11 @@ public class DevToolsTests : GameTest
         var fake = go.AddComponent<FakeUIFacade>();
         fake.fakeBag = new GameObject("Bag");
         fake.fakeBag.SetActive(false);
-        var tabs = new GameObject("Tabs").AddComponent<CEToggleGroup>();
+        var tabsGo = new GameObject("Tabs");
+        tabsGo.SetActive(false); // the tab bar wakes with its toggles, as a scene holds it
+        var tabs = tabsGo.AddComponent<CEToggleGroup>();
         new GameObject("EquipBtn").AddComponent<Toggle>().transform.SetParent(tabs.transform);
+        tabsGo.SetActive(true);
         var tabTest = go.AddComponent<TestChangeTabbar>();
         tabTest.tabar = tabs;
         new GameObject("TF").AddComponent<TMPro.TextMeshProUGUI>().gameObject.AddComponent<DynamicTFWidth>();

@@ -1,16 +1,14 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
 /// Tab bar over the child Toggles: listeners hear of each toggle that turns on, whether by a click
-/// (seen on the next Update) or by ChangeTab.
+/// or by ChangeTab. The toggles on in the prefab are the starting state, not a change.
 /// </summary>
 public class CEToggleGroup : MonoBehaviour
 {
     private Action<Toggle> mOnToggleChange;
-    private readonly List<Toggle> mOnToggleList = new List<Toggle>();
 
     public void AddOnToggleChangeListener(Action<Toggle> _callback)
     {
@@ -33,37 +31,20 @@ public class CEToggleGroup : MonoBehaviour
         {
             if (toggle.name != _toggleName) toggle.isOn = false;
         }
-        CheckToggleChange(true);
     }
 
     protected void Awake()
     {
-        // The toggles on in the prefab are the starting state, not a change.
-        CheckToggleChange(false);
-    }
-
-    protected void Update()
-    {
-        CheckToggleChange(true);
-    }
-
-    private void CheckToggleChange(bool _isNotify)
-    {
         foreach (var toggle in GetComponentsInChildren<Toggle>())
         {
-            bool wasOn = mOnToggleList.Contains(toggle);
-            if (toggle.isOn && !wasOn)
+            var changed = toggle;
+            toggle.onValueChanged.AddListener(_isOn =>
             {
-                mOnToggleList.Add(toggle);
-                if (_isNotify && mOnToggleChange != null)
+                if (_isOn && mOnToggleChange != null)
                 {
-                    mOnToggleChange(toggle);
+                    mOnToggleChange(changed);
                 }
-            }
-            else if (!toggle.isOn && wasOn)
-            {
-                mOnToggleList.Remove(toggle);
-            }
+            });
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.UI and UnityEngine.EventSystems (engine UI): widgets hold their values;
-// ToggleGroup keeps one toggle on.
+// a Toggle raises onValueChanged when isOn changes; ToggleGroup keeps one toggle on.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -40,6 +40,7 @@ namespace UnityEngine.UI
     public class Toggle : Selectable
     {
         public ToggleGroup group;
+        public Events.UnityEvent<bool> onValueChanged = new Events.UnityEvent<bool>();
         [SerializeField] bool m_IsOn;
 
         public bool isOn
@@ -52,6 +53,7 @@ namespace UnityEngine.UI
                 if (!value && grouped && !group.allowSwitchOff && !group.ActiveToggles().Any(t => t != this)) return;
                 m_IsOn = value;
                 if (value && grouped) group.NotifyToggleOn(this);
+                onValueChanged.Invoke(value);
             }
         }
     }
