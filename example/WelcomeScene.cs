@@ -13,9 +13,7 @@ public static class WelcomeScene
         var canvas = new GameObject("Canvas");
         new GameObject("CopyEngineInitHelper").AddComponent<CopyEngineInitHelper>();
 
-        var flyMsg = Child(canvas, "GUIFlyMsgManger").AddComponent<GUIFlyMsgManger>();
-        flyMsg.FlyMsgPrefab = Resources.Load<GameObject>("Prefab/GUI/GUIFlyMsg");
-        flyMsg.flyMsgStartPH = Child(canvas, "FlyMsgStartPH");
+        AddFlyMessages(canvas);
 
         Child(canvas, "NewGameBtn").AddComponent<WelcomeSceneNewGameBtn>();
         var loadGameBtn = Child(canvas, "LoadGameBtn");
@@ -31,6 +29,14 @@ public static class WelcomeScene
         var startHelper = new GameObject("WelcomeSceneStartHelper").AddComponent<WelcomeSceneStartHelper>();
         startHelper.loadGameBtn = loadGameBtn;
         startHelper.loginVerify = loginVerify;
+    }
+
+    // The fly-message manager every scene's Canvas holds (errors and fly texts), with its prefab and start point.
+    public static void AddFlyMessages(GameObject canvas)
+    {
+        var flyMsg = Child(canvas, "GUIFlyMsgManger").AddComponent<GUIFlyMsgManger>();
+        flyMsg.FlyMsgPrefab = Resources.Load<GameObject>("Prefab/GUI/GUIFlyMsg");
+        flyMsg.flyMsgStartPH = Child(canvas, "FlyMsgStartPH");
     }
 
     private static GameObject Child(GameObject parent, string name)

@@ -42,9 +42,7 @@ public static class BigMapScenes
 
         var canvas = new GameObject("Canvas");
         Child(canvas, "GUIEffectRoot");
-        var flyMsg = Child(canvas, "GUIFlyMsgManger").AddComponent<GUIFlyMsgManger>();
-        flyMsg.FlyMsgPrefab = Resources.Load<GameObject>("Prefab/GUI/GUIFlyMsg");
-        flyMsg.flyMsgStartPH = Child(canvas, "FlyMsgStartPH");
+        WelcomeScene.AddFlyMessages(canvas);
         var touchDisable = Child(canvas, "GUITouchDisable");
         Child(touchDisable, "Blocker");
         touchDisable.AddComponent<GUITouchDisable>();

@@ -30,6 +30,14 @@ public class BigMapTests : GameTest
         Step(2);
     }
 
+    // The dialog's close loads LoadingScene to enter a street.
+    private static void AssertLoadingAStreet()
+    {
+        Assert.Equal("LoadingScene", Scene);
+        Assert.Equal(BlackBoardVo.LOADING_ENTER_MAIN_SCENE.STREET, Vo.blackBoard.enterSceneType);
+        Assert.Equal("Street", Map.currentEnterBuildVo.metaBuildingType);
+    }
+
     // A tile (x, y) with no building from x - 1 to x + 3 on its row or the rows beside it.
     private static (int x, int y) FreeSpot()
     {
@@ -362,9 +370,7 @@ public class BigMapTests : GameTest
         Assert.Equal((x + 1, y), (Map.bossList[0].x, Map.bossList[0].y));
         dialog.Close();
 
-        Assert.Equal("LoadingScene", Scene);
-        Assert.Equal(BlackBoardVo.LOADING_ENTER_MAIN_SCENE.STREET, Vo.blackBoard.enterSceneType);
-        Assert.Equal("Street", Map.currentEnterBuildVo.metaBuildingType);
+        AssertLoadingAStreet();
     }
 
     [Fact]
@@ -380,9 +386,7 @@ public class BigMapTests : GameTest
         Assert.Equal((x + 1, y), (Map.player.x, Map.player.y));
         Find<StartStreetFightDialog>().Close();
 
-        Assert.Equal("LoadingScene", Scene);
-        Assert.Equal(BlackBoardVo.LOADING_ENTER_MAIN_SCENE.STREET, Vo.blackBoard.enterSceneType);
-        Assert.Equal("Street", Map.currentEnterBuildVo.metaBuildingType);
+        AssertLoadingAStreet();
     }
 
     [Fact]

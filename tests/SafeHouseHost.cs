@@ -8,10 +8,7 @@ public static class SafeHouseHost
     {
         var canvas = new GameObject("Canvas");
         new GameObject("CopyEngineInitHelper").AddComponent<CopyEngineInitHelper>();
-        var fly = new GameObject("GUIFlyMsgManger").AddComponent<GUIFlyMsgManger>();
-        fly.transform.SetParent(canvas.transform, false);
-        fly.FlyMsgPrefab = Resources.Load<GameObject>("Prefab/GUI/GUIFlyMsg");
-        fly.flyMsgStartPH = canvas;
+        WelcomeScene.AddFlyMessages(canvas);
         VoManger.instance.CreateNewGameData();
         EngineHost.Step(1);
     }
