@@ -7,13 +7,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using ES3Types;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Newtonsoft.Json.Serialization;
 using UnityEngine;
 
 public static class ES3
@@ -209,7 +207,7 @@ static class ES3TypeMgr
                 }
                 serializer = JsonSerializer.Create(new JsonSerializerSettings
                 {
-                    ContractResolver = new UnityFieldResolver(),
+                    ContractResolver = new JsonUtility.FieldResolver(),
                     Converters = { new ES3TypeConverter() },
                     TypeNameHandling = TypeNameHandling.Auto,
                     ObjectCreationHandling = ObjectCreationHandling.Replace,
@@ -233,27 +231,6 @@ static class ES3TypeMgr
         {
             var token = JToken.Load(reader);
             return token.Type == JTokenType.Null ? null : types[objectType].Read(token, s);
-        }
-    }
-
-    // Unity's rules: instance fields that are public or [SerializeField], not [NonSerialized], readonly or const; no properties.
-    class UnityFieldResolver : DefaultContractResolver
-    {
-        protected override IList<JsonProperty> CreateProperties(Type type, MemberSerialization memberSerialization)
-        {
-            var properties = new List<JsonProperty>();
-            for (var t = type; t != null && t != typeof(object); t = t.BaseType)
-            {
-                var fields = t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .Where(f => !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField))));
-                properties.InsertRange(0, fields.Select(f =>
-                {
-                    var p = CreateProperty(f, memberSerialization);
-                    p.Readable = p.Writable = true;
-                    return p;
-                }));
-            }
-            return properties;
         }
     }
 }

@@ -147,7 +147,8 @@ namespace UnityEngine
         public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json, settings);
 
         // Unity's rule: public or [SerializeField] fields, not [NonSerialized]; no properties; enums as numbers.
-        sealed class FieldResolver : DefaultContractResolver
+        // Easy Save's stand-in serializes with the same rule.
+        internal sealed class FieldResolver : DefaultContractResolver
         {
             protected override List<MemberInfo> GetSerializableMembers(Type type)
             {
