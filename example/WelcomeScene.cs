@@ -39,7 +39,8 @@ public static class WelcomeScene
         flyMsg.flyMsgStartPH = Child(canvas, "FlyMsgStartPH");
     }
 
-    private static GameObject Child(GameObject parent, string name)
+    // A new object under the parent, as the scenes hold their pieces.
+    public static GameObject Child(GameObject parent, string name)
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);

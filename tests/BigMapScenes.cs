@@ -4,6 +4,7 @@ using Com.LuisPedroFonseca.ProCamera2D;
 using CreativeSpore.SuperTilemapEditor;
 using UnityEngine;
 using UnityEngine.UI;
+using static WelcomeScene;
 
 public static class BigMapScenes
 {
@@ -61,12 +62,5 @@ public static class BigMapScenes
         var circle = Child(canvas, "LoadingLoopCircle");
         circle.AddComponent<Image>();
         circle.AddComponent<LoadingLoopCircle>();
-    }
-
-    private static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
     }
 }

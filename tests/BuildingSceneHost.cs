@@ -4,6 +4,7 @@ using BehaviorDesigner.Runtime;
 using Code.InGame.GamePlay.Actor.Common.ObjectHolder;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using static WelcomeScene;
 
 // The engine's part of the building and street scenes: the objects MainScene / StreetScene hold (camera with its
 // numeric boundaries, a Canvas, SceneRoot with BuildingStart, ActorRoot, BuildingEnd and the exit sign, or the
@@ -75,12 +76,5 @@ public static class BuildingSceneHost
         }
         EngineHost.Step();
         return zombies;
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
     }
 }

@@ -4,6 +4,7 @@
 using TMPro;
 using UnityEngine;
 using Code.GUI.Dialogs.Common;
+using static WelcomeScene;
 
 public static class NewGameHost
 {
@@ -29,12 +30,5 @@ public static class NewGameHost
     {
         EngineHost.RegisterScene("StoryScene", () => new GameObject("StorySceneFacade").AddComponent<StorySceneFacade>());
         EngineHost.RegisterScene("TutorialScene", () => { });
-    }
-
-    private static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
     }
 }
