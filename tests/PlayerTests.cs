@@ -11,6 +11,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static ItemDialogsHost;
 using CMD = PlayerCommandArgBD.COMMAND_TYPE;
 using Status = BehaviorDesigner.Runtime.Tasks.TaskStatus;
 
@@ -30,12 +31,6 @@ public class PlayerTests : GameTest
     }
 
     static T Make<T>(string name = null) where T : Component => new GameObject(name ?? typeof(T).Name).AddComponent<T>();
-
-    static ItemVo Give(string id, int num)
-    {
-        Vo.AddItemVoNumInBag(id, num, MetaItemConfig.instance.GetMetaItemByID(id).durability);
-        return Vo.bagList.Last(x => x.metaID == id);
-    }
 
     static ItemVo Wear(string id, int slot)
     {
