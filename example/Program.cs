@@ -13,7 +13,7 @@ public static class Program
     {
         var licenceServer = new LicenceServerStandIn();
         WelcomeScene.licenceServerAddress = licenceServer.Start();
-        EngineHost.RegisterScene("Welcome", WelcomeScene.Build);
+        GameScenes.RegisterAll();
 
         Console.WriteLine("== Welcome scene, data folder " + Application.persistentDataPath);
         SceneManager.LoadScene("Welcome");

@@ -1,5 +1,6 @@
 // The engine's part of the first scene, "Welcome": the objects the scene holds, with the components and the
 // references the game's code expects there. The scene file itself is an editor asset and is not written.
+using Code.GUI.Dialogs.Common;
 using TMPro;
 using UnityEngine;
 
@@ -29,6 +30,24 @@ public static class WelcomeScene
         var startHelper = new GameObject("WelcomeSceneStartHelper").AddComponent<WelcomeSceneStartHelper>();
         startHelper.loadGameBtn = loadGameBtn;
         startHelper.loginVerify = loginVerify;
+        AddWelcomeEconomy(canvas);
+    }
+
+    // The treasure boxes with their red dot, the coins bar and the buy-money button.
+    static void AddWelcomeEconomy(GameObject canvas)
+    {
+        Child(canvas, "BottomBtnGroup").AddComponent<BottomBtnGroup>();
+        var treasureBtn = Child(canvas, "TreasureBoxBtn");
+        var redDot = treasureBtn.AddComponent<TreasureBoxRedDot>();
+        redDot.redDotRoot = Child(treasureBtn, "RedDot");
+        redDot.numTF = Child(redDot.redDotRoot, "NumTF").AddComponent<TextMeshProUGUI>();
+        var bar = Child(canvas, "CoinsBar");
+        bar.SetActive(false); // the scene's references are set before the bar comes alive
+        var coinsBar = bar.AddComponent<OutGameCoinsBar>();
+        coinsBar.coinsNumTF = Child(bar, "CoinsNumTF").AddComponent<TextMeshProUGUI>();
+        coinsBar.diamdonNumTF = Child(bar, "DiamondNumTF").AddComponent<TextMeshProUGUI>();
+        bar.SetActive(true);
+        Child(canvas, "BuyMoneyBtn").AddComponent<BuyMoneyBtn>();
     }
 
     // The fly-message manager every scene's Canvas holds (errors and fly texts), with its prefab and start point.

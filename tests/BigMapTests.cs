@@ -20,7 +20,6 @@ public class BigMapTests : GameTest
     // A new run (the new-game data) on the given day, changed by `setup`, then the MapScene as the game enters it.
     private static void StartMap(int day = 0, Action setup = null)
     {
-        BigMapScenes.Register();
         new GameObject("CopyEngineInitHelper").AddComponent<CopyEngineInitHelper>();
         Vo.CreateNewGameData();
         Vo.gameVo.date.secondFromStart = day * 86400 + 6 * 3600;
@@ -88,7 +87,6 @@ public class BigMapTests : GameTest
     [Fact]
     public void J11_ContinueLoadsTheMapWithTheSavedRun()
     {
-        BigMapScenes.Register();
         LoadWelcome();
         Vo.CreateNewGameData();
         var (x, y) = PlacePlayer();
@@ -416,7 +414,6 @@ public class BigMapTests : GameTest
     [InlineData(BlackBoardVo.LOADING_ENTER_MAIN_SCENE.STREET, "StreetScene")]
     public void J21_LoadingShowsARandomTipThenEntersTheSceneAfterThreeSeconds(BlackBoardVo.LOADING_ENTER_MAIN_SCENE type, string scene)
     {
-        BigMapScenes.Register();
         new GameObject("CopyEngineInitHelper").AddComponent<CopyEngineInitHelper>();
         Vo.blackBoard.enterSceneType = type;
 

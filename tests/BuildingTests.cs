@@ -6,8 +6,6 @@ using Xunit;
 
 public class BuildingTests : GameTest
 {
-    public BuildingTests() { BuildingSceneHost.Register(); }
-
     static Transform[] Children(Transform t) => Enumerable.Range(0, t.childCount).Select(t.GetChild).ToArray();
 
     static int Round(float value) => (int)System.Math.Round(value);
@@ -305,7 +303,7 @@ public class BuildingTests : GameTest
         Assert.Equal(chests.Count == 1 ? 100 : 100 / chests.Count, vo.discoveredRate);
         Assert.Equal(new Vector3(12, 0.5f, 0), zombieVo.posV3);
         Assert.Equal("MapScene", SceneManager.GetActiveScene().name);
-        Assert.Null(GameObject.Find("SceneRoot"));
+        Assert.Null(Find<SceneExitSign>());
     }
 
     [Fact]

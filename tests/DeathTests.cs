@@ -165,7 +165,6 @@ public class DeathTests : GameTest
     {
         StartRun(30);
         var gameVo = VoManger.instance.gameVo;
-        EngineHost.RegisterScene("GameOverScene", () => new GameObject("GameOverBtn").AddComponent<GameOverBtn>());
         SceneManager.LoadScene("GameOverScene");
         Step();
 

@@ -34,10 +34,7 @@ public abstract class GameTest : IDisposable
         EngineHost.DataFolder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         UnityEngine.Random.InitState(1);
         WelcomeScene.licenceServerAddress = licenceServerAddress;
-        // Scenes a test does not build itself load empty.
-        foreach (var scene in new[] { "StoryScene", "TutorialScene", "MapScene", "LoadingScene", "MainScene", "StreetScene", "GameOverScene" })
-            EngineHost.RegisterScene(scene, () => { });
-        EngineHost.RegisterScene("Welcome", WelcomeScene.Build);
+        GameScenes.RegisterAll();
         Console.SetOut(log);
     }
 

@@ -161,9 +161,8 @@ public class NewGameTests : GameTest
     }
 
     [Fact]
-    public void J09_StartNewGameCreatesRunThenStoryThenTutorial()
+    public void J09_StartNewGameCreatesTheRunAndPlaysTheStory()
     {
-        NewGameHost.RegisterRunScenes();
         var dialog = OpenStartGameDialog();
         Slots[0] = "Item8002";
         Slots[2] = "Item8001";
@@ -183,12 +182,58 @@ public class NewGameTests : GameTest
         Assert.Equal("Tutorial", vo.mapVo.currentEnterBuildVo.metaBuildingType);
         Assert.All(vo.blackBoard.choiceToolSelectMetaIDs, Assert.Null);
         Assert.Contains("CustomEvent gameStart index0=Item8002, index1=Item8001", Log);
+    }
 
-        Find<StorySceneFacade>().OnStoryPlayComplete();
+    // A whole run through the scenes the start registers, begun behind the refusing licence gate.
+    [Fact]
+    public void ARunWalksFromWelcomeThroughEverySceneBackToWelcome()
+    {
+        string Scene() => SceneManager.GetActiveScene().name;
+        void Refused()
+        {
+            AnswerRequests();
+            Assert.False(App.isAllowLogin);
+            Assert.True(Find<LoginVerifyLogic>().cdKeyPanel.activeSelf);
+        }
+        LoadWelcome();
+        Refused();
+        Assert.All(new Object[] { Find<BottomBtnGroup>(), Find<TreasureBoxRedDot>(), Find<OutGameCoinsBar>(), Find<BuyMoneyBtn>() }, Assert.NotNull);
+
+        Find<WelcomeSceneNewGameBtn>().OnClickNewGameBtn();
+        Find<StartGameDialog>().OnClickStartNewGameBtn();
         Step();
+        Assert.Equal("StoryScene", Scene());
+        Find<StorySceneFacade>().OnStoryPlayComplete();
+        Step(2);
+        Assert.Equal("TutorialScene", Scene());
+        Assert.NotNull(PlayerObjectHolder.self);
+        Find<SceneExitSign>().Interactive(PlayerObjectHolder.self);
+        Step(2);
+        Assert.Equal("MapScene", Scene());
 
-        Assert.Equal("TutorialScene", SceneManager.GetActiveScene().name);
-        Assert.Equal("Tutorial", VoManger.instance.mapVo.currentEnterBuildVo.metaBuildingType);
+        var house = VoManger.instance.mapVo.allBuildingVoList.Single(b => b.isSetAsSafeHouse);
+        HedgehogTeam.EasyTouch.EasyTouch.RaiseTouchUpAt(BigMapUtils.GetTileCenterPos(house.x, house.y), null);
+        Step();
+        Find<BigMapBuildingInfoDialog>().OnClickGoBtn();
+        RunSeconds(5);
+        Assert.Equal("MainScene", Scene());
+        Assert.NotNull(PlayerObjectHolder.self);
+        Assert.All(new Object[] { Find<WeaponBtn>(), Find<UseableItemBtn>(), Find<BagBtn>(), Find<SceneUITimeComponent>(), Find<PlayerPropertyProgressBar>() }, Assert.NotNull);
+        var date = VoManger.instance.gameVo.date;
+        int before = date.secondFromStart;
+        RunSeconds(1);
+        Assert.Equal(before + 180, (int)date.secondFromStart);
+
+        date.AddSecond(30 * 86400);
+        Find<SceneExitSign>().Interactive(PlayerObjectHolder.self);
+        Step(2);
+        Assert.Equal("MapScene", Scene());
+        RunSeconds(1);
+        Assert.Equal("GameOverScene", Scene());
+        Find<GameOverBtn>().OnClickGameOverBtn();
+        Step(2);
+        Assert.Equal("Welcome", Scene());
+        Refused();
     }
 
     [Fact]

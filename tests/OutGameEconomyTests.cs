@@ -11,11 +11,11 @@ public class OutGameEconomyTests : GameTest
 
     private static void LoadWelcomeWithEconomy(int boxes = 0, int coins = 0, int diamonds = 0)
     {
-        LoadWelcome();
         App.boxNum = boxes;
         App.coins = coins;
         App.diamond = diamonds;
-        NewGameHost.AddWelcomeEconomy();
+        VoManger.instance.Save();
+        LoadWelcome();
     }
 
     [Fact]

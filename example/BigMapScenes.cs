@@ -1,4 +1,4 @@
-// The host's part of the big-map scenes: what "MapScene" and "LoadingScene" hold, with the components and the
+// The engine's part of the big-map scenes: what "MapScene" and "LoadingScene" hold, with the components and the
 // references the game's code expects there (the scene files are editor assets and are not written).
 using Com.LuisPedroFonseca.ProCamera2D;
 using CreativeSpore.SuperTilemapEditor;
@@ -8,12 +8,6 @@ using static WelcomeScene;
 
 public static class BigMapScenes
 {
-    public static void Register()
-    {
-        EngineHost.RegisterScene("MapScene", BuildMap);
-        EngineHost.RegisterScene("LoadingScene", BuildLoading);
-    }
-
     public static void BuildMap()
     {
         var camera = new GameObject("Main Camera") { tag = "MainCamera" };
@@ -41,12 +35,7 @@ public static class BigMapScenes
         logic.selectTileFrame = Child(sceneRoot, "SelectTileFrame");
         new GameObject("BigMapStartHelper").AddComponent<BigMapStartHelper>().sceneRoot = sceneRoot.transform;
 
-        var canvas = new GameObject("Canvas");
-        Child(canvas, "GUIEffectRoot");
-        WelcomeScene.AddFlyMessages(canvas);
-        var touchDisable = Child(canvas, "GUITouchDisable");
-        Child(touchDisable, "Blocker");
-        touchDisable.AddComponent<GUITouchDisable>();
+        GameScenes.InGameCanvas();
     }
 
     public static void BuildLoading()
