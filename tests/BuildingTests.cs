@@ -316,6 +316,7 @@ public class BuildingTests : GameTest
         var vo = BuildingSceneHost.Enter("SafeHouse");
         var room = Find<SceneSafeHouseRoom>().transform;
         Assert.True(room.Find("Before").gameObject.activeSelf);
+        Assert.Empty(Object.FindObjectsOfType<SafeHouseFurniture>());
 
         Find<SceneTurnToSafehouseIcon>().Interactive(Player());
         var dialog = Find<CommonMsgDialog>();
@@ -327,6 +328,7 @@ public class BuildingTests : GameTest
         Assert.False(before.isSetAsSafeHouse);
         Assert.False(room.Find("Before").gameObject.activeSelf);
         Assert.True(room.Find("After").gameObject.activeSelf);
+        Assert.Equal(4, Object.FindObjectsOfType<SafeHouseFurniture>().Length);
         RunSeconds(2.5f);
         Assert.Same(SoundManger.instance.bgSafeHouse, SoundManger.instance.GetComponent<AudioSource>().clip);
 

@@ -27,17 +27,6 @@ public static class ItemDialogsHost
         return (bar, vo);
     }
 
-    // The storage box the safe-house room holds.
-    public static SafeHouseFurniture Storage()
-    {
-        var go = new GameObject("Storage");
-        go.SetActive(false);
-        var storage = go.AddComponent<SafeHouseFurniture>();
-        storage.type = SafeHouseFurniture.TYPE.STORAGE;
-        go.SetActive(true);
-        return storage;
-    }
-
     public static ItemVo Give(string metaID, int num)
     {
         var meta = MetaItemConfig.instance.GetMetaItemByID(metaID);

@@ -82,7 +82,7 @@ public class ItemDialogsTests : GameTest
     [Fact]
     public void J47_StorageBoxSavesAllUnwornBagItemsAndGivesThemBack()
     {
-        var storage = Storage();
+        var storage = SafeHouseHost.Furniture(SafeHouseFurniture.TYPE.STORAGE);
         Give("Item1001", 3);
         var hat = Give("Item2001", 1);
         CopyEngineFacade.NOTIFY.Broadcast("notify::BagDialogClickItemCellRenderChangeWear", hat);

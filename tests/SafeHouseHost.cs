@@ -1,7 +1,8 @@
+using System.Linq;
 using UnityEngine;
 
 // The host's part of a safe-house room for the workshop, clock, buff and item dialog tests: the dialog Canvas with the
-// fly messages, the init helper (mediators, texts, sound) and a new run's data; the room's furniture.
+// fly messages, the init helper (mediators, texts, sound) and a new run's data; the furniture of its start safe house.
 public static class SafeHouseHost
 {
     public static void Build()
@@ -13,20 +14,16 @@ public static class SafeHouseHost
         EngineHost.Step(1);
     }
 
-    // A workshop as the room holds it: its sprite per level and the repair effect.
-    public static SafeHouseFurniture Furniture(SafeHouseFurniture.TYPE type, int levels)
+    // The start safe house of the new run, entered from the map (once) with its fly messages: its piece of the type.
+    public static SafeHouseFurniture Furniture(SafeHouseFurniture.TYPE type)
     {
-        var go = new GameObject(type.ToString());
-        go.SetActive(false);
-        go.AddComponent<SpriteRenderer>();
-        var furniture = go.AddComponent<SafeHouseFurniture>();
-        furniture.type = type;
-        furniture.RepairFXPrefab = new GameObject("RepairFX");
-        furniture.displaySprites = new Sprite[levels];
-        for (int i = 0; i < levels; i++)
-            furniture.displaySprites[i] = Resources.Load<Sprite>("Img/Workshop/" + type + "_" + i);
-        go.SetActive(true);
-        return furniture;
+        if (Object.FindObjectOfType<SceneSafeHouseRoom>() == null)
+        {
+            BuildingSceneHost.Register();
+            BuildingSceneHost.Enter(null, VoManger.instance.mapVo.allBuildingVoList.Single(b => b.isSetAsSafeHouse));
+            WelcomeScene.AddFlyMessages(GameObject.Find("Canvas"));
+        }
+        return Object.FindObjectsOfType<SafeHouseFurniture>().Single(f => f.type == type);
     }
 
     public static void Give(string metaID, int num) => VoManger.instance.playerVo.AddItemVoNumInBag(metaID, num, 0);

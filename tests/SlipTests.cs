@@ -13,7 +13,7 @@ public class SlipTests : GameTest
     {
         Build();
         Give("Item1003", 2);
-        Furniture(SafeHouseFurniture.TYPE.BED_WORKSHOP, 3).Interactive(null);
+        Furniture(SafeHouseFurniture.TYPE.BED_WORKSHOP).Interactive(null);
         Find<FixWorkshopDialog>().OnClickFixBtn();
         Step();
 
@@ -55,7 +55,7 @@ public class SlipTests : GameTest
     {
         Build();
         Game.bedWorkshopLevel = 1;
-        Furniture(SafeHouseFurniture.TYPE.BED_WORKSHOP, 3).Interactive(null);
+        Furniture(SafeHouseFurniture.TYPE.BED_WORKSHOP).Interactive(null);
         Find<BedWorkshopDialog>().allSleepCellRender[0].OnClickSleepBtn();
         Step();
         int finish = VoManger.instance.playerVo.GetBuffVoByID("Buff001").finishTime;

@@ -18,13 +18,21 @@ public class WorkshopTests : GameTest
     private static WorkshopCombineItemCellRender Cell(string metaID) => Cells().Single(c => c.GetCurrentMeta().ID == metaID);
 
     [Fact]
-    public void J48_Level0OpensTheRepairDialogThenTheWorkshopAndTheLookFollowsTheLevel()
+    public void J48_EachPieceTakesATapAndLevel0OpensTheRepairDialogThenTheWorkshopAndTheLookFollowsTheLevel()
     {
-        var bed = Furniture(SafeHouseFurniture.TYPE.BED_WORKSHOP, 3);
+        var bed = Furniture(SafeHouseFurniture.TYPE.BED_WORKSHOP);
         var look = bed.GetComponent<SpriteRenderer>();
         Assert.Same(bed.displaySprites[0], look.sprite);
-
-        bed.Interactive(null);
+        var host = new PlayerHost(new Vector3(6.5f, 0, 0));
+        PlayerHost.ActionMark();
+        // Each tap makes the player's command; the bed's, tapped last, is walked to and opened.
+        foreach (var piece in Object.FindObjectsOfType<SafeHouseFurniture>().OrderBy(f => f.type == SafeHouseFurniture.TYPE.BED_WORKSHOP))
+        {
+            piece.GetComponent<GameObjectTouchNotify>().OnTapExploreItem(null);
+            host.Frame();
+            Assert.Same(piece, host.Command.searchItem);
+        }
+        host.Seconds(3);
         var fix = Find<FixWorkshopDialog>();
         Assert.Equal(string.Format(Text("Dialog_FixWorkshop_01"), Text("Bed_Name")), fix.titleTF.text);
         Assert.Equal(Text("Bed_FixDesc"), fix.descTF.text);
@@ -39,13 +47,13 @@ public class WorkshopTests : GameTest
 
         bed.Interactive(null);
         Assert.Null(Find<FixWorkshopDialog>());
-        Assert.Same(Find<BedWorkshopDialog>().displaySprites[1], Find<BedWorkshopDialog>().icon.sprite);
+        Assert.Same(look.sprite, Find<BedWorkshopDialog>().icon.sprite);
     }
 
     [Fact]
     public void J49_RepairThenUpgradeSpendTheNextLevelsItemsEnergyAndTimeAndRaiseTheLevel()
     {
-        var bed = Furniture(SafeHouseFurniture.TYPE.BED_WORKSHOP, 3);
+        var bed = Furniture(SafeHouseFurniture.TYPE.BED_WORKSHOP);
         Give("Item1003", 5);
         Give("Item1001", 3);
         bed.Interactive(null);
@@ -80,7 +88,7 @@ public class WorkshopTests : GameTest
     {
         Give("Item1003", 2);
         Vitals.currentEnergy = 5;
-        Furniture(SafeHouseFurniture.TYPE.BED_WORKSHOP, 3).Interactive(null);
+        Furniture(SafeHouseFurniture.TYPE.BED_WORKSHOP).Interactive(null);
         var fix = Find<FixWorkshopDialog>();
         Assert.Equal("<color=red>-10", fix.energyCostTF.text);
         Assert.False(fix.fixBtn.interactable);
@@ -88,7 +96,7 @@ public class WorkshopTests : GameTest
 
         Vitals.currentEnergy = 300;
         Game.toolWorkshopLevel = 1;
-        Furniture(SafeHouseFurniture.TYPE.TOOL_WORKSHOP, 4).Interactive(null);
+        Furniture(SafeHouseFurniture.TYPE.TOOL_WORKSHOP).Interactive(null);
         var tool = Find<ToolWorkshopDialog>();
         Assert.False(tool.levelupBtn.interactable);
         Assert.Equal("<color=red>0</color>/4", tool.levelupItemArray[0].label.text);
@@ -97,7 +105,7 @@ public class WorkshopTests : GameTest
         Step();
 
         Game.foodWorkshopLevel = 2;
-        Furniture(SafeHouseFurniture.TYPE.FOOD_WORKSHOP, 3).Interactive(null);
+        Furniture(SafeHouseFurniture.TYPE.FOOD_WORKSHOP).Interactive(null);
         var food = Find<ToolWorkshopDialog>();
         Assert.True(food.reachMaxLevelTF.gameObject.activeSelf);
         Assert.False(food.canLevelupGroup.activeSelf);
@@ -108,7 +116,7 @@ public class WorkshopTests : GameTest
     {
         Game.toolWorkshopLevel = 1;
         Give("Item1001", 3);
-        Furniture(SafeHouseFurniture.TYPE.TOOL_WORKSHOP, 4).Interactive(null);
+        Furniture(SafeHouseFurniture.TYPE.TOOL_WORKSHOP).Interactive(null);
         var cell = Cell("Item4006");
         Assert.True(cell.madeBtn.interactable);
 
@@ -132,7 +140,7 @@ public class WorkshopTests : GameTest
         Game.toolWorkshopLevel = 1;
         Game.weaponSubTypeCostPercent = 0.5f;
         Give("Item1002", 1);
-        Furniture(SafeHouseFurniture.TYPE.TOOL_WORKSHOP, 4).Interactive(null);
+        Furniture(SafeHouseFurniture.TYPE.TOOL_WORKSHOP).Interactive(null);
 
         Assert.Equal(new[] { "Item4001", "Item4004", "Item4006", "Item4012" }, Cells().Select(c => c.GetCurrentMeta().ID));
         var levelLocked = Cell("Item4004");
@@ -158,7 +166,7 @@ public class WorkshopTests : GameTest
         Game.bedWorkshopLevel = 1;
         Vitals.SubBlood(150);
         Vitals.SubEnergy(300);
-        var bed = Furniture(SafeHouseFurniture.TYPE.BED_WORKSHOP, 3);
+        var bed = Furniture(SafeHouseFurniture.TYPE.BED_WORKSHOP);
         bed.Interactive(null);
         var dialog = Find<BedWorkshopDialog>();
         Assert.False(dialog.canNotSleepCover.activeSelf);
@@ -183,7 +191,7 @@ public class WorkshopTests : GameTest
     {
         Game.bedWorkshopLevel = 1;
         Vitals.currentHungry = 20;
-        Furniture(SafeHouseFurniture.TYPE.BED_WORKSHOP, 3).Interactive(null);
+        Furniture(SafeHouseFurniture.TYPE.BED_WORKSHOP).Interactive(null);
         var cells = Find<BedWorkshopDialog>().allSleepCellRender;
         Assert.True(cells[0].sleepBtn.interactable);
         Assert.False(cells[1].sleepBtn.interactable);
