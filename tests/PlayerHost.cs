@@ -222,7 +222,6 @@ public class Dummy : MonoBehaviour, IAttackableObject
         var box = go.AddComponent<BoxCollider2D>();
         box.offset = new Vector2(0, 0.8f);
         box.size = new Vector2(0.6f, 1.6f);
-        new GameObject("actionMarkPH").transform.SetParent(go.transform, false);
         return go.AddComponent<Dummy>();
     }
 

@@ -162,19 +162,22 @@ public class PlayerTests : GameTest
         var host = Scene();
         var pipe = Wear("Item4001", 0);
         Vo.selectWeaponIndex = 0;
-        var enemy = Dummy.At(4);
-        enemy.blood = 30;
+        var zombie = ActorSceneHost.Spawn("Z007", 4);
+        var holder = ActorSceneHost.Tree(zombie).brain.objectHolder;
+        var hits = new System.Collections.Generic.List<HitInfoData>();
+        zombie.GetComponent<BehaviorTree>().RegisterEvent<HitInfoData>(BDConfig.EVENT.RECEIVE_HIT_INFO.ToString(), hits.Add);
         var mark = PlayerHost.ActionMark();
 
-        Touch(enemy).OnTapOnEnemey(null);
+        zombie.GetComponent<GameObjectTouchNotify>().OnTapOnEnemey(null);
         host.Seconds(2);
         Assert.True(mark.enemyMark.activeSelf);
+        Assert.Equal(zombie.transform.Find("actionMarkPH").position, mark.enemyMark.transform.position);
         host.Seconds(6);
 
-        Assert.True(enemy.IsDead());
+        Assert.True(holder.IsDead());
         Assert.InRange(host.player.transform.position.x, 2.8f, 3.2f);
-        Assert.All(enemy.hits, h => Assert.Contains(h.attackValue, new[] { 0, 12, 18 }));
-        Assert.Equal(50 - enemy.hits.Count, pipe.durability);
+        Assert.All(hits, h => Assert.Contains(h.attackValue, new[] { 0, 12, 18 }));
+        Assert.Equal(50 - hits.Count, pipe.durability);
         Assert.Equal(CMD.IDEL, host.Command.commandType);
         Assert.False(mark.enemyMark.activeSelf);
     }
