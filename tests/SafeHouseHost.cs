@@ -14,15 +14,11 @@ public static class SafeHouseHost
         EngineHost.Step(1);
     }
 
-    // The start safe house of the new run, entered from the map (once) with its fly messages: its piece of the type.
+    // The start safe house of the new run, entered from the map (once): its piece of the type.
     public static SafeHouseFurniture Furniture(SafeHouseFurniture.TYPE type)
     {
         if (Object.FindObjectOfType<SceneSafeHouseRoom>() == null)
-        {
-            BuildingSceneHost.Register();
             BuildingSceneHost.Enter(null, VoManger.instance.mapVo.allBuildingVoList.Single(b => b.isSetAsSafeHouse));
-            WelcomeScene.AddFlyMessages(GameObject.Find("Canvas"));
-        }
         return Object.FindObjectsOfType<SafeHouseFurniture>().Single(f => f.type == type);
     }
 

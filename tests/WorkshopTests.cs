@@ -129,7 +129,7 @@ public class WorkshopTests : GameTest
         Assert.Equal(60, (int)VoManger.instance.playerVo.bagList.Single(i => i.metaID == "Item4006").durability);
         Assert.Equal(295, (int)Vitals.currentHungry);
         Assert.Equal(290, (int)Vitals.currentEnergy);
-        Assert.Equal(7 * 3600, (int)Game.date.secondFromStart);
+        Assert.Equal(7 * 3600 + 2 * 180, (int)Game.date.secondFromStart); // an hour of work and two seconds of the scene's clock
         Assert.Equal(new[] { string.Format(Text("FlyMsg_02"), Text("Item4006_Name"), 1) }, ShownMessages());
         Assert.Contains("Analytics CustomEvent combinItem ID=Item4006", Log);
     }
