@@ -12,10 +12,12 @@ public class ItemSwitchDialogMediator : CEMediatorBasic
   }
 
   /// <summary>
-  /// Moving from bag to chest has no weight or wear check here and moves one unit per click.
+  /// Moving from bag to chest has no weight check here and moves one unit per click; worn items
+  /// stay in the bag, as with Save-all.
   /// </summary>
   private void OnReceiveClickBagItem (ItemVo _vo, ChestVo _chestVo)
   {
+    if (_vo.isWear) return;
     VoManger.instance.playerVo.SubItemVoNumInBag (_vo, 1);
     _chestVo.AddItemVoNumInChest (_vo, 1);
   }

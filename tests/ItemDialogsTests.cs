@@ -105,6 +105,22 @@ public class ItemDialogsTests : GameTest
         Assert.Equal(2, (int)VoManger.instance.gameVo.storageBox.itemVoList.Single().num);
     }
 
+    [Fact]
+    public void StorageClickOnAWornItemLeavesItWornInTheBag()
+    {
+        var hat = Give("Item2001", 1);
+        CopyEngineFacade.NOTIFY.Broadcast("notify::BagDialogClickItemCellRenderChangeWear", hat);
+        Storage().Interactive(null);
+        var dialog = Find<ItemSwithDialog>();
+
+        Cell<SwitchItemCellRender>(dialog.bagPanelListRootGo, "Item2001").OnClickCellRender();
+        Step();
+
+        Assert.Same(hat, VoManger.instance.playerVo.equipmentList[0]);
+        Assert.Same(hat, VoManger.instance.playerVo.bagList.Single());
+        Assert.Empty(dialog.chestVo.itemVoList);
+    }
+
     private static TradeItemCellRender TradeCell(Transform root, string metaID) =>
         Cells<TradeItemCellRender>(root).First(c => c.data.metaID == metaID);
 
