@@ -194,6 +194,18 @@ public class ItemDialogsTests : GameTest
     }
 
     [Fact]
+    public void TradeOffersNoWornItems()
+    {
+        var hat = Give("Item2001", 1);
+        CopyEngineFacade.NOTIFY.Broadcast("notify::BagDialogClickItemCellRenderChangeWear", hat);
+        Give("Item1004", 1);
+
+        NpcBar("NPC01").Item1.OnClickTreadBtn();
+
+        Assert.Equal("Item1004", Cells<TradeItemCellRender>(Find<TradeNPCDialog>().playerBagListRoot).Single().data.metaID);
+    }
+
+    [Fact]
     public void J44_BagButtonOpensTheBagWithItsListWeightAndTipsAndACellOpensItsInfo()
     {
         Give("Item1001", 25);

@@ -50,8 +50,8 @@ namespace Code.GUI.Dialogs.TradeNPC
             playerBagItemList.Clear();
 
             // Lists hold copies, so edits here do not touch the bag or the NPC stock until the
-            // trade event is handled.
-            VoManger.instance.playerVo.bagList.ForEach((bagVo) =>
+            // trade event is handled. Worn items are not offered.
+            VoManger.instance.playerVo.bagList.FindAll((bagVo) => !bagVo.isWear).ForEach((bagVo) =>
             {
                 TradeItemData data = TradeItemData.CloneFromItemVo(bagVo);
                 playerBagItemList.Add(data);
