@@ -29,6 +29,7 @@ public class MolotovBullet : CEExplosion2DChild {
                 GameObject fireObj = GeneralUtils.CECloneFromPool(FirePrefab, transform.position);
                 MolotovFire fire = fireObj.GetComponent<MolotovFire>();
                 fire.attacker = ((MolotovBulletGroup)mParent).attacker;
+                fire.StartFire();
                 ParticleSystem particle = fireObj.GetComponent<ParticleSystem>();
                 particle.Play();
                 mParent.OnChildExplodeFinish();

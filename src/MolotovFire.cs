@@ -34,10 +34,11 @@ public class MolotovFire : MonoBehaviour {
 
     int remainTime;
 
-    void OnEnable()
+    public void StartFire()
     {
-        // Reset on every enable so a pooled fire burns the full count again; with the defaults
-        // that is 5 hits 1 second apart.
+        // Started by the fragment after it sets attacker, so every burn carries the thrower. Reset
+        // on every start so a pooled fire burns the full count again; with the defaults that is 5
+        // hits 1 second apart.
         remainTime = attackTime;
         StartCoroutine(DoFireLogic());
     }

@@ -275,8 +275,7 @@ public class PlayerTests : GameTest
         Assert.Null(Vo.useableItemList[0]);
         Assert.True(bottle == null);
         Assert.Equal(Enumerable.Repeat(8, 10), enemy.hits.Select(h => h.attackValue));
-        // A fire's first burn comes as the pool wakes it, before it is told who threw it.
-        Assert.Equal(8, enemy.hits.Count(h => h.attacker == host.player));
+        Assert.All(enemy.hits, h => Assert.Same(host.player, h.attacker));
     }
 
     [Fact]
