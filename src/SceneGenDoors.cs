@@ -39,7 +39,7 @@ public class SceneGenDoors : SceneGenBasic
 		TryToCreateDoorAt(mDTO.tileXNum - 1, 0, false,true);
 	}
 
-    void CreateBuildingBlock()
+    public void CreateBuildingBlock()
     {
         GameObject blockPrefab = CopyEngineFacade.RES.GetRes<GameObject>(MetaPrefabPath.instance.GetPath("RoomBlock"));
         // Starts at floor 1, since the ground floor's outer edges already have the entrance and

@@ -89,7 +89,8 @@ public class SceneGeneratorFacade
 
     /// <summary>
     /// Rebuilds a building that was already saved: sizes come from the Vo, rooms and items are
-    /// recreated from its saved stuff list, then the lifts placed that way are linked up.
+    /// recreated from its saved stuff list, the unsaved outer walls are built again, then the lifts
+    /// placed that way are linked up.
     /// </summary>
     public void GenerateBuildingFromVo()
     {
@@ -100,6 +101,7 @@ public class SceneGeneratorFacade
         SetDTOInfo(mDTO.vo.tileXNum, mDTO.vo.tileYNum, mDTO.vo.enemyValue);
         mEnviromentGen.Generate();
         mVoGen.Generate();
+        mDoorGen.CreateBuildingBlock();
         mStairGen.FindAndInitStairs();
     }
 

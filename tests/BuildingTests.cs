@@ -102,6 +102,7 @@ public class BuildingTests : GameTest
         Step();
 
         Assert.Equal(layout, Layout());
+        Assert.Equal(2, Children(Rooms).Count(t => t.name.StartsWith("RoomBlock")));
         // Emptied chests, lifted covers and killed zombies stay gone.
         Assert.Equal(chests, Object.FindObjectsOfType<SceneChestBox>().Select(c => c.prefabID).OrderBy(s => s));
         Assert.Equal(covers, Object.FindObjectsOfType<SceneBlackCover>().Length);
