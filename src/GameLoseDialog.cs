@@ -53,8 +53,8 @@ public class GameLoseDialog : CEDialogBasic
     // Only one reborn per run is allowed.
     rebornBtn.interactable = VoManger.instance.gameVo.rebornTime < 1;
 
-    // One box per full five days survived; for example day 12 gives 2 boxes and day 4 gives none.
-    int boxNum = Mathf.FloorToInt (VoManger.instance.gameVo.date.day / 5);
+    // The boxes a restart grants; for example day 12 gives 2 boxes and day 4 gives none.
+    int boxNum = GamePlayerDiedHandler.GetBoxNumByDay (VoManger.instance.gameVo.date.day);
     if (boxNum > 0) {
       noBoxMsgTF.SetActive (false);
       haveBoxRootGo.SetActive (true);

@@ -55,11 +55,12 @@ public class GamePlayerDiedHandler : CEMediatorBasic
         SceneManager.LoadScene("MainScene");
     }
 
-    private void OnReceiveGameOver()
+    /// <summary>
+    /// Reward boxes by day reached: up to 4 gives 0, 5 to 9 gives 1, 10 to 19 gives 2, 20 to 49
+    /// gives 3, later gives 4. The lose dialog shows the same number.
+    /// </summary>
+    public static int GetBoxNumByDay(int day)
     {
-        // Reward boxes by day reached: up to 4 gives 0, 5 to 9 gives 1, 10 to 19 gives 2, 20 to 49
-        // gives 3, later gives 4.
-        var day = VoManger.instance.gameVo.date.day;
         var boxLevel = 0;
         if (day <= 4)
         {
@@ -81,7 +82,12 @@ public class GamePlayerDiedHandler : CEMediatorBasic
         {
             boxLevel = 4;
         }
-        VoManger.instance.appVo.boxNum += boxLevel;
+        return boxLevel;
+    }
+
+    private void OnReceiveGameOver()
+    {
+        VoManger.instance.appVo.boxNum += GetBoxNumByDay(VoManger.instance.gameVo.date.day);
         CopyEngineFacade.NOTIFY.AddListener("notify::CallToHandlerPlayerDied", this.OnReceivePlayerDied);
         // Marks the save as finished before writing it, so this run cannot be continued.
         VoManger.instance.gameVo.isValidData = false;

@@ -138,11 +138,14 @@ public class DeathTests : GameTest
     [InlineData(19, 2)]
     [InlineData(49, 3)]
     [InlineData(50, 4)]
-    public void J60_BoxesByDayReached(int day, int boxes)
+    public void J60_BoxesByDayReachedAreTheOnesTheLoseDialogShows(int day, int boxes)
     {
         StartRun(day);
         VoManger.instance.appVo.boxNum = 1;
-        CopyEngineFacade.NOTIFY.Broadcast("notfy::cthgo");
+        Die();
+        var dialog = Find<GameLoseDialog>();
+        Assert.Equal(boxes > 0 ? "X " + boxes : null, dialog.haveBoxRootGo.activeSelf ? dialog.boxNumTF.text : null);
+        dialog.OnClickRestarBtn();
         Step(2);
         Assert.Equal(1 + boxes, (int)VoManger.instance.appVo.boxNum);
     }
