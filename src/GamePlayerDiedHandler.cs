@@ -33,6 +33,7 @@ public class GamePlayerDiedHandler : CEMediatorBasic
         // Revival costs 100 coins; nothing here checks the balance first.
         VoManger.instance.appVo.coins -= 100;
         VoManger.instance.gameVo.rebornTime++;
+        CopyEngineFacade.NOTIFY.RemoveListener("notify::CallToHandlerPlayerDied", this.OnReceivePlayerDied);
         CopyEngineFacade.NOTIFY.AddListener("notify::CallToHandlerPlayerDied", this.OnReceivePlayerDied);
         VoManger.instance.playerVo.property.currentBlood = VoManger.instance.playerVo.property.maxBlood;
         VoManger.instance.playerVo.property.currentEnergy = VoManger.instance.playerVo.property.maxEnergy;
@@ -88,6 +89,7 @@ public class GamePlayerDiedHandler : CEMediatorBasic
     private void OnReceiveGameOver()
     {
         VoManger.instance.appVo.boxNum += GetBoxNumByDay(VoManger.instance.gameVo.date.day);
+        CopyEngineFacade.NOTIFY.RemoveListener("notify::CallToHandlerPlayerDied", this.OnReceivePlayerDied);
         CopyEngineFacade.NOTIFY.AddListener("notify::CallToHandlerPlayerDied", this.OnReceivePlayerDied);
         // Marks the save as finished before writing it, so this run cannot be continued.
         VoManger.instance.gameVo.isValidData = false;

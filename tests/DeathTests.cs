@@ -150,17 +150,23 @@ public class DeathTests : GameTest
         Assert.Equal(1 + boxes, (int)VoManger.instance.appVo.boxNum);
     }
 
-    [Fact]
-    public void S01_DeathAfterRestartInSameProcessShowsDialog()
+    // The lose dialog before the restart or revive came from a death or from the dev button (no death).
+    [Theory]
+    [InlineData(false, false)]
+    [InlineData(true, false)]
+    [InlineData(true, true)]
+    public void S01_DeathAfterRestartOrReviveInSameProcessShowsOneDialog(bool fromDevButton, bool revive)
     {
         StartRun(12);
-        Die();
-        Find<GameLoseDialog>().OnClickRestarBtn();
+        VoManger.instance.appVo.coins = 100;
+        if (fromDevButton) new GameObject("Dev").AddComponent<DevCommonBtn>().OpenGameLoseDialog(); else Die();
+        var dialog = Find<GameLoseDialog>();
+        if (revive) dialog.OnClickRebornBtn(); else dialog.OnClickRestarBtn();
         Step(2);
 
         Die();
 
-        Assert.NotNull(Find<GameLoseDialog>());
+        Assert.Single(Object.FindObjectsOfType<GameLoseDialog>());
     }
 
     [Fact]
