@@ -352,6 +352,24 @@ public class DevToolsTests : GameTest
     }
 
     [Fact]
+    public void J70_DevChoiceFloorButtonOpensTheElevatorDialogAtThePlayersFloorOfTheBuilding()
+    {
+        BuildingSceneHost.Register();
+        BuildingSceneHost.Enter("Hospital");
+        new GameObject("Player").AddComponent<PlayerObjectHolder>().transform.position = new Vector3(3.5f, 4.73f + 0.5f, 0);
+
+        new GameObject("Dev").AddComponent<DevOpenDialogBtn>().OpenChoiceFloorDialog();
+
+        var dialog = Find<ElevatorChoiceFloorDialog>();
+        Assert.Equal("当前在2楼", dialog.nowFloorTF.text);
+        Assert.Equal(new[] { "1", "2", "3" }, dialog.toggleGroup.GetComponentsInChildren<Toggle>().Select(t => t.name));
+        Assert.Equal("2", dialog.toggleGroup.ActiveToggles().Single().name);
+        dialog.OnClickOkBtn();
+        Step();
+        Assert.Null(Find<ElevatorChoiceFloorDialog>());
+    }
+
+    [Fact]
     public void J70_DevWelcomeFillsFakeDataAndEntersStory()
     {
         var filler = new GameObject("Fake");

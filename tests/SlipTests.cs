@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static SafeHouseHost;
 
-// Plain slips of jobs.md §6.1 that no issue names (S12, S14, S24, S25, S27, S28), each seen where its job starts.
+// Plain slips of jobs.md §6.1 that no issue names (S12, S14, S24, S25, S27), each seen where its job starts.
 public class SlipTests : GameTest
 {
     private static GameVo Game => VoManger.instance.gameVo;
@@ -78,14 +78,5 @@ public class SlipTests : GameTest
         VoManger.instance.mapVo.currentEnterBuildVo.allPassiveCreateStuffList.Add(chest);
         dev.OpenSearchChestDialog();
         Assert.Same(chest, Find<ItemSwithDialog>().chestVo);
-    }
-
-    [Fact]
-    public void S28_DevChoiceFloorButtonOpensTheElevatorDialog()
-    {
-        Build();
-        new GameObject("Dev").AddComponent<DevOpenDialogBtn>().OpenChoiceFloorDialog();
-
-        Assert.NotNull(Find<ElevatorChoiceFloorDialog>());
     }
 }
