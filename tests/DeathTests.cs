@@ -138,26 +138,35 @@ public class DeathTests : GameTest
     [InlineData(19, 2)]
     [InlineData(49, 3)]
     [InlineData(50, 4)]
-    public void J60_BoxesByDayReached(int day, int boxes)
+    public void J60_BoxesByDayReachedAreTheOnesTheLoseDialogShows(int day, int boxes)
     {
         StartRun(day);
         VoManger.instance.appVo.boxNum = 1;
-        CopyEngineFacade.NOTIFY.Broadcast("notfy::cthgo");
+        Die();
+        var dialog = Find<GameLoseDialog>();
+        Assert.Equal(boxes > 0 ? "X " + boxes : null, dialog.haveBoxRootGo.activeSelf ? dialog.boxNumTF.text : null);
+        dialog.OnClickRestarBtn();
         Step(2);
         Assert.Equal(1 + boxes, (int)VoManger.instance.appVo.boxNum);
     }
 
-    [Fact]
-    public void S01_DeathAfterRestartInSameProcessShowsDialog()
+    // The lose dialog before the restart or revive came from a death or from the dev button (no death).
+    [Theory]
+    [InlineData(false, false)]
+    [InlineData(true, false)]
+    [InlineData(true, true)]
+    public void S01_DeathAfterRestartOrReviveInSameProcessShowsOneDialog(bool fromDevButton, bool revive)
     {
         StartRun(12);
-        Die();
-        Find<GameLoseDialog>().OnClickRestarBtn();
+        VoManger.instance.appVo.coins = 100;
+        if (fromDevButton) new GameObject("Dev").AddComponent<DevCommonBtn>().OpenGameLoseDialog(); else Die();
+        var dialog = Find<GameLoseDialog>();
+        if (revive) dialog.OnClickRebornBtn(); else dialog.OnClickRestarBtn();
         Step(2);
 
         Die();
 
-        Assert.NotNull(Find<GameLoseDialog>());
+        Assert.Single(Object.FindObjectsOfType<GameLoseDialog>());
     }
 
     [Fact]

@@ -105,6 +105,22 @@ public class ItemDialogsTests : GameTest
         Assert.Equal(2, (int)VoManger.instance.gameVo.storageBox.itemVoList.Single().num);
     }
 
+    [Fact]
+    public void StorageClickOnAWornItemLeavesItWornInTheBag()
+    {
+        var hat = Give("Item2001", 1);
+        CopyEngineFacade.NOTIFY.Broadcast("notify::BagDialogClickItemCellRenderChangeWear", hat);
+        Storage().Interactive(null);
+        var dialog = Find<ItemSwithDialog>();
+
+        Cell<SwitchItemCellRender>(dialog.bagPanelListRootGo, "Item2001").OnClickCellRender();
+        Step();
+
+        Assert.Same(hat, VoManger.instance.playerVo.equipmentList[0]);
+        Assert.Same(hat, VoManger.instance.playerVo.bagList.Single());
+        Assert.Empty(dialog.chestVo.itemVoList);
+    }
+
     private static TradeItemCellRender TradeCell(Transform root, string metaID) =>
         Cells<TradeItemCellRender>(root).First(c => c.data.metaID == metaID);
 
@@ -175,6 +191,18 @@ public class ItemDialogsTests : GameTest
         Assert.Equal(16, (int)npc.relationship);
         Assert.Equal(Text("Dialog_TradeNPC_05"), dialog.relationshipTF.text);
         Assert.Equal(new[] { 0, 0, 2 }, new[] { BagNum("Item5001"), BagNum("Item4001"), BagNum("Item1016") });
+    }
+
+    [Fact]
+    public void TradeOffersNoWornItems()
+    {
+        var hat = Give("Item2001", 1);
+        CopyEngineFacade.NOTIFY.Broadcast("notify::BagDialogClickItemCellRenderChangeWear", hat);
+        Give("Item1004", 1);
+
+        NpcBar("NPC01").Item1.OnClickTreadBtn();
+
+        Assert.Equal("Item1004", Cells<TradeItemCellRender>(Find<TradeNPCDialog>().playerBagListRoot).Single().data.metaID);
     }
 
     [Fact]
