@@ -110,7 +110,7 @@ public class ItemDialogsTests : GameTest
     {
         var hat = Give("Item2001", 1);
         CopyEngineFacade.NOTIFY.Broadcast("notify::BagDialogClickItemCellRenderChangeWear", hat);
-        Storage().Interactive(null);
+        SafeHouseHost.Furniture(SafeHouseFurniture.TYPE.STORAGE).Interactive(null);
         var dialog = Find<ItemSwithDialog>();
 
         Cell<SwitchItemCellRender>(dialog.bagPanelListRootGo, "Item2001").OnClickCellRender();

@@ -354,9 +354,8 @@ public class DevToolsTests : GameTest
     [Fact]
     public void J70_DevChoiceFloorButtonOpensTheElevatorDialogAtThePlayersFloorOfTheBuilding()
     {
-        BuildingSceneHost.Register();
         BuildingSceneHost.Enter("Hospital");
-        new GameObject("Player").AddComponent<PlayerObjectHolder>().transform.position = new Vector3(3.5f, 4.73f + 0.5f, 0);
+        PlayerObjectHolder.self.transform.position = new Vector3(3.5f, 4.73f + 0.5f, 0);
 
         new GameObject("Dev").AddComponent<DevOpenDialogBtn>().OpenChoiceFloorDialog();
 
