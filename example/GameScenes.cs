@@ -19,15 +19,15 @@ public static class GameScenes
         EngineHost.RegisterScene("TutorialScene", BuildTutorial);
         EngineHost.RegisterScene("MapScene", BigMapScenes.BuildMap);
         EngineHost.RegisterScene("LoadingScene", BigMapScenes.BuildLoading);
-        EngineHost.RegisterScene("MainScene", () => BuildBuilding(SceneInitLogic.SCENE_TYPE.SCENE));
-        EngineHost.RegisterScene("StreetScene", () => BuildBuilding(SceneInitLogic.SCENE_TYPE.STREET));
+        EngineHost.RegisterScene("MainScene", () => Build(SceneInitLogic.SCENE_TYPE.SCENE));
+        EngineHost.RegisterScene("StreetScene", () => Build(SceneInitLogic.SCENE_TYPE.STREET));
         EngineHost.RegisterScene("GameOverScene", () => new GameObject("GameOverBtn").AddComponent<GameOverBtn>());
     }
 
     // MainScene / StreetScene: the camera with its numeric boundaries and light, SceneRoot with BuildingStart, ActorRoot,
     // BuildingEnd and the exit sign (or the street's ZombieDropArea), the SceneInitLogic that starts the generation,
     // the scene logic, the player and the HUD.
-    static void BuildBuilding(SceneInitLogic.SCENE_TYPE type)
+    static void Build(SceneInitLogic.SCENE_TYPE type)
     {
         var canvas = InGameCanvas();
         var camera = MainCamera();
