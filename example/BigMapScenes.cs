@@ -43,9 +43,7 @@ public static class BigMapScenes
         var canvas = new GameObject("Canvas");
         var loading = Child(canvas, "Loading").AddComponent<LoadingFacade>();
         loading.loadingImg = Child(canvas, "LoadingImg").AddComponent<Image>();
-        var tips = Child(canvas, "TipsTF");
-        tips.AddComponent<TMPro.TextMeshProUGUI>();
-        loading.loadingTipsTF = tips.AddComponent<CETextField>();
+        loading.loadingTipsTF = GameScenes.Text(canvas, "TipsTF");
         loading.tipsMaxKey = 5;
         loading.loadingImgArray = new[] { Resources.Load<Sprite>("Img/Loading/Loading_0"), Resources.Load<Sprite>("Img/Loading/Loading_1") };
         var circle = Child(canvas, "LoadingLoopCircle");

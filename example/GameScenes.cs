@@ -55,10 +55,7 @@ public static class GameScenes
         SceneInit(root, type);
         new GameObject("GameSceneTickLogic").AddComponent<GameSceneTickLogic>();
         new GameObject("BossInMapInitAndChaseLogic").AddComponent<BossInMapInitAndChaseLogic>().bossStartPosArray = bossStartPoints;
-        var mark = new GameObject("PlayerActionMark").AddComponent<PlayerActionMark>();
-        mark.enemyMark = Child(mark.gameObject, "EnemyMark");
-        mark.itemMark = Child(mark.gameObject, "ItemMark");
-        mark.itemMark.AddComponent<Animator>();
+        ActionMark();
         AddHud(canvas);
         AddPlayer(bossStartPoints[0].position);
     }
@@ -118,12 +115,23 @@ public static class GameScenes
     }
 
     // The player made from its prefab, woken as its tree starts it (the brain's OnAwake initializes the holder).
-    static void AddPlayer(Vector3 at)
+    public static GameObject AddPlayer(Vector3 at)
     {
         var player = Object.Instantiate(Resources.Load<GameObject>("Prefab/Actor/Player"), at, Quaternion.identity);
         var brain = new PlayerBrainBD();
         brain.Bind(player.GetComponent<BehaviorTree>());
         brain.OnAwake();
+        return player;
+    }
+
+    // The mark over the player's target, with its enemy and item marks.
+    public static PlayerActionMark ActionMark()
+    {
+        var mark = new GameObject("PlayerActionMark").AddComponent<PlayerActionMark>();
+        mark.enemyMark = Child(mark.gameObject, "EnemyMark");
+        mark.itemMark = Child(mark.gameObject, "ItemMark");
+        mark.itemMark.AddComponent<Animator>();
+        return mark;
     }
 
     // The in-game HUD: the fist and a button per weapon slot (3) and usable-item slot (4), the bag button, the buff
@@ -159,7 +167,7 @@ public static class GameScenes
         }
     }
 
-    static CETextField Text(GameObject parent, string name)
+    public static CETextField Text(GameObject parent, string name)
     {
         var go = Child(parent, name);
         go.AddComponent<TextMeshProUGUI>();

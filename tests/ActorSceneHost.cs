@@ -35,13 +35,7 @@ public static class ActorSceneHost
     }
 
     // The player from its prefab, woken by its tree's brain.
-    public static GameObject Player(float x)
-    {
-        var player = Object.Instantiate(Resources.Load<GameObject>("Prefab/Actor/Player"));
-        player.transform.position = new Vector3(x, 0, 0);
-        Task<PlayerBrainBD>(player);
-        return player;
-    }
+    public static GameObject Player(float x) => GameScenes.AddPlayer(new Vector3(x, 0, 0));
 
     public static T Task<T>(GameObject owner, Action<T> set = null) where T : Task, new()
     {

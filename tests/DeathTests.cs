@@ -1,5 +1,4 @@
 using System.IO;
-using BehaviorDesigner.Runtime;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -7,16 +6,6 @@ using Xunit;
 // J59 death, J55 revive, J60 restart, J61 the day-30 ending (and S01).
 public class DeathTests : GameTest
 {
-    // The host's part of an in-game scene: the player prefab, its brain task woken as the player's tree would.
-    internal static GameObject SpawnPlayer()
-    {
-        var player = Object.Instantiate(Resources.Load<GameObject>("Prefab/Actor/Player"));
-        var brain = new PlayerBrainBD();
-        brain.Bind(player.GetComponent<BehaviorTree>());
-        brain.OnAwake();
-        return player;
-    }
-
     private static void StartRun(int day)
     {
         LoadWelcome();
@@ -42,7 +31,7 @@ public class DeathTests : GameTest
         StartRun(12);
         SoundManger.instance.SwitchBgMusic(SoundManger.BG.InGameNormal);
         RunSeconds(2.5f);
-        var player = SpawnPlayer();
+        var player = GameScenes.AddPlayer(Vector3.zero);
 
         Die();
         RunSeconds(1.5f);
@@ -77,7 +66,7 @@ public class DeathTests : GameTest
     {
         StartRun(12);
         VoManger.instance.appVo.coins = 150;
-        SpawnPlayer();
+        GameScenes.AddPlayer(Vector3.zero);
         Die();
 
         Find<GameLoseDialog>().OnClickRebornBtn();
@@ -93,7 +82,7 @@ public class DeathTests : GameTest
         Assert.Null(Find<GameLoseDialog>());
 
         // S01: the revived player's next death still opens the lose dialog, now without a second revive.
-        var player = SpawnPlayer();
+        var player = GameScenes.AddPlayer(Vector3.zero);
         Die();
         Assert.False(Find<GameLoseDialog>().rebornBtn.interactable);
         Assert.True(player == null);

@@ -87,16 +87,6 @@ public class PlayerHost
         return task;
     }
 
-    // The scene's action mark (PlayerActionMark with its two marks).
-    public static PlayerActionMark ActionMark()
-    {
-        var mark = new GameObject("PlayerActionMark").AddComponent<PlayerActionMark>();
-        mark.enemyMark = new GameObject("EnemyMark");
-        mark.itemMark = new GameObject("ItemMark");
-        mark.itemMark.AddComponent<Animator>();
-        return mark;
-    }
-
     public PlayerCommandArgBD Command => holder.CurrentCommand;
 
     public T Task<T>() where T : Task, new()

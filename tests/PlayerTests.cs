@@ -73,7 +73,7 @@ public class PlayerTests : GameTest
     public void J24_FloorTapWalksThePlayerToThePointAndMovesTheMark()
     {
         var host = Scene();
-        var mark = PlayerHost.ActionMark();
+        var mark = GameScenes.ActionMark();
         Step();
 
         EasyTouch.RaiseTouchUpAt(new Vector3(4, 0.5f, 0), null);
@@ -111,7 +111,7 @@ public class PlayerTests : GameTest
     public void J25_TapOnAChestWalksThereSearchesAndOpensTheChestDialog()
     {
         var host = Scene();
-        var mark = PlayerHost.ActionMark();
+        var mark = GameScenes.ActionMark();
         var chest = Chest(3);
         Step();
 
@@ -166,7 +166,7 @@ public class PlayerTests : GameTest
         var holder = ActorSceneHost.Tree(zombie).brain.objectHolder;
         var hits = new System.Collections.Generic.List<HitInfoData>();
         zombie.GetComponent<BehaviorTree>().RegisterEvent<HitInfoData>(BDConfig.EVENT.RECEIVE_HIT_INFO.ToString(), hits.Add);
-        var mark = PlayerHost.ActionMark();
+        var mark = GameScenes.ActionMark();
 
         zombie.GetComponent<GameObjectTouchNotify>().OnTapOnEnemey(null);
         host.Seconds(2);

@@ -24,7 +24,7 @@ public class WorkshopTests : GameTest
         var look = bed.GetComponent<SpriteRenderer>();
         Assert.Same(bed.displaySprites[0], look.sprite);
         var host = new PlayerHost(new Vector3(6.5f, 0, 0));
-        PlayerHost.ActionMark();
+        GameScenes.ActionMark();
         // Each tap makes the player's command; the bed's, tapped last, is walked to and opened.
         foreach (var piece in Object.FindObjectsOfType<SafeHouseFurniture>().OrderBy(f => f.type == SafeHouseFurniture.TYPE.BED_WORKSHOP))
         {
