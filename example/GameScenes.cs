@@ -25,8 +25,8 @@ public static class GameScenes
     }
 
     // MainScene / StreetScene: the camera with its numeric boundaries and light, SceneRoot with BuildingStart, ActorRoot,
-    // BuildingEnd and the exit sign (or the street's ZombieDropArea), the SceneInitLogic that starts the generation,
-    // the scene logic, the player and the HUD.
+    // BuildingEnd and the exit sign (or the street's ZombieDropArea, floor and exit sign), the SceneInitLogic that starts the
+    // generation, the scene logic, the player and the HUD.
     static void Build(SceneInitLogic.SCENE_TYPE type)
     {
         var canvas = InGameCanvas();
@@ -41,15 +41,17 @@ public static class GameScenes
         if (type == SceneInitLogic.SCENE_TYPE.SCENE)
         {
             var end = Child(root, "BuildingEnd");
-            Child(end, "ExitSign").AddComponent<SceneExitSign>();
+            ExitSign(end, 0);
             bossStartPoints = new[] { Child(root, "BuildingStart").transform, end.transform };
         }
         else
         {
             var dropArea = Child(root, "ZombieDropArea").AddComponent<BoxCollider2D>();
-            dropArea.transform.localPosition = new Vector3(10, 1, 0);
+            dropArea.transform.localPosition = new Vector3(10, 0, 0);
             dropArea.size = new Vector2(16, 0.5f);
             dropArea.isTrigger = true;
+            Floor(root);
+            ExitSign(root, 20);
             bossStartPoints = new[] { dropArea.transform };
         }
         SceneInit(root, type);
@@ -66,10 +68,7 @@ public static class GameScenes
         var canvas = InGameCanvas();
         MainCamera();
         var root = new GameObject("SceneRoot");
-        var floor = Child(root, "Floor");
-        (floor.tag, floor.layer) = ("Wall", LayerMask.NameToLayer("PhysicStaicBlock"));
-        floor.transform.localPosition = new Vector3(10, -0.55f, 0);
-        floor.AddComponent<BoxCollider2D>().size = new Vector2(40, 1);
+        Floor(root);
         SceneInit(root, SceneInitLogic.SCENE_TYPE.TUTORIAL);
         var tips = Child(canvas, "InterphoneTips");
         Child(tips, "TextTF").AddComponent<TextMeshProUGUI>();
@@ -80,11 +79,29 @@ public static class GameScenes
         trigger.transform.localPosition = new Vector3(12, 0.5f, 0);
         trigger.AddComponent<BoxCollider2D>().isTrigger = true;
         trigger.AddComponent<InterphoneTrigger>().i18nKey = "Interphone_03";
-        var exit = Child(root, "ExitSign");
-        exit.transform.localPosition = new Vector3(16, 0, 0);
-        exit.AddComponent<SceneExitSign>();
+        ExitSign(root, 16);
         AddHud(canvas);
         AddPlayer(Vector3.zero);
+    }
+
+    // The hand-built floor of the tutorial and the street on the static-block layer, its top just below y 0.
+    static void Floor(GameObject root)
+    {
+        var floor = Child(root, "Floor");
+        (floor.tag, floor.layer) = ("Wall", LayerMask.NameToLayer("PhysicStaicBlock"));
+        floor.transform.localPosition = new Vector3(10, -0.55f, 0);
+        floor.AddComponent<BoxCollider2D>().size = new Vector2(40, 1);
+    }
+
+    // The exit sign to the map, tapped like the chests: its touch notify, trigger collider, range and icon mark.
+    static void ExitSign(GameObject parent, float x)
+    {
+        var exit = Child(parent, "ExitSign");
+        exit.transform.localPosition = new Vector3(x, 0, 0);
+        exit.AddComponent<BoxCollider2D>().isTrigger = true;
+        exit.AddComponent<SceneExitSign>().InteractiveRange = 1;
+        exit.AddComponent<GameObjectTouchNotify>().target = exit;
+        Child(exit, "IconMark").transform.localPosition = Vector3.up;
     }
 
     // The Canvas of the in-game scenes: the effect root, the fly messages and the touch blocker.
@@ -114,13 +131,16 @@ public static class GameScenes
         init.sceneType = type;
     }
 
+    // The brain of the player the scene built last: the rest of the player's tree is run by tests/PlayerHost.
+    public static PlayerBrainBD PlayerBrain { get; private set; }
+
     // The player made from its prefab, woken as its tree starts it (the brain's OnAwake initializes the holder).
     public static GameObject AddPlayer(Vector3 at)
     {
         var player = Object.Instantiate(Resources.Load<GameObject>("Prefab/Actor/Player"), at, Quaternion.identity);
-        var brain = new PlayerBrainBD();
-        brain.Bind(player.GetComponent<BehaviorTree>());
-        brain.OnAwake();
+        PlayerBrain = new PlayerBrainBD();
+        PlayerBrain.Bind(player.GetComponent<BehaviorTree>());
+        PlayerBrain.OnAwake();
         return player;
     }
 

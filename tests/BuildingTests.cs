@@ -119,7 +119,7 @@ public class BuildingTests : GameTest
 
         var zombies = Object.FindObjectsOfType<ZombieObjectHolder>();
         Assert.Contains(zombies.Length, new[] { 3, 5 });
-        Assert.All(zombies, z => Assert.True(z.transform.position.y == 1f && z.transform.position.x >= 2f && z.transform.position.x <= 18f));
+        Assert.All(zombies, z => Assert.True(z.transform.position.y == 0f && z.transform.position.x >= 2f && z.transform.position.x <= 18f));
         Assert.All(zombies, z => Assert.Equal("ActorRoot", z.transform.parent.name));
     }
 
