@@ -6,10 +6,11 @@ using Code.InGame.GamePlay.Actor.New.Task.Action.Event;
 using UnityEngine;
 using Status = BehaviorDesigner.Runtime.Tasks.TaskStatus;
 
-// The host's part of a building scene for the player: a camera, a floor, the player from its prefab, and the
-// player's tree (an editor asset, not written): its tasks bound to the player's BehaviorTree and run each frame
-// in the order the tree runs them. The brain aborts the running branch when it has a new command; a finished
-// branch lets the tree pop the next (cached or idle) command.
+// The host's part of a building scene for the player: the player that MainScene builds in a generated building
+// (the one entered already, else a fresh one of the given type), and the player's tree (an editor asset, not
+// written): its tasks bound to the player's BehaviorTree, run each frame in the order the tree runs them, with the
+// brain the scene woke. The brain aborts the running branch when it has a new command; a finished branch lets the
+// tree pop the next (cached or idle) command.
 public class PlayerHost
 {
     public readonly GameObject player;
@@ -32,21 +33,21 @@ public class PlayerHost
     bool done = true;
     int stage;
 
-    public PlayerHost(Vector3 at)
+    public PlayerHost(Vector3 at, string buildingType = "SafeHouse")
     {
-        new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-        var floor = new GameObject("Floor") { tag = "Wall", layer = LayerMask.NameToLayer("PhysicStaicBlock") };
-        floor.transform.position = new Vector3(0, -0.55f, 0);
-        floor.AddComponent<BoxCollider2D>().size = new Vector2(100, 1);
-        player = Object.Instantiate(Resources.Load<GameObject>("Prefab/Actor/Player"), at, Quaternion.identity);
-        // The animator controller's state behaviour: leaving the search state sends SEARCH_FINISH.
+        if (Object.FindObjectOfType<PlayerObjectHolder>() == null) BuildingSceneHost.Enter(buildingType);
+        player = Object.FindObjectOfType<PlayerObjectHolder>().gameObject;
+        player.transform.position = at;
+        // The animator controller's state behaviour: leaving the search state sends SEARCH_FINISH (bound to the proxy
+        // as the proxy's Start, run already, binds it).
         searchState = ScriptableObject.CreateInstance<AnimationStateEventProxy>();
         searchState.eventType = AnimationConfig.EVENT.SEARCH_FINISH;
         player.GetComponent<Animator>().behaviours = new StateMachineBehaviour[] { searchState };
+        searchState.SetTarget(player.GetComponent<BDAnimationEventProxy>());
         holder = player.GetComponent<PlayerObjectHolder>();
         tree = player.GetComponent<BehaviorTree>();
         tree.SetVariable("weaponType", weaponType);
-        brain = Task<PlayerBrainBD>();
+        brain = GameScenes.PlayerBrain;
         pop = Task<PlayerPopNextCommandBD>();
         pop.brain = brain;
         pop.weaponType = weaponType;

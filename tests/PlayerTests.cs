@@ -25,7 +25,7 @@ public class PlayerTests : GameTest
     {
         LoadWelcome();
         VoManger.instance.CreateNewGameData();
-        var host = new PlayerHost(Vector3.zero);
+        var host = new PlayerHost(Vector3.right);
         host.Frame(2);
         return host;
     }
@@ -96,14 +96,11 @@ public class PlayerTests : GameTest
         host.Frame();
         Assert.Equal(CMD.IDEL, host.Command.commandType);
 
-        var wall = Make<BoxCollider2D>("Wall");
-        wall.gameObject.layer = LayerMask.NameToLayer("PhysicStaicBlock");
-        wall.transform.position = new Vector3(2, 0.9f, 0);
-        wall.size = new Vector2(0.2f, 2);
-        EasyTouch.RaiseTouchUpAt(new Vector3(4, 0.5f, 0), new GameObject("ZombieDropArea"));
-        host.Seconds(3);
+        // The closed door at 14.234 into the building's last room stops the walk.
+        EasyTouch.RaiseTouchUpAt(new Vector3(16, 0.5f, 0), new GameObject("ZombieDropArea"));
+        host.Seconds(6);
 
-        Assert.InRange(host.player.transform.position.x, 1.2f, 1.9f);
+        Assert.InRange(host.player.transform.position.x, 13.2f, 14f);
         Assert.Equal(CMD.IDEL, host.Command.commandType);
     }
 
@@ -136,7 +133,7 @@ public class PlayerTests : GameTest
     public void Search_TheLoadingBarFillsAndAHitBreaksTheSearchOff()
     {
         var host = Scene();
-        var chest = Chest(2);
+        var chest = Chest(3);
         Step();
         chest.GetComponent<GameObjectTouchNotify>().OnTapExploreItem(null);
         host.Seconds(1.5f);
