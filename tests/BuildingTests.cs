@@ -25,6 +25,13 @@ public class BuildingTests : GameTest
 
     static GameObject Player() => new GameObject("Player") { tag = "GoodGuy" };
 
+    // A tap on the piece reaches the player's tree through its touch notify; the tree walks there and uses it.
+    static void Tap(Component piece, PlayerHost host, float seconds = 1)
+    {
+        piece.GetComponent<GameObjectTouchNotify>().OnTapExploreItem(null);
+        host.Seconds(seconds);
+    }
+
     [Fact]
     public void J22_FirstVisitGeneratesRandomBuildingWithLiftColumnRoomsDoorsAndZombies()
     {
@@ -121,6 +128,9 @@ public class BuildingTests : GameTest
         Assert.Contains(zombies.Length, new[] { 3, 5 });
         Assert.All(zombies, z => Assert.True(z.transform.position.y == 0f && z.transform.position.x >= 2f && z.transform.position.x <= 18f));
         Assert.All(zombies, z => Assert.Equal("ActorRoot", z.transform.parent.name));
+        // The street is left by its exit sign at the right end.
+        Tap(Find<SceneExitSign>(), new PlayerHost(new Vector3(17, 0, 0)), 2);
+        Assert.Equal("MapScene", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -165,15 +175,15 @@ public class BuildingTests : GameTest
     public void J31_LiftWithTwoFloorsMovesThePlayerToTheOtherLiftAndRevealsThatRoom()
     {
         BuildingSceneHost.Enter("Demo");
-        var player = Player();
         var upper = LiftOnFloor(1);
         var cover = upper.transform.parent.GetComponentInChildren<SceneBlackCover>();
         Assert.True(cover.transform.GetChild(0).gameObject.activeSelf);
+        var host = new PlayerHost(new Vector3(LiftOnFloor(0).transform.position.x - 2, 0, 0));
 
-        LiftOnFloor(0).Interactive(player);
-        RunSeconds(0.5f);
+        Tap(LiftOnFloor(0), host);
 
-        Assert.Equal(upper.transform.position, player.transform.position);
+        // The walk's last speed carries the player a little past the lift it arrives at.
+        Assert.InRange(Vector3.Distance(upper.transform.position, host.player.transform.position), 0, 0.5f);
         Assert.True(cover == null);
         Assert.NotNull(LiftOnFloor(0).transform.parent.GetComponentInChildren<SceneBlackCover>());
     }
@@ -214,14 +224,14 @@ public class BuildingTests : GameTest
         var doorVo = vo.GetStuffVoByUID<DoorStuffVo>(door.GetUID());
         var collider = door.GetComponent<Collider2D>();
         int covers = Object.FindObjectsOfType<SceneBlackCover>().Length;
+        var host = new PlayerHost(door.transform.position + Vector3.left * 3);
 
-        door.Interactive(Player());
-        RunSeconds(0.5f);
+        Tap(door, host, 2);
         Assert.True(doorVo.isOpen);
         Assert.False(collider.enabled);
         Assert.Equal(covers - 2, Object.FindObjectsOfType<SceneBlackCover>().Length);
 
-        door.Interactive(Player());
+        Tap(door, host);
         Assert.False(doorVo.isOpen);
         Assert.True(collider.enabled);
     }
@@ -254,18 +264,18 @@ public class BuildingTests : GameTest
     [Fact]
     public void J33_LightSwitchTurnsTheRoomLightOnAndOff()
     {
-        BuildingSceneHost.Enter("SafeHouse");
+        var host = new PlayerHost(new Vector3(16, 0, 0));
         var light = Find<SceneLightSwith>();
         var lamp = light.allLightImgArray.Single();
         var lampSprite = lamp.GetComponent<SpriteRenderer>();
         Assert.Same(light.OffImg, light.GetComponent<SpriteRenderer>().sprite);
 
-        light.Interactive(Player());
+        Tap(light, host);
         Assert.Same(light.OnImg, light.GetComponent<SpriteRenderer>().sprite);
         Assert.Same(lamp.OnImg, lampSprite.sprite);
         Assert.True(lamp.lightSource.activeSelf);
 
-        light.Interactive(Player());
+        Tap(light, host);
         Assert.Same(lamp.OffImg, lampSprite.sprite);
         Assert.False(lamp.lightSource.activeSelf);
     }
@@ -299,7 +309,7 @@ public class BuildingTests : GameTest
         var chests = vo.allPassiveCreateStuffList.OfType<ChestVo>().ToList();
         chests[0].isRemoved = true;
 
-        Find<SceneExitSign>().Interactive(Player());
+        Tap(Find<SceneExitSign>(), new PlayerHost(new Vector3(18, 0, 0)));
 
         Assert.Equal(chests.Count == 1 ? 100 : 100 / chests.Count, vo.discoveredRate);
         Assert.Equal(new Vector3(12, 0.5f, 0), zombieVo.posV3);
