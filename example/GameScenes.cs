@@ -31,7 +31,8 @@ public static class GameScenes
     {
         var canvas = InGameCanvas();
         var camera = MainCamera();
-        camera.AddComponent<ProCamera2DNumericBoundaries>();
+        // SceneGenEndPos sets the right boundary to the building's end; the street has none.
+        camera.AddComponent<ProCamera2DNumericBoundaries>().UseRightBoundary = type == SceneInitLogic.SCENE_TYPE.SCENE;
         var light = camera.AddComponent<ChangeCameraLightByGameTime>();
         (light.day, light.nightFall, light.night, light.dayBreak) =
             (Color.white, new Color(0.8f, 0.5f, 0.4f), new Color(0.2f, 0.2f, 0.4f), new Color(0.6f, 0.6f, 0.8f));
@@ -57,14 +58,14 @@ public static class GameScenes
         new GameObject("BossInMapInitAndChaseLogic").AddComponent<BossInMapInitAndChaseLogic>().bossStartPosArray = bossStartPoints;
         ActionMark();
         AddHud(canvas);
-        AddPlayer(bossStartPoints[0].position);
+        camera.GetComponent<ProCamera2D>().AddCameraTarget(AddPlayer(bossStartPoints[0].position).transform);
     }
 
     // TutorialScene: a hand-built floor with the player, the HUD, the radio hints and the exit sign to the map.
     static void BuildTutorial()
     {
         var canvas = InGameCanvas();
-        MainCamera();
+        var camera = MainCamera();
         var root = new GameObject("SceneRoot");
         var floor = Child(root, "Floor");
         (floor.tag, floor.layer) = ("Wall", LayerMask.NameToLayer("PhysicStaicBlock"));
@@ -84,7 +85,7 @@ public static class GameScenes
         exit.transform.localPosition = new Vector3(16, 0, 0);
         exit.AddComponent<SceneExitSign>();
         AddHud(canvas);
-        AddPlayer(Vector3.zero);
+        camera.GetComponent<ProCamera2D>().AddCameraTarget(AddPlayer(Vector3.zero).transform);
     }
 
     // The Canvas of the in-game scenes: the effect root, the fly messages and the touch blocker.
@@ -99,11 +100,14 @@ public static class GameScenes
         return canvas;
     }
 
+    // The in-game camera: it follows the player the builder gives it as its target and shakes for the explosions.
     static GameObject MainCamera()
     {
         var camera = new GameObject("Main Camera") { tag = "MainCamera" };
         camera.AddComponent<Camera>();
         camera.AddComponent<SFRenderer>();
+        camera.AddComponent<ProCamera2D>();
+        camera.AddComponent<ProCamera2DShake>();
         return camera;
     }
 
@@ -135,7 +139,7 @@ public static class GameScenes
     }
 
     // The in-game HUD: the fist and a button per weapon slot (3) and usable-item slot (4), the bag button, the buff
-    // icons, the clock and the blood, hunger and energy bars.
+    // icons, the clock, the heavy-injured overlay and the blood, hunger and energy bars, each with its drop arrow.
     static void AddHud(GameObject canvas)
     {
         for (int i = -1; i < 3; i++)
@@ -158,12 +162,15 @@ public static class GameScenes
         Child(canvas, "BuffIconBar").AddComponent<BuffIconBar>().BuffIconPrefab = Resources.Load<GameObject>("Prefab/GUI/BuffIcon");
         var time = Child(canvas, "SceneUITime").AddComponent<SceneUITimeComponent>();
         (time.dayTF, time.timeTF, time.sunImg) = (Text(time.gameObject, "DayTF"), Text(time.gameObject, "TimeTF"), Child(time.gameObject, "Sun"));
+        Child(canvas, "HeavyInjuredFX").AddComponent<Animator>().gameObject.AddComponent<GUIPlayerHeavyInjuredFX>();
         foreach (PlayerPropertyProgressBar.TYPE type in System.Enum.GetValues(typeof(PlayerPropertyProgressBar.TYPE)))
         {
             var bar = Child(canvas, type + "Bar").AddComponent<PlayerPropertyProgressBar>();
             bar.type = type;
             bar.progress = Child(bar.gameObject, "Progress").AddComponent<Image>();
             bar.valueTF = Text(bar.gameObject, "ValueTF");
+            Child(bar.gameObject, "DropArrow").AddComponent<Animator>().gameObject.AddComponent<GUIPropertyDropArrowFX>().type =
+                (GUIPropertyDropArrowFX.PROPERTY_TYPE)type;
         }
     }
 

@@ -405,34 +405,35 @@ public class PlayerTests : GameTest
     [Fact]
     public void J35_StatusViewsFollowThePlayerProperties()
     {
-        var host = Scene();
-        var injured = Make<Animator>().gameObject.AddComponent<GUIPlayerHeavyInjuredFX>().GetComponent<Animator>();
-        var arrow = Make<Animator>().gameObject.AddComponent<GUIPropertyDropArrowFX>().GetComponent<Animator>();
-        var bar = Make<PlayerPropertyProgressBar>();
-        bar.progress = Make<Image>();
-        bar.valueTF = Make<CETextField>();
-        var tips = host.holder.followNode.transform.Find("TipsBar");
-        host.Frame(2);
+        SafeHouseHost.Build();
+        SafeHouseHost.Enter();
+        var player = Find<PlayerObjectHolder>();
+        var bar = GameObject.Find("BLOODBar").GetComponent<PlayerPropertyProgressBar>();
+        var tips = player.followNode.transform.Find("TipsBar");
+        string Arrows() => string.Join(" ", Object.FindObjectsOfType<GUIPropertyDropArrowFX>()
+            .Where(a => a.GetComponent<Animator>().GetBool("isShow")).Select(a => a.type));
         Assert.Equal("200/200", bar.valueTF.text);
 
-        Vo.property.SubBlood(170);
-        host.Seconds(1.2f);
+        Vo.property.SubBlood(160);
+        RunSeconds(1.2f);
 
-        Assert.Equal("30/200", bar.valueTF.text);
-        Assert.Equal(0.15f, bar.progress.fillAmount, 3);
-        Assert.True(injured.GetBool("isShow"));
-        Assert.True(arrow.GetBool("isShow"));
-        Assert.True(host.player.GetComponent<Animator>().GetBool("isWeak"));
+        Assert.Equal("40/200", bar.valueTF.text);
+        Assert.Equal(0.2f, bar.progress.fillAmount, 3);
+        Assert.True(Find<GUIPlayerHeavyInjuredFX>().GetComponent<Animator>().GetBool("isShow"));
+        Assert.Equal("BLOOD", Arrows());
+        Assert.True(player.GetComponent<Animator>().GetBool("isWeak"));
         var tip = tips.Find("MsgTF").GetComponent<TextMeshPro>().text;
         Assert.Contains(tip, Enumerable.Range(0, 3).Select(i => Text("ActorTips_Blood_" + i)));
         Assert.True(tips.localScale.x > 0);
-        host.Seconds(1);
-        Assert.False(arrow.GetBool("isShow"));
+        RunSeconds(1);
+        Vo.property.SubHungry(10);
+        Step(2);
+        Assert.Equal("HUNGRY", Arrows());
         var hat = Give("Item2001", 1);
         Vo.equipmentList[0] = hat;
         hat.isWear = true;
-        host.Frame(2);
-        Assert.Equal("Item2001_M_hat", host.player.transform.Find("Skeleton/head/hat").GetComponent<SpriteRenderer>().sprite.name);
+        Step(2);
+        Assert.Equal("Item2001_M_hat", player.transform.Find("Skeleton/head/hat").GetComponent<SpriteRenderer>().sprite.name);
     }
 
     [Fact]

@@ -14,11 +14,14 @@ public static class SafeHouseHost
         EngineHost.Step(1);
     }
 
-    // The start safe house of the new run, entered from the map (once): its piece of the type.
+    // The start safe house of the new run, entered from the map (MainScene).
+    public static void Enter() => BuildingSceneHost.Enter(null, VoManger.instance.mapVo.allBuildingVoList.Single(b => b.isSetAsSafeHouse));
+
+    // Its piece of the type, the house entered once.
     public static SafeHouseFurniture Furniture(SafeHouseFurniture.TYPE type)
     {
         if (Object.FindObjectOfType<SceneSafeHouseRoom>() == null)
-            BuildingSceneHost.Enter(null, VoManger.instance.mapVo.allBuildingVoList.Single(b => b.isSetAsSafeHouse));
+            Enter();
         return Object.FindObjectsOfType<SafeHouseFurniture>().Single(f => f.type == type);
     }
 

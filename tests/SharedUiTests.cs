@@ -192,6 +192,8 @@ public class SharedUiTests : GameTest
     [Fact]
     public void J68_FollowNodeAndCameraHelpers()
     {
+        SafeHouseHost.Build();
+        SafeHouseHost.Enter();
         var actor = new GameObject("Actor");
         var node = new GameObject("Node").AddComponent<ActorFollowNode>();
         node.target = actor.transform;
@@ -202,21 +204,18 @@ public class SharedUiTests : GameTest
         Step(2);
         Assert.True(node == null);
 
-        var camera = new GameObject("Camera").AddComponent<Camera>();
+        var camera = Camera.main.transform;
         var fx = new GameObject("Rain").AddComponent<CameraFX>();
         var circle = new GameObject("Loading").AddComponent<Image>().gameObject.AddComponent<LoadingLoopCircle>();
-        camera.gameObject.AddComponent<Com.LuisPedroFonseca.ProCamera2D.ProCamera2D>();
-        camera.gameObject.AddComponent<Com.LuisPedroFonseca.ProCamera2D.ProCamera2DShake>();
-        var shaker = new GameObject("Shaker");
-        shaker.SetActive(false);
-        shaker.AddComponent<ShakeCamera>().isShakeOnStart = true;
-        shaker.SetActive(true);
+        // A grenade made as a throw makes it: its pooled explosion shakes the scene's camera.
+        Object.Instantiate(Resources.Load<GameObject>("Prefab/Item/Item3001"));
         Step(3);
-        Assert.Same(camera.transform, fx.transform.parent);
+        Assert.Same(camera, fx.transform.parent);
         Assert.Null(fx.GetComponent<CameraFX>());
         Assert.Equal(354f, circle.transform.localRotation.eulerAngles.z, 1);
-        Step(5);
-        Assert.NotEqual(Vector3.zero, camera.transform.position);
+        var at = camera.position;
+        RunSeconds(2);
+        Assert.NotEqual(at, camera.position);
 
         var sizeGo = new GameObject("Cam2");
         sizeGo.SetActive(false);
