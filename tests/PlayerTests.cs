@@ -84,6 +84,7 @@ public class PlayerTests : GameTest
         Assert.True(mark.itemMark.activeSelf);
         host.Seconds(3);
         Assert.InRange(host.player.transform.position.x, 3.6f, 4.4f);
+        Assert.Equal(host.player.transform.position.x, Camera.main.transform.position.x, 1);
         Assert.False(host.holder.IsMoveActorBySpeed);
         Assert.False(mark.itemMark.activeSelf);
     }
