@@ -1,26 +1,24 @@
 using System;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
+using Code.InGame.GamePlay.Actor.Common.ObjectHolder;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
-// The host's part of a building scene for the zombie, boss and NPC jobs: CopyEngineInitHelper (mediators, texts,
-// sound), the Canvas with its effect root, a floor on the static-block layer, the building being visited, and
-// actors made from the project's prefabs. Trees are not written: Task binds a tree task to its owner and wakes it
+// The host's part of a building scene for the zombie, boss and NPC jobs: a generated building entered through
+// BuildingSceneHost (its floors, walls, doors and lifts, the scene's player and HUD), and actors made from the
+// project's prefabs. Trees are not written: Task binds a tree task to its owner and wakes it
 // (OnAwake) as the tree would; the tests then call OnUpdate in the tree's order.
 public static class ActorSceneHost
 {
-    public static BuildingVo Scene(string buildingType = "Demo")
+    // A generated building of the given type entered as the game enters it, with the zombies its generation dropped
+    // cleared (they are not woken yet, so they hold no saved vo) unless the test keeps them.
+    public static BuildingVo Scene(string buildingType = "SafeHouse", bool keepZombies = false)
     {
-        new GameObject("CopyEngineInitHelper").AddComponent<CopyEngineInitHelper>();
-        var canvas = new GameObject("Canvas");
-        new GameObject("GUIEffectRoot").transform.SetParent(canvas.transform, false);
-        var floor = new GameObject("Floor") { layer = LayerMask.NameToLayer("PhysicStaicBlock") };
-        var box = floor.AddComponent<BoxCollider2D>();
-        box.offset = new Vector2(0, -0.3f);
-        box.size = new Vector2(80, 0.5f);
-        var vo = new BuildingVo { metaBuildingType = buildingType };
-        VoManger.instance.mapVo.currentEnterBuildVo = vo;
+        var vo = BuildingSceneHost.Enter(buildingType);
+        if (!keepZombies)
+            foreach (var zombie in Object.FindObjectsOfType<ZombieObjectHolder>())
+                Object.Destroy(zombie.gameObject);
         var property = VoManger.instance.playerVo.property;
         property.maxBlood = property.currentBlood = 100;
         EngineHost.Step();
@@ -34,8 +32,12 @@ public static class ActorSceneHost
         return go;
     }
 
-    // The player from its prefab, woken by its tree's brain.
-    public static GameObject Player(float x) => GameScenes.AddPlayer(new Vector3(x, 0, 0));
+    // The scene's player, moved to x on the floor at y.
+    public static GameObject Player(float x, float y = 0)
+    {
+        PlayerObjectHolder.self.transform.position = new Vector3(x, y, 0);
+        return PlayerObjectHolder.self;
+    }
 
     public static T Task<T>(GameObject owner, Action<T> set = null) where T : Task, new()
     {
@@ -52,13 +54,5 @@ public static class ActorSceneHost
         var brain = Task<ZombieBrainBD>(actor);
         var pop = Task<ZombiePopNextCommandBD>(actor, t => t.brain = brain);
         return (brain, pop);
-    }
-
-    public static GameObject Block(string tag, string layer, float x, float y, float w, float h)
-    {
-        var go = new GameObject(tag) { tag = tag, layer = LayerMask.NameToLayer(layer) };
-        go.transform.position = new Vector3(x, y, 0);
-        go.AddComponent<BoxCollider2D>().size = new Vector2(w, h);
-        return go;
     }
 }

@@ -36,9 +36,9 @@ public class ZombieNpcTests : GameTest
     [Fact]
     public void J38_ZombieSeesPlayerAlertsChasesAndBites()
     {
-        Scene();
-        var player = Player(0);
-        var zombie = Spawn("Z007", 4);
+        Scene("Demo", keepZombies: true);
+        var zombie = Object.FindObjectsOfType<ZombieObjectHolder>().Single(z => z.metaID == "Z008").gameObject;
+        var player = Player(zombie.transform.position.x - 3, zombie.transform.position.y);
         var (brain, pop) = Tree(zombie);
         var holder = zombie.GetComponent<ZombieObjectHolder>();
 
@@ -61,31 +61,31 @@ public class ZombieNpcTests : GameTest
         Task<MoveOrStopActorBD>(zombie).OnUpdate();
         Step();
 
-        Assert.InRange(zombie.transform.position.x, 0, 0.8f);
+        Assert.InRange(zombie.transform.position.x - player.transform.position.x, 0, 0.8f);
         Assert.Equal(TaskStatus.Success, Task<FindFirstAttableTargetZombieBD>(zombie, t => t.RayCastLayer = 1 << 8).OnUpdate());
         Assert.Same(player, holder.CurrentCommand.currentAttackTarget);
         Task<ZombieAttackTargetBD>(zombie).OnUpdate();
-        Assert.Equal(95, (int)Property.currentBlood);
+        Assert.Equal(94, (int)Property.currentBlood);
     }
 
     [Fact]
     public void J38_DetectionNeedsClearSightWithinViewRange()
     {
         Scene();
-        var player = Player(0);
-        var zombie = Spawn("Z007", 4);
+        var player = Player(13);
+        var zombie = Spawn("Z007", 16);
         var (brain, _) = Tree(zombie);
         var detect = Task<ZombieDetectRoundBD>(zombie);
-        var wall = Block("Wall", "PhysicStaicBlock", 2, 1, 0.2f, 3);
 
         Assert.Equal(TaskStatus.Success, detect.OnUpdate());
         Assert.Equal(TaskStatus.Failure, brain.OnUpdate());
-        Object.Destroy(wall);
-        Step();
-        zombie.transform.position = new Vector3(7, 0, 0);
+        Object.FindObjectsOfType<SceneDoorStuff>().Single(d => (int)d.transform.position.x == 14).Interactive(player);
+        detect.OnUpdate();
+        Assert.Equal(TaskStatus.Success, brain.OnUpdate());
+        zombie.transform.position = new Vector3(20, 0, 0);
         detect.OnUpdate();
         Assert.Equal(TaskStatus.Failure, brain.OnUpdate());
-        zombie.transform.position = new Vector3(-5, 0, 0);
+        zombie.transform.position = new Vector3(8, 0, 0);
         detect.OnUpdate();
         Assert.Equal(TaskStatus.Success, brain.OnUpdate());
 
@@ -100,26 +100,26 @@ public class ZombieNpcTests : GameTest
     public void J38_RangesAreMeasuredOnXAndAttackOnlyInFront()
     {
         Scene();
-        var zombie = Spawn("Z007", 0);
+        var zombie = Spawn("Z007", 8);
         Tree(zombie);
-        var target = Block("GoodGuy", "Actor", 9, 1, 0.5f, 2);
+        var target = Player(17);
         Aim(zombie, target);
 
         Assert.Equal(TaskStatus.Failure, InRange(zombie, BDConfig.ZOMBIE_RANGE_TYPE.CHASE));
-        target.transform.position = new Vector3(-7.5f, 3, 0);
+        target.transform.position = new Vector3(0.5f, 3, 0);
         Assert.Equal(TaskStatus.Success, InRange(zombie, BDConfig.ZOMBIE_RANGE_TYPE.CHASE));
-        target.transform.position = new Vector3(-0.7f, 0, 0);
+        target.transform.position = new Vector3(7.3f, 0, 0);
         Assert.Equal(TaskStatus.Success, InRange(zombie, BDConfig.ZOMBIE_RANGE_TYPE.ATTACK));
-        target.transform.position = new Vector3(0.7f, 0, 0);
+        target.transform.position = new Vector3(8.7f, 0, 0);
         Assert.Equal(TaskStatus.Failure, InRange(zombie, BDConfig.ZOMBIE_RANGE_TYPE.ATTACK));
         Assert.Equal(TaskStatus.Success, InRange(zombie, BDConfig.ZOMBIE_RANGE_TYPE.NEAR_BODY));
         Task<TurnFaceToTargetZombieBD>(zombie).OnUpdate();
         Assert.Equal(-1, zombie.transform.localScale.x);
         Assert.Equal(TaskStatus.Success, InRange(zombie, BDConfig.ZOMBIE_RANGE_TYPE.ATTACK));
-        target.transform.position = new Vector3(1.5f, 0, 0);
+        target.transform.position = new Vector3(9.5f, 0, 0);
         Assert.Equal(TaskStatus.Failure, InRange(zombie, BDConfig.ZOMBIE_RANGE_TYPE.NEAR_BODY));
 
-        var boss = Boss("B001", 40);
+        var boss = Boss("B001", 48);
         Aim(boss, target);
         Assert.Equal(TaskStatus.Success, InRange(boss, BDConfig.ZOMBIE_RANGE_TYPE.CHASE));
         Aim(zombie, null);
@@ -130,24 +130,24 @@ public class ZombieNpcTests : GameTest
     [Fact]
     public void J38_ZombieTakesTheLiftToThePlayersFloor()
     {
-        Scene();
-        var room = Object.Instantiate(Resources.Load<GameObject>("Prefab/Scene/Room_Lift_1"));
-        room.GetComponent<SceneActiveCreateStuffBasic>().FirstTimeCreate();
-        Block("Floor", "PhysicStaicBlock", 10, 4.7f, 40, 0.5f);
-        var player = Player(0);
-        player.transform.position = new Vector3(8, 5, 0);
-        var zombie = Spawn("Z008", 0);
+        Scene("Demo");
+        var lifts = Object.FindObjectsOfType<SceneLift>();
+        var lift = lifts.Single(l => l.transform.position.y < 1).gameObject;
+        var x = lift.transform.position.x;
+        var player = Player(x + 1, 4.73f);
+        var zombie = Spawn("Z008", x + 2);
         Tree(zombie);
         var holder = Aim(zombie, player);
 
         Assert.Equal(TaskStatus.Failure, Task<IsSameFloorBD>(zombie).OnUpdate());
         Assert.Equal(TaskStatus.Success, Task<ZombieSetLiftAsMoveTarget>(zombie).OnUpdate());
-        Assert.Same(room.transform.Find("Stair").gameObject, holder.CurrentCommand.currentMoveToTarget);
+        Assert.Same(lift, holder.CurrentCommand.currentMoveToTarget);
         Task<ZombiePortalSameFloorWithAimTarget>(zombie).OnUpdate();
-        Assert.Equal(new Vector3(0, 5, 0), zombie.transform.position);
+        Assert.Equal(new Vector3(x + 2, 4.73f, 0), zombie.transform.position);
         Assert.Equal(TaskStatus.Success, Task<IsSameFloorBD>(zombie).OnUpdate());
 
-        Object.Destroy(room);
+        foreach (var each in lifts)
+            Object.Destroy(each.gameObject);
         Step();
         Assert.Equal(TaskStatus.Failure, Task<ZombieSetLiftAsMoveTarget>(zombie).OnUpdate());
     }
@@ -156,32 +156,32 @@ public class ZombieNpcTests : GameTest
     public void J38_ChiefSkillThrowsBombAndCallsZombieWave()
     {
         Scene();
-        var player = Player(0);
-        var boss = Boss("B001", 3);
+        var player = Player(1);
+        var boss = Boss("B001", 4);
         Aim(boss, player, player);
         var canSkill = Task<IsCanRunBossSkill>(boss);
 
         Assert.Equal(TaskStatus.Failure, canSkill.OnUpdate());
         RunSeconds(10);
-        player.transform.position = new Vector3(-1, 0, 0);
-        Assert.Equal(TaskStatus.Failure, canSkill.OnUpdate());
         player.transform.position = Vector3.zero;
+        Assert.Equal(TaskStatus.Failure, canSkill.OnUpdate());
+        player.transform.position = Vector3.right;
         Assert.Equal(TaskStatus.Success, canSkill.OnUpdate());
         Assert.Equal(TaskStatus.Failure, canSkill.OnUpdate());
         Task<ZombieAttackTargetBD>(boss, t => t.attackType = ZombieAttackTargetBD.ATTACK_TYPE.SKILL).OnUpdate();
 
         var wave = Object.FindObjectsOfType<ZombieObjectHolder>().Where(z => z.gameObject != boss).ToArray();
         Assert.InRange(wave.Length, 3, 4);
-        Assert.All(wave, z => Assert.Equal(10, Mathf.Abs(z.transform.position.x)));
+        Assert.All(wave, z => Assert.Equal(10, Mathf.Abs(z.transform.position.x - 1)));
         Assert.All(wave, z => Assert.Contains(z.metaID, new[] { "Z007", "Z008", "Z009" }));
         Assert.Equal(1, GameObject.Find("Canvas/GUIEffectRoot").transform.childCount);
         var bomb = Find<Code.InGame.GamePlay.Actor.Task.Special.Chief.ChiefSkillBullet>();
         Assert.Equal(boss.transform.Find("SkillBulletPH").position, bomb.transform.position);
-        RunSeconds(3);
+        for (int i = 0; i < 180 && bomb != null; i++) Step();
         Assert.True(bomb == null);
         Assert.NotNull(Find<MolotovBulletGroup>());
 
-        RunSeconds(8);
+        RunSeconds(10);
         player.tag = "BadGuy";
         Assert.Equal(TaskStatus.Failure, canSkill.OnUpdate());
     }
@@ -227,7 +227,7 @@ public class ZombieNpcTests : GameTest
     public void J39_HitZombieChasesAttackerThenDiesIntoLootChest()
     {
         var building = Scene("Market");
-        var player = Player(0);
+        var player = Player(1);
         var zombie = Spawn("Z007", 3);
         var (brain, pop) = Tree(zombie);
         var holder = zombie.GetComponent<ZombieObjectHolder>();
@@ -272,14 +272,14 @@ public class ZombieNpcTests : GameTest
         Assert.False(chest.GetComponent<Collider2D>().enabled);
         RunSeconds(1);
         Assert.True(chest == null);
-        Assert.Empty(building.allActiveCreateStuffList);
+        Assert.DoesNotContain(vo, building.allActiveCreateStuffList);
     }
 
     [Fact]
     public void J39_MissKeepsBloodAndDeathWithoutChestExplodes()
     {
         var building = Scene();
-        var player = Player(0);
+        var player = Player(1);
         var zombie = Spawn("Z009", 3);
         var (brain, _) = Tree(zombie);
         var holder = zombie.GetComponent<ZombieObjectHolder>();
@@ -296,7 +296,7 @@ public class ZombieNpcTests : GameTest
         Assert.True(zombie == null);
         Assert.NotNull(Find<CEExplosion2D>());
         Assert.Null(Find<SceneZombieDiedChest>());
-        Assert.Empty(building.allActiveCreateStuffList);
+        Assert.DoesNotContain(vo, building.allActiveCreateStuffList);
     }
 
     [Fact]
@@ -371,7 +371,7 @@ public class ZombieNpcTests : GameTest
     public void J41_NpcBarAsksBeforeAttackThenNpcTurnsHostile()
     {
         Scene("NPC");
-        var player = Player(0);
+        var player = Player(1);
         var npc = Spawn("NPC01", 3);
         Tree(npc);
         var holder = npc.GetComponent<NPCObjectHolder>();
@@ -413,9 +413,9 @@ public class ZombieNpcTests : GameTest
     public void J41_HostileNpcShootsAtTheWeaponsRates()
     {
         Scene("NPC");
-        var player = Player(0);
+        var player = Player(1);
         Property.maxBlood = Property.currentBlood = 100000;
-        var npc = Spawn("NPC01", -0.5f);
+        var npc = Spawn("NPC01", 0.5f);
         Tree(npc);
         npc.tag = "BadGuy";
         Aim(npc, player);
@@ -438,7 +438,7 @@ public class ZombieNpcTests : GameTest
     public void J42_NpcDeathIsCountedAndBodyDropsItsLoot()
     {
         var building = Scene("NPC");
-        var player = Player(0);
+        var player = Player(1);
         var npc = Spawn("NPC01", 3);
         var (_, pop) = Tree(npc);
         npc.GetComponent<NPCObjectHolder>().OnReceiveHitInfo(new HitInfoData { attacker = player, attackValue = 100 });

@@ -47,11 +47,11 @@ namespace BehaviorDesigner.Runtime
         List<SharedVariable> variables = new List<SharedVariable>();
         Dictionary<(string, Type), Delegate> events = new Dictionary<(string, Type), Delegate>();
 
-        // Each tree instance owns its variables, also when it was copied from a prefab holding them.
+        // Each tree instance owns its variables, also when it was copied from a prefab holding them. Its events stay: a
+        // tree woken while its scene is still being built (before this Awake) keeps the handlers its tasks registered.
         void Awake()
         {
             variables = variables.ConvertAll(v => v.Clone());
-            events = new Dictionary<(string, Type), Delegate>();
         }
 
         public SharedVariable GetVariable(string name) { return variables.Find(v => v.Name == name); }
