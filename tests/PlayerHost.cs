@@ -36,7 +36,8 @@ public class PlayerHost
     public PlayerHost(Vector3 at, string buildingType = "SafeHouse")
     {
         if (Object.FindObjectOfType<PlayerObjectHolder>() == null) BuildingSceneHost.Enter(buildingType);
-        player = Object.FindObjectOfType<PlayerObjectHolder>().gameObject;
+        holder = Object.FindObjectOfType<PlayerObjectHolder>();
+        player = holder.gameObject;
         player.transform.position = at;
         // The animator controller's state behaviour: leaving the search state sends SEARCH_FINISH (bound to the proxy
         // as the proxy's Start, run already, binds it).
@@ -44,7 +45,6 @@ public class PlayerHost
         searchState.eventType = AnimationConfig.EVENT.SEARCH_FINISH;
         player.GetComponent<Animator>().behaviours = new StateMachineBehaviour[] { searchState };
         searchState.SetTarget(player.GetComponent<BDAnimationEventProxy>());
-        holder = player.GetComponent<PlayerObjectHolder>();
         tree = player.GetComponent<BehaviorTree>();
         tree.SetVariable("weaponType", weaponType);
         brain = GameScenes.PlayerBrain;
