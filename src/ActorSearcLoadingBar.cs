@@ -17,7 +17,10 @@ public class ActorSearcLoadingBar : MonoBehaviour
 		mBgGo = transform.Find("Bg").gameObject;
 		mProgressTrans = transform.Find("Progress");
 		Hide();
-		
+	}
+	
+	void OnEnable()
+	{
 		// Shown and hidden by global notifications, so every such bar reacts to any search start
 		// or quit.
 		CopyEngineFacade.NOTIFY.AddListener(BDConfig.EVENT.START_PLAY_SEARCH_LOADING.ToString(),Show);

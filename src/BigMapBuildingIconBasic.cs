@@ -29,6 +29,11 @@ public class BigMapBuildingIconBasic : MonoBehaviour
         Refresh();
     }
 
+    private void OnDestroy()
+    {
+        CopyEngineFacade.NOTIFY.RemoveListener("NotifyConfig::BigMapFogVoChange", OnReceveFogVoChange);
+    }
+
     private void OnReceveFogVoChange()
     {
         bool needShowUpAnimation = false;

@@ -14,6 +14,11 @@ public class BigMapFogHanlder : MonoBehaviour
         CopyEngineFacade.NOTIFY.AddListener("NotifyConfig::BigMapFogVoChange", Refresh);
     }
 
+    private void OnDestroy()
+    {
+        CopyEngineFacade.NOTIFY.RemoveListener("NotifyConfig::BigMapFogVoChange", Refresh);
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -10,6 +10,9 @@ public class GUITouchDisable : MonoBehaviour
         // Requires a child named "Blocker". It starts hidden.
         mBlocker = transform.Find("Blocker").gameObject;
         mBlocker.SetActive(false);
+    }
+    private void OnEnable()
+    {
         CopyEngineFacade.NOTIFY.AddListener("notify::GUIEnableTouch", OnReceiveEnableTouch);
         CopyEngineFacade.NOTIFY.AddListener("notify::GUIDisableTouch", OnReceiveDisableTouch);
     }

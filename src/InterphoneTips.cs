@@ -27,6 +27,11 @@ public class InterphoneTips : MonoBehaviour
         CopyEngineFacade.NOTIFY.AddListener<string>("notfy:showInterphoneTips", OnReceiveShowTipsMsg);
     }
 
+    void OnDestroy()
+    {
+        CopyEngineFacade.NOTIFY.RemoveListener<string>("notfy:showInterphoneTips", OnReceiveShowTipsMsg);
+    }
+
     private void OnReceiveShowTipsMsg(string _msg)
     {
         mTextTF.text = _msg;

@@ -46,6 +46,15 @@ public class PlayerActionMark : MonoBehaviour
         CopyEngineFacade.NOTIFY.AddListener<Vector2>("notify::GameTapOnFloor", OnReceiveClickAtFloor);
     }
 
+    void OnDestroy()
+    {
+        CopyEngineFacade.NOTIFY.RemoveListener<GameObject>("notify::playerEnterSearch", OnEnterSearchCommand);
+        CopyEngineFacade.NOTIFY.RemoveListener(BDConfig.EVENT.SEARCH_COMMAND_QUIT.ToString(), OnQuitSearchCommand);
+        CopyEngineFacade.NOTIFY.RemoveListener<GameObject>("notify::playerEnterAttack", OnEnterAttackCommand);
+        CopyEngineFacade.NOTIFY.RemoveListener(BDConfig.EVENT.PLAY_ATTACK_COMMAND_QUIT.ToString(), OnQuitAttackCommand);
+        CopyEngineFacade.NOTIFY.RemoveListener<Vector2>("notify::GameTapOnFloor", OnReceiveClickAtFloor);
+    }
+
     // Update is called once per frame
     void Update()
     {

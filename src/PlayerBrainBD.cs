@@ -119,11 +119,12 @@ public class PlayerBrainBD : Conditional
     }
 
     /// <summary>
-    /// Handlers unsubscribe from global notifications and touch events before the object is
-    /// destroyed, so their callbacks stop reaching this brain.
+    /// The brain and its handlers unsubscribe from global notifications and touch events before the
+    /// object is destroyed, so their callbacks stop reaching this brain.
     /// </summary>
     private void OnReceivePlayerDiedNotify()
     {
+        CopyEngineFacade.NOTIFY.RemoveListener("notify::InGameNotifyPlayerDied", OnReceivePlayerDiedNotify);
         //退化子程序
         mSubChangeWeaponHandler.Dispose();
         mSubEadhEatOrThrowItemHandler.Dispose();

@@ -75,6 +75,11 @@ public class PlayerFacade : MonoBehaviour, IAttackableObject
         // needs mBDHander in place.
         this.mInteractive.ChangeWeapon(VoManger.instance.playerVo.selectWeaponIndex);
     }
+
+    private void OnDestroy()
+    {
+        this.mInteractive.Dispose();
+    }
     //====================================================================================
     // 内部函数
     public void ChangeWeapon(MetaWeaponInfo _weaponMeta, GameObject _weaponGo)

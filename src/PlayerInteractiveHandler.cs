@@ -56,6 +56,17 @@ public class PlayerInteractiveHandler
         CopyEngineFacade.NOTIFY.AddListener("notify::InGameNotifyPlayerDied", OnReceivePlayerDiedNotify);
     }
 
+    public void Dispose()
+    {
+        EasyTouch.On_TouchUp -= OnClickOnScreen;
+        CopyEngineFacade.NOTIFY.RemoveListener<GameObject>("notify::GameTapOnEnemey", OnTapEnemey);
+        CopyEngineFacade.NOTIFY.RemoveListener<GameObject>("notify::GameTapOnExploreItem", OnTapExploreItem);
+        CopyEngineFacade.NOTIFY.RemoveListener<int>("notify::GameTapUIItemIcon", OnTapUIItemIcon);
+        CopyEngineFacade.NOTIFY.RemoveListener<int>("notify::GameTapUIWeaponIcon", OnTapUIWeaponIcon);
+        CopyEngineFacade.NOTIFY.RemoveListener("notify::UseWeaponChange", OnReceveUseWeaponChange);
+        CopyEngineFacade.NOTIFY.RemoveListener("notify::InGameNotifyPlayerDied", OnReceivePlayerDiedNotify);
+    }
+
     public void OnReceiveSearchAnimationEvent(int _isStartAnimation)
     {
         Debug.Log("OnReceiveSearchAnimationEvent _isStartAnimation: " + _isStartAnimation);

@@ -20,6 +20,11 @@ public class SceneSafeHouseRoom : SceneActiveCreateStuffBasic
 		RefreshRoomDeco();
 	}
 	
+	void OnDestroy()
+	{
+		CopyEngineFacade.NOTIFY.RemoveListener("nofiy::BuilidingVoSafeHouseChange", RefreshRoomDeco);
+	}
+	
 	/// <summary>
 	/// Shows After for the safe house and Before otherwise, so exactly one of them is active.
 	/// </summary>

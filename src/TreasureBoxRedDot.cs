@@ -16,6 +16,11 @@ public class TreasureBoxRedDot : MonoBehaviour
         Refresh();
 	}
 
+    void OnDestroy()
+    {
+        CopyEngineFacade.NOTIFY.RemoveListener("notify::OutGameTreasureBoxVoChange", Refresh);
+    }
+
     private void Refresh()
     {
         if (VoManger.instance.appVo.boxNum > 0)

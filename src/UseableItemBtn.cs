@@ -24,6 +24,11 @@ public class UseableItemBtn : MonoBehaviour
         CopyEngineFacade.NOTIFY.AddListener<string>("notify::useItemInGameUI", OnReceiveUseItemInGameUI);
     }
 
+    void OnDestroy()
+    {
+        CopyEngineFacade.NOTIFY.RemoveListener<string>("notify::useItemInGameUI", OnReceiveUseItemInGameUI);
+    }
+
     //收到正在使用物品的命令(混乱方式ui)
     private void OnReceiveUseItemInGameUI(string _metaID)
     {

@@ -64,6 +64,23 @@ public class LegacyActorTests : GameTest
     }
 
     [Fact]
+    public void DeadPlayerFacadeHearsNoMoreTaps()
+    {
+        Scene();
+        var player = Player(out var tree);
+        Step(2);
+        var stack = (Stack<ActorCommand>)tree.GetVariable("commandStack").GetValue();
+        CopyEngineFacade.NOTIFY.Broadcast("notify::InGameNotifyPlayerDied");
+        Step();
+        Assert.True(player == null);
+        stack.Clear();
+
+        EasyTouch.RaiseTouchUpAt(new Vector3(3, 1, 0), null);
+        CopyEngineFacade.NOTIFY.Broadcast("notify::GameTapOnEnemey", new GameObject("Z007"));
+        Assert.Empty(stack);
+    }
+
+    [Fact]
     public void ZombieFacadeAttackEventHitsItsTarget()
     {
         var building = Scene();

@@ -101,6 +101,12 @@ public class SharedUiTests : GameTest
         Assert.True(blocker.activeSelf);
         CopyEngineFacade.NOTIFY.Broadcast("notify::GUIEnableTouch");
         Assert.False(blocker.activeSelf);
+
+        // Hidden and shown again, it still hears the notifications.
+        blocker.transform.parent.gameObject.SetActive(false);
+        blocker.transform.parent.gameObject.SetActive(true);
+        CopyEngineFacade.NOTIFY.Broadcast("notify::GUIDisableTouch");
+        Assert.True(blocker.activeSelf);
     }
 
     [Fact]
