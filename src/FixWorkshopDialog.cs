@@ -27,7 +27,7 @@ public class FixWorkshopDialog : CEDialogBasic
     MetaWorkShopLevelInfo meta = MetaWorkshopConfig.instance.GetWorkshopLevelInfo (workshopType, 1);
     float hour = GameDateTime.GetHour (meta.timeCost);
     timeCostTF.text = hour + " " + CopyEngineFacade.I18N.GetText ("Common_Hour");
-    energyCostTF.text = VoManger.instance.playerVo.property.currentEnergy >= meta.energyCost ? string.Format ("-{0}", meta.energyCost) : string.Format ("<color=red>-{0}", meta.energyCost);
+    energyCostTF.text = VoManger.instance.playerVo.property.currentEnergy >= meta.energyCost ? string.Format ("-{0}", meta.energyCost) : string.Format ("<color=red>-{0}</color>", meta.energyCost);
 
     bool hasEnoughItem = true;
     // Icons beyond the cost list are hidden; costs beyond the icon array are neither shown nor

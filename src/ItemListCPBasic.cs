@@ -59,9 +59,7 @@ public class ItemListCpBasic : CEDialogComponent {
 				
 			}else 
 			{
-				// Two different items with equal sortOrder both return -1, so their relative order
-				// is not stable.
-				return (metaItemA.sortOrder >= metaItemB.sortOrder)?-1:1 ; 
+				return metaItemB.sortOrder.CompareTo( metaItemA.sortOrder ) ; 
 			}
 			
 		}) ; 

@@ -46,9 +46,9 @@ public class ItemSwitchDialogMediator : CEMediatorBasic
     _chestVo.itemVoList.Sort (delegate(ItemVo _item1, ItemVo _item2) {
 
       if (_item1.meta.ID == _item2.meta.ID) {
-        return _item1.sortIndex > _item2.sortIndex ? -1 : 1;
+        return _item2.sortIndex.CompareTo (_item1.sortIndex);
       }
-      return _item1.meta.sortOrder >= _item2.meta.sortOrder ? -1 : 1;
+      return _item2.meta.sortOrder.CompareTo (_item1.meta.sortOrder);
     }
     );
 

@@ -104,6 +104,10 @@ public class PlayerBagDialog : CEDialogBasic
     public override void OnShow()
     {
         // Each show resets to the inventory view with no slot selected.
+        if (mPanelDisplayType == PANEL_SHOW_TYPE.CHANGE_WEAR)
+        {
+            mAnimation.SwitchToInventoryPanel();
+        }
         mPanelDisplayType = PANEL_SHOW_TYPE.INVENTORY;
         selectFrameCover.SetActive(false);
     }

@@ -107,8 +107,7 @@ public class PlayerBagSwithWearPanelCp : CEDialogComponent
     /// </summary>
     private void SortCellRender()
     {
-        // Orders by meta sortOrder, then by sortIndex. For equal sortIndex it returns 1 both ways,
-        // so their relative order is not fixed.
+        // Orders by meta sortOrder, then by sortIndex.
         mAllWearableItemList.Sort((_a, _b)=>
         {
             var itemVoA = _a.GetItemVo();
@@ -119,7 +118,7 @@ public class PlayerBagSwithWearPanelCp : CEDialogComponent
 
             if(metaA.sortOrder == metaB.sortOrder)
             {
-                return itemVoA.sortIndex >= itemVoB.sortIndex ? 1: -1;
+                return itemVoA.sortIndex.CompareTo(itemVoB.sortIndex);
             }else
             {
                 return metaA.sortOrder > metaB.sortOrder ? 1 : -1;

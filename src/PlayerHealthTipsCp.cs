@@ -8,6 +8,7 @@ public class PlayerHealthTipsCp : CEDialogComponent
     public override void OnShow()
     {
         CopyEngineFacade.NOTIFY.AddListener("notify::playerVoPropertyChange", Refresh);
+        Refresh();
     }
 
     public override void OnHide()
@@ -16,7 +17,7 @@ public class PlayerHealthTipsCp : CEDialogComponent
     }
 
     /// <summary>
-    /// Called only on property-change events; nothing fills the text when the dialog first shows.
+    /// Called on show and on property-change events.
     /// </summary>
     public void Refresh()
     {

@@ -69,10 +69,9 @@ public class TradeNPCTalkCp
         else
         {
             isCanMakeDeal = true;
-            // Overpay as a percentage of the NPC side; mNpcTradeValue is zero here only when the
-            // NPC side is empty. Player 110 against NPC 100 gives 10, which still counts as a fair
-            // deal.
-            int percent = Mathf.FloorToInt((mPlayerTradeValue - mNpcTradeValue) * 100f / mNpcTradeValue);
+            // Overpay as a percentage of the NPC side; an empty NPC side counts as overpaid without
+            // limit. Player 110 against NPC 100 gives 10, which still counts as a fair deal.
+            int percent = mNpcTradeValue == 0 ? int.MaxValue : Mathf.FloorToInt((mPlayerTradeValue - mNpcTradeValue) * 100f / mNpcTradeValue);
             if (percent <= 10)
             {
                 npcTalk = CopyEngineFacade.I18N.GetText("Dialog_TradeNPC_09");

@@ -141,11 +141,12 @@ public class WorkshopCombineItemCellRender : MonoBehaviour
         }
         //refresh energyCost
         var pp = VoManger.instance.playerVo.property;
-        SetNumWithRedColor(energyCostTF, mCurrentMeta.energyCost, (int)pp.currentEnergy);
+        // The same rounded-up scaled hunger and energy the mediator deducts.
+        int useHungry = Mathf.CeilToInt(mCurrentMeta.hungryCost * (float)VoManger.instance.gameVo.hungryCostPercent);
+        int useEnergy = Mathf.CeilToInt(mCurrentMeta.energyCost * (float)VoManger.instance.gameVo.energyCostPercent);
+        SetNumWithRedColor(energyCostTF, useEnergy, (int)pp.currentEnergy);
 
-        // This compares the raw hungryCost and energyCost from the item data against the player's
-        // current values.
-        if ((int)pp.currentHungry < mCurrentMeta.hungryCost || (int)pp.currentEnergy < mCurrentMeta.energyCost)
+        if ((int)pp.currentHungry < useHungry || (int)pp.currentEnergy < useEnergy)
         {
             btnCanInteractable = false;
         }

@@ -13,12 +13,14 @@ public class WorkshopLevelupCp : CEDialogComponent
     {
         CopyEngineFacade.NOTIFY.AddListener("notify::WorkshopLevelChange", Refresh);
         CopyEngineFacade.NOTIFY.AddListener("notify::playerVoBagListChange", Refresh);
+        CopyEngineFacade.NOTIFY.AddListener("notify::playerVoPropertyChange", Refresh);
         Refresh();
     }
     public override void OnHide()
     {
         CopyEngineFacade.NOTIFY.RemoveListener("notify::WorkshopLevelChange", Refresh);
         CopyEngineFacade.NOTIFY.RemoveListener("notify::playerVoBagListChange", Refresh);
+        CopyEngineFacade.NOTIFY.RemoveListener("notify::playerVoPropertyChange", Refresh);
     }
     #endregion
     #region 私有函数
@@ -95,7 +97,7 @@ public class WorkshopLevelupCp : CEDialogComponent
         // The red markup appears only when current energy is below the cost.
         selfDlg.workshopLevelupEnergyCostTF.text = (int)VoManger.instance.playerVo.property.currentEnergy >= nextLevelInfo.energyCost
             ? "-" + nextLevelInfo.energyCost
-            : "<color=red>-" + nextLevelInfo.energyCost;
+            : "<color=red>-" + nextLevelInfo.energyCost + "</color>";
         // The button needs every item and enough energy. The time cost is not checked.
         selfDlg.levelupBtn.interactable = btnCanInteractable && ((int)VoManger.instance.playerVo.property.currentEnergy >= nextLevelInfo.energyCost);
     }

@@ -79,6 +79,30 @@ public class ItemDialogsTests : GameTest
         Assert.True(chest != null);
     }
 
+    // Finds 6, 7, 25: more than 16 different items that share one sortOrder sort like any other list.
+    [Fact]
+    public void ListsOfManyItemsWithOneSortOrderShowAndPickUpAll()
+    {
+        var metas = MetaItemConfig.instance.GetMetaItemList().Take(20).ToList();
+        metas.ForEach(m => { m.sortOrder = 1; m.isShowInPrepare = 1; });
+        metas.ForEach(m => Give(m.ID, 1));
+        VoManger.instance.playerVo.property.maxWeight = 1000;
+        SafeHouseHost.Furniture(SafeHouseFurniture.TYPE.STORAGE).Interactive(null);
+        var dialog = Find<ItemSwithDialog>();
+        Assert.Equal(20, Cells<SwitchItemCellRender>(dialog.bagPanelListRootGo).Length);
+
+        dialog.OnClickSaveAllBtn();
+        Step();
+        Assert.Equal(20, Cells<SwitchItemCellRender>(dialog.chestPanelListRootGo).Length);
+        dialog.OnClickPickUpAllBtn();
+        Step();
+        Assert.Equal(20, VoManger.instance.playerVo.bagList.Count);
+
+        var tools = CEDialogManger.instance.PopDialog("ChoiceToolsDialog");
+        // The 20 and the three prepare items.
+        Assert.Equal(23, tools.GetComponentsInChildren<Code.GUI.Dialogs.ChoiceTools.ChoiceToolsListCellRender>().Length);
+    }
+
     [Fact]
     public void J47_StorageBoxSavesAllUnwornBagItemsAndGivesThemBack()
     {

@@ -90,7 +90,7 @@ public class WorkshopTests : GameTest
         Vitals.currentEnergy = 5;
         Furniture(SafeHouseFurniture.TYPE.BED_WORKSHOP).Interactive(null);
         var fix = Find<FixWorkshopDialog>();
-        Assert.Equal("<color=red>-10", fix.energyCostTF.text);
+        Assert.Equal("<color=red>-10</color>", fix.energyCostTF.text);
         Assert.False(fix.fixBtn.interactable);
         fix.Close();
 
@@ -132,6 +132,27 @@ public class WorkshopTests : GameTest
         Assert.Equal(7 * 3600 + 2 * 180, (int)Game.date.secondFromStart); // an hour of work and two seconds of the scene's clock
         Assert.Equal(new[] { string.Format(Text("FlyMsg_02"), Text("Item4006_Name"), 1) }, ShownMessages());
         Assert.Contains("Analytics CustomEvent combinItem ID=Item4006", Log);
+    }
+
+    // Item4006 costs 10 energy and 5 hunger before the game-wide percents.
+    [Fact]
+    public void CraftButtonAndEnergyCostFollowTheScaledHungerAndEnergyCosts()
+    {
+        Game.toolWorkshopLevel = 1;
+        Give("Item1001", 3);
+        Game.energyCostPercent = 2;
+        Vitals.currentEnergy = 15;
+        Furniture(SafeHouseFurniture.TYPE.TOOL_WORKSHOP).Interactive(null);
+        Assert.False(Cell("Item4006").madeBtn.interactable);
+        Assert.Equal("<color=red>-20</color>", Cell("Item4006").energyCostTF.text);
+
+        Game.energyCostPercent = 1;
+        Game.hungryCostPercent = 0.5f;
+        Vitals.currentHungry = 3;
+        Give("Item1001", 1);
+        Step();
+        Assert.True(Cell("Item4006").madeBtn.interactable);
+        Assert.Equal("-10", Cell("Item4006").energyCostTF.text);
     }
 
     [Fact]

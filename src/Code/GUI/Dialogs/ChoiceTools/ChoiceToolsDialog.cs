@@ -30,8 +30,7 @@ namespace Code.GUI.Dialogs.ChoiceTools
 		
 		private void SortCellRenderByOrder()
 		{
-			// The comparer never returns 0, so equal sort orders come out in no fixed order.
-			mAllCellRenderList.Sort( ( _a , _b ) => _a.GetSortOder() > _b.GetSortOder ()?1:-1)  ;
+			mAllCellRenderList.Sort( ( _a , _b ) => _a.GetSortOder().CompareTo( _b.GetSortOder ()))  ;
 			for(int i = 0 ; i < mAllCellRenderList.Count ;i++)
 			{
 				var child = mAllCellRenderList[i].transform  ;
