@@ -91,6 +91,7 @@ public class BigMapBoss : BigMapActorBasic
 
     protected override void DoStopRound()
     {
+        CancelInvoke();
         if (mCurrentTween != null)
         {
             mCurrentTween.Kill();

@@ -62,8 +62,12 @@ public class GunBullet : CERecyclableObject
     {
         // Cancels the pending timeout so a pooled bullet is not recycled twice.
         CancelInvoke();
-        IAttackableObject obj = mTarget.GetComponent<IAttackableObject>();
-        obj.OnReceiveHitInfo(mHitInfo);
+        // A target destroyed during the flight takes no hit; the bullet still goes back to the pool.
+        if (mTarget != null)
+        {
+            IAttackableObject obj = mTarget.GetComponent<IAttackableObject>();
+            obj.OnReceiveHitInfo(mHitInfo);
+        }
         GeneralUtils.CERecylseToPool(gameObject);
     }
     

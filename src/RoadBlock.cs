@@ -14,6 +14,7 @@ public class RoadBlock : SceneActiveCreateStuffBasic,IAttackableObject,IThrowabl
 	
 	private SpriteRenderer[] allChildSpArray;
 	private Color mCurrentColor;
+	private Tween mFlashTween;
 
 	private GameObject mThrower;
 	protected override void Initialize(bool _isFirstTimeCreate)
@@ -79,6 +80,11 @@ public class RoadBlock : SceneActiveCreateStuffBasic,IAttackableObject,IThrowabl
 		if (VO.blood <= 0)
 		{
 			//被破坏了
+			if (mFlashTween != null)
+			{
+				// A flash still running would keep writing to the destroyed sprites.
+				mFlashTween.Kill();
+			}
 			CEExplosion2D noticeCenter = GeneralUtils.CECloneFromPool(ExplodePrefab,transform.position).GetComponent<CEExplosion2D>();
 			noticeCenter.Explode();
 			Destroy(gameObject);
@@ -109,7 +115,7 @@ public class RoadBlock : SceneActiveCreateStuffBasic,IAttackableObject,IThrowabl
 		{
 			mCurrentColor = Color.white;
 			// Flashes from red to white in a 0.1 s yoyo, three loops.
-			DOTween.To(()=>mCurrentColor, (x) =>
+			mFlashTween = DOTween.To(()=>mCurrentColor, (x) =>
 			{
 				OnColorChange(x);
 			}, Color.red, 0.1f).From().SetLoops(3, LoopType.Yoyo);

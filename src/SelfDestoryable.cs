@@ -23,9 +23,10 @@ public class SelfDestoryable : CERecyclableObject
     private ParticleSystem mFX;
     private Rigidbody2D mRig2D;
     private SpriteRenderer mSp;
+    private bool mIsDuringDestory;
 
     /// <summary>
-    /// Checked every physics step. DoDestory can therefore run again while a fade is still going.
+    /// Checked every physics step; the fade is started once for each use.
     /// </summary>
     public void FixedUpdate()
     {
@@ -36,8 +37,9 @@ public class SelfDestoryable : CERecyclableObject
 
         if (mRig2D != null)
         {
-            if (mRig2D.IsSleeping())
+            if (!mIsDuringDestory && mRig2D.IsSleeping())
             {
+                mIsDuringDestory = true;
                 DoDestory();
             }
         }
@@ -134,6 +136,7 @@ public class SelfDestoryable : CERecyclableObject
 
     protected override void OnRestore()
     {
+        mIsDuringDestory = false;
         if (mSp != null)
         {
             // Undoes the fade-to-zero from an earlier use of this object.

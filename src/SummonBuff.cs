@@ -11,16 +11,24 @@ public class SummonBuff : MonoBehaviour
 
     private IAttackableObject mTarget;
 
-    private void Start()
+    // Runs on every enable, so an actor taken again from the pool gets a new lifetime.
+    private void OnEnable()
     {
         mTarget = GetComponent<IAttackableObject>();
+        float lifeTime = baseTime;
         if (isRandomTime)
         {
             // Adds a random extra in [0, ranAddMaxTime]. For example, base 5 and max 3 give a
             // lifetime of 5 to 8 seconds.
-            baseTime = baseTime + Random.Range(0f, ranAddMaxTime);
+            lifeTime = baseTime + Random.Range(0f, ranAddMaxTime);
         }
-        Invoke("OnTimeUp", baseTime);
+        Invoke("OnTimeUp", lifeTime);
+    }
+
+    // Sent back to the pool, the pending expiry is dropped so it cannot end a later summon.
+    private void OnDisable()
+    {
+        CancelInvoke();
     }
 
     private void OnTimeUp()

@@ -7,12 +7,17 @@ public class ThrowableItemMolotov : MonoBehaviour , IThrowableObject {
     
     GameObject mThrower;
 
+    bool mIsExploded;
+
     /// <summary>
-    /// Any collision bursts the bottle: it spawns the fire fragments and an effect, then destroys
-    /// itself and is not pooled.
+    /// The first collision bursts the bottle: it spawns the fire fragments and an effect, then
+    /// destroys itself and is not pooled. Further contacts before the destroy are ignored.
     /// </summary>
     void OnCollisionEnter2D(Collision2D coll)
     {
+         if (mIsExploded)
+             return;
+         mIsExploded = true;
          MolotovBulletGroup bullet = GeneralUtils.CECloneFromPool(BulletPrefab, transform.position).GetComponent<MolotovBulletGroup>();
          // Set before Explode so every fragment gets the thrower as its attacker.
          bullet.attacker = mThrower;

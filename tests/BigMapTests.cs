@@ -372,6 +372,27 @@ public class BigMapTests : GameTest
     }
 
     [Fact]
+    public void J18_AStopDuringTheBossSleepKeepsTheBossWhereItIs()
+    {
+        int x = 0, y = 0;
+        StartMap(day: 10, setup: () =>
+        {
+            (x, y) = PlacePlayer();
+            Map.bossList.Add(new BigMapActorVo { metaID = "B001", x = x + 2, y = y + 1, isPlayedShowTimeCG = true, bossVo = new ActorVo { blood = 500 } });
+        });
+        // Two sleep rounds left from earlier rounds: the boss waits 0.98 s, then chases one step.
+        Map.bossList[0].bossRemainSleepRoundNum = 2;
+        SeedStreetRolls(true);
+
+        Tap(x + 3, y);
+        RunSeconds(2);
+
+        Assert.NotNull(Find<StartStreetFightDialog>());
+        Assert.Null(Find<BossChaseOnDialog>());
+        Assert.Equal((x + 2, y + 1), (Map.bossList[0].x, Map.bossList[0].y));
+    }
+
+    [Fact]
     public void J19_AStreetRollWhileWalkingOpensTheStreetFightWhoseCloseLoadsAStreet()
     {
         int x = 0, y = 0;

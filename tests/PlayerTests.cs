@@ -200,6 +200,16 @@ public class PlayerTests : GameTest
         Assert.Equal(98, gun.durability);
         Assert.Empty(Object.FindObjectsOfType<GunBullet>());
         Assert.Equal(CMD.IDEL, host.Command.commandType);
+
+        // A target destroyed while the bullet flies takes no hit, and the bullet goes back to the pool.
+        Give("Item1016", 1);
+        var gone = Dummy.At(4);
+        Touch(gone).OnTapNPC(null);
+        for (int i = 0; i < 600 && Find<GunBullet>() == null; i++) host.Frame();
+        Object.Destroy(gone.gameObject);
+        host.Seconds(1);
+        Assert.Empty(gone.hits);
+        Assert.Empty(Object.FindObjectsOfType<GunBullet>());
     }
 
     [Fact]

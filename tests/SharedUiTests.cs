@@ -187,6 +187,20 @@ public class SharedUiTests : GameTest
         Assert.InRange(shell.GetComponent<SpriteRenderer>().color.a, 0.01f, 0.99f);
         RunSeconds(0.5f);
         Assert.True(shell == null);
+
+        // A pooled one goes back once: taken again, it is not sent back by fades of its earlier use.
+        var template = new GameObject("PooledShell");
+        template.SetActive(false);
+        template.AddComponent<Rigidbody2D>().gravityScale = 0;
+        template.AddComponent<SpriteRenderer>();
+        var sleeper = template.AddComponent<SelfDestoryable>();
+        (sleeper.type, sleeper.isUseObjectPool) = (SelfDestoryable.TYPE.PHYISC_2D_SLEEP, true);
+        var pooled = template.CECloneFromPool();
+        RunSeconds(1.1f);
+        Assert.False(pooled.activeSelf);
+        Assert.Same(pooled, template.CECloneFromPool());
+        RunSeconds(0.3f);
+        Assert.True(pooled.activeSelf);
     }
 
     [Fact]

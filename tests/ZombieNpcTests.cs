@@ -210,17 +210,35 @@ public class ZombieNpcTests : GameTest
     public void J38_SummonedZombieDiesWhenItsTimeIsUp()
     {
         var building = Scene();
-        var zombie = Spawn("Z008", 3);
-        Tree(zombie);
+        // The buff has its time before the zombie wakes, as on a summon's prefab.
+        GameObject Summon()
+        {
+            var summon = Spawn("Z008", 3);
+            summon.SetActive(false);
+            summon.AddComponent<SummonBuff>().baseTime = 3;
+            summon.SetActive(true);
+            Tree(summon);
+            return summon;
+        }
+        var zombie = Summon();
         var holder = zombie.GetComponent<ZombieObjectHolder>();
         holder.meta.dropChestPercent = -1;
-        zombie.AddComponent<SummonBuff>().baseTime = 3;
 
         RunSeconds(2.9f);
         Assert.Equal(40, holder.vo.blood);
         RunSeconds(0.2f);
         Assert.True(zombie == null);
         Assert.DoesNotContain(holder.vo, building.allActiveCreateStuffList);
+
+        // Sent back to the pool and taken again, it gets its full time again, counted from then.
+        var again = Summon();
+        RunSeconds(1);
+        again.CERecylseToPool();
+        again.SetActive(true);
+        RunSeconds(2.9f);
+        Assert.False(again == null);
+        RunSeconds(0.2f);
+        Assert.True(again == null);
     }
 
     [Fact]

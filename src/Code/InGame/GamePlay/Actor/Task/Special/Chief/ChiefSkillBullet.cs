@@ -12,6 +12,8 @@ namespace Code.InGame.GamePlay.Actor.Task.Special.Chief
 
 		private GameObject mThrower;
 
+		private bool mIsExploded;
+
 		public float throwStrength
 		{
 			// A fixed impulse of 11 that ChiefAttackTargetBD multiplies by the launch direction.
@@ -30,6 +32,10 @@ namespace Code.InGame.GamePlay.Actor.Task.Special.Chief
 		
 		private void OnCollisionEnter2D(Collision2D coll)
 		{
+			// Several contacts in one physics step burst the bomb only once.
+			if (mIsExploded)
+				return;
+			mIsExploded = true;
 			MolotovBulletGroup noticeCenter = GeneralUtils.CECloneFromPool(BulletPrefab, transform.position).GetComponent<MolotovBulletGroup>();
 			noticeCenter.attacker = mThrower;
 			noticeCenter.Explode();
