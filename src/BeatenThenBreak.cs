@@ -25,6 +25,10 @@ public class BeatenThenBreak : BehaviorDesigner.Runtime.Tasks.Conditional {
 			mIsReceiveBeaten = false;            
 		}
 		
+		// A restart without a hit or a quit still holds both listeners; they are dropped first so
+		// each is added once.
+		Owner.UnregisterEvent<HitInfoData>(BDConfig.EVENT.RECEIVE_HIT_INFO.ToString(), OnReceiveHitInfo);
+		Owner.UnregisterEvent(BDConfig.EVENT.SEARCH_COMMAND_QUIT.ToString(), OnSearchCommandQuit);
 		Owner.RegisterEvent<HitInfoData>(BDConfig.EVENT.RECEIVE_HIT_INFO.ToString(), OnReceiveHitInfo);
 		Owner.RegisterEvent(BDConfig.EVENT.SEARCH_COMMAND_QUIT.ToString(), OnSearchCommandQuit);
 	}

@@ -1,8 +1,7 @@
 /// <summary>
 /// Ways to fill an empty run of tiles with rooms: template[n - 1] lists splits of an n-tile gap into
-/// room sizes, each adding up to n. Every gap width up to the widest building (3 tiles) must be
-/// listed, or SceneGenRooms never finishes filling a floor; the sizes need matching rooms in
-/// SceneGenerateConfig.roomList.
+/// room sizes, each adding up to n. SceneGenRooms fills a longer gap a table's width at a time; the
+/// sizes need matching rooms in SceneGenerateConfig.roomList.
 /// </summary>
 public static class RoomRandomTemplate
 {

@@ -35,8 +35,8 @@ public class SceneGenRooms : SceneGenBasic
 
     void DoFillEachFloorEmptySpace(int _floor)
     {
-        // Each pass fills the leftmost gap on the floor; the loop ends only when no free tile is
-        // left.
+        // Each pass fills the leftmost gap on the floor, or its first part; the loop ends only when
+        // no free tile is left.
         while (true)
         {
             /// 首先拿到第一个没有占据的地块
@@ -44,7 +44,8 @@ public class SceneGenRooms : SceneGenBasic
             if (notEmptyIndex < 0)
                 break;
             /// 从首个无填充的地块开始一格一格往前面测试 直到找到紧挨着的有效空间数量
-            int eSize = FindEmptySpaceSize(notEmptyIndex, _floor);
+            /// A gap longer than the template table is filled a table's width at a time.
+            int eSize = Mathf.Min(FindEmptySpaceSize(notEmptyIndex, _floor), RoomRandomTemplate.template.Length);
             /// 再根据这个找到的无效数量 随机出一个此无效数量的房间生成组合
             int[] roomGenTemplate = GetRoomGenTemplateByEmptySize(eSize);
             /// 最后依据此房间生成组合创建房间
@@ -52,8 +53,8 @@ public class SceneGenRooms : SceneGenBasic
             {
                 string style = mDTO.metaBuildingInfo.GetRandomStyleKey();
                 CreateRoomAt(notEmptyIndex, _floor, style, roomSize);
-                // Room sizes from one template add up to the gap size, so each pass fills the
-                // whole gap.
+                // Room sizes from one template add up to eSize, so each pass fills the gap or,
+                // when it is longer than the table, its first eSize tiles.
                 notEmptyIndex += roomSize;
             }
         }

@@ -88,10 +88,13 @@ public class ZombieBeatenHandler : ActorBeatenHandlerBasic
                 int percent = UnityEngine.Random.Range(0, 101);
                 // The roll of 0 to 10 is 11 values out of 101, a little over 10%. The current
                 // command is pushed first, then BEATEN, so the stagger goes on top and the old
-                // command comes back after it. When there is no current command this pushes null.
+                // command comes back after it. An idle brain has none, so the chase comes back.
                 if (percent <= 10) //进入挨打,这10%概率进入被击中状态,
                 {
-                    this.mBrain.PushNewCommand(this.mBrain.CurrentCommand);
+                    if (this.mBrain.CurrentCommand != null)
+                    {
+                        this.mBrain.PushNewCommand(this.mBrain.CurrentCommand);
+                    }
                     ZombieCommandArgBD newCommand = new ZombieCommandArgBD();
                     newCommand.commandType = ZombieCommandArgBD.COMMAND_TYPE.BEATEN;
                     this.mBrain.PushNewCommand(newCommand);

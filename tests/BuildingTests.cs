@@ -64,6 +64,23 @@ public class BuildingTests : GameTest
     }
 
     [Fact]
+    public void J22_BuildingWiderThanTheRoomTemplatesFillsEachFloor()
+    {
+        var demo = MetaSceneGenerate.instance.GetBuildingInfoByID("Demo");
+        demo.buildingTemplateList[0].key = "R_8_2";
+
+        var vo = BuildingSceneHost.Enter("Demo");
+
+        Assert.Equal((8, 2), (vo.tileXNum, vo.tileYNum));
+        foreach (var floor in AllRooms.GroupBy(r => Round(r.transform.localPosition.y / 4.73f)))
+        {
+            var tiles = floor.SelectMany(r => Enumerable.Range(Round(r.transform.localPosition.x / 7f), Size(r)));
+            Assert.Equal(Enumerable.Range(0, 8), tiles.OrderBy(x => x));
+        }
+        Assert.DoesNotContain("ERROR", Log);
+    }
+
+    [Fact]
     public void J22_TemplateBuildingPlacesItsRoomsLinksItsLiftsAndFillsTheRest()
     {
         var market = MetaSceneGenerate.instance.GetBuildingInfoByID("Market");

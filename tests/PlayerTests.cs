@@ -155,6 +155,26 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
+    public void Search_ASearchCutOffByAnotherListensOnceForTheHit()
+    {
+        var host = Scene();
+        var first = Chest(3);
+        var second = Chest(5);
+        Step();
+        first.GetComponent<GameObjectTouchNotify>().OnTapExploreItem(null);
+        host.Seconds(1.5f);
+        // The second tap cuts the first search off without its quit; the second search starts there.
+        second.GetComponent<GameObjectTouchNotify>().OnTapExploreItem(null);
+        host.Seconds(1.5f);
+        Assert.InRange(host.player.transform.position.x, 4f, 5f);
+
+        Random.InitState(1); // no heavy hit (BEATEN would abort the branch without the quit)
+        host.holder.OnReceiveHitInfo(new HitInfoData { attackValue = 5 });
+
+        Assert.Single(Log.Split('\n'), l => l.Contains("Receive hit info during search"));
+    }
+
+    [Fact]
     public void J27_TapOnAnEnemyWalksIntoRangeAndHitsItWithTheMeleeWeaponUntilItDies()
     {
         var host = Scene();

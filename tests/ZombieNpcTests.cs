@@ -1,5 +1,6 @@
 using System.Linq;
 using BehaviorDesigner.Runtime.Tasks;
+using Code.InGame.GamePlay.Actor.Brain.Zombie;
 using Code.InGame.GamePlay.Actor.Common.Command;
 using Code.InGame.GamePlay.Actor.Common.ObjectHolder;
 using Code.InGame.GamePlay.Actor.Task.Action.Zombie;
@@ -254,6 +255,34 @@ public class ZombieNpcTests : GameTest
         var chest = building.allActiveCreateStuffList.OfType<ChestVo>().Single();
         Assert.Contains(chest.itemVoList.Single().metaID, new[] { "Item1001", "Item5001", "Item1016" });
         Assert.DoesNotContain(vo, building.allActiveCreateStuffList);
+    }
+
+    [Fact]
+    public void J39_StaggeredIdleZombieChasesItsAttackerAfterTheStagger()
+    {
+        Scene();
+        var player = Player(1);
+        // A zombie's beaten proxy, then a riot police whose brain adds its own beaten handler.
+        foreach (var wake in new System.Func<GameObject, ZombieBrainBD>[] { z => Task<ZombieBrainBD>(z), z => Task<RiotPoliceBrainBD>(z) })
+        {
+            var zombie = Spawn("Z009", 3);
+            var brain = wake(zombie);
+            var pop = Task<ZombiePopNextCommandBD>(zombie, t => t.brain = brain);
+            var holder = zombie.GetComponent<ZombieObjectHolder>();
+            holder.vo.blood = 1000;
+            // The idle zombie is hit until the last handler's roll of 0 to 10 staggers it.
+            for (int i = 0; i < 100 && holder.CurrentCommand?.commandType != CMD.BEATEN; i++)
+            {
+                brain.CleanCommandStack();
+                pop.OnUpdate();
+                holder.OnReceiveHitInfo(new HitInfoData { attacker = player, attackValue = 1 });
+                pop.OnUpdate();
+            }
+            Assert.Equal(CMD.BEATEN, holder.CurrentCommand.commandType);
+            pop.OnUpdate();
+            Assert.Equal((CMD.CHASE_ATTACK, player), (holder.CurrentCommand.commandType, holder.CurrentCommand.aimTarget));
+            Object.Destroy(zombie);
+        }
     }
 
     [Fact]

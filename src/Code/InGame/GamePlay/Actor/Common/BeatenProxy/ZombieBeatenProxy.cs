@@ -77,8 +77,11 @@ namespace Code.InGame.GamePlay.Actor.Common.BeatenProxy
                     if (Percent <= 10)
                     {
                         // The current command is pushed back first so it can resume after the
-                        // BEATEN command pushed next.
-                        mBrain.PushNewCommand(mBrain.CurrentCommand);
+                        // BEATEN command pushed next; an idle brain has none, so the chase resumes.
+                        if (mBrain.CurrentCommand != null)
+                        {
+                            mBrain.PushNewCommand(mBrain.CurrentCommand);
+                        }
 
                         ZombieCommandArgBD commandArg = new ZombieCommandArgBD()
                         {
@@ -102,10 +105,10 @@ namespace Code.InGame.GamePlay.Actor.Common.BeatenProxy
             GameObject go = mBrain.objectHolder.gameObject;
             
             //是否掉落宝箱
-            int random = Random.Range(0,101);
-            // With dropChestPercent 0 a chest still drops when the roll is 0; with 100 it always
-            // drops.
-            if (random <= meta.dropChestPercent)
+            int random = Random.Range(0,100);
+            // The roll is 0 to 99, so dropChestPercent is the chance in percent: 0 never drops a
+            // chest, 100 always does.
+            if (random < meta.dropChestPercent)
             {
                 ZombieCommandArgBD commandArg = new ZombieCommandArgBD();
                 commandArg.commandType = ZombieCommandArgBD.COMMAND_TYPE.DIDE_CHEST;
