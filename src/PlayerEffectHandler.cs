@@ -32,6 +32,11 @@ public class PlayerEffectHandler
         CopyEngineFacade.NOTIFY.AddListener("notify::playerVoPropertyChange",this.OnReceivePlayerPropertyChange);
     }
 
+    public void Dispose()
+    {
+        CopyEngineFacade.NOTIFY.RemoveListener("notify::playerVoPropertyChange",this.OnReceivePlayerPropertyChange);
+    }
+
     private void OnReceivePlayerPropertyChange()
     {
         PlayerProperty vo = VoManger.instance.playerVo.property;

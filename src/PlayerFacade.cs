@@ -79,6 +79,7 @@ public class PlayerFacade : MonoBehaviour, IAttackableObject
     private void OnDestroy()
     {
         this.mInteractive.Dispose();
+        this.mEffectHandler.Dispose();
     }
     //====================================================================================
     // 内部函数

@@ -78,6 +78,9 @@ public class LegacyActorTests : GameTest
         EasyTouch.RaiseTouchUpAt(new Vector3(3, 1, 0), null);
         CopyEngineFacade.NOTIFY.Broadcast("notify::GameTapOnEnemey", new GameObject("Z007"));
         Assert.Empty(stack);
+        VoManger.instance.playerVo.property.currentBlood += 10;
+        CopyEngineFacade.NOTIFY.Broadcast("notify::playerVoPropertyChange");
+        Assert.Null(Find<ActorHitNumEffect>());
     }
 
     [Fact]
