@@ -20,7 +20,7 @@ namespace ES3Types
 			// The decrypted value is also copied into the instance's save field before it is
 			// written.
 			var instance = (CodeStage.AntiCheat.ObscuredTypes.ObscuredFloat)obj;			var save = instance.save = (float)instance;
-			writer.WriteProperty("save", (System.Single)save, ES3Type_float.Instance);
+			writer.WriteProperty("save", save, ES3Type_float.Instance);
 		}
 
 		protected override object ReadObject<T>(ES3Reader reader)
@@ -55,7 +55,7 @@ namespace ES3Types
 		protected override void WriteObject(object obj, ES3Writer writer)
 		{
 			var instance = (CodeStage.AntiCheat.ObscuredTypes.ObscuredInt)obj;			var save = instance.save = (int)instance;
-			writer.WriteProperty("save", (System.Int32)save, ES3Type_int.Instance);
+			writer.WriteProperty("save", save, ES3Type_int.Instance);
 		}
 
 		protected override object ReadObject<T>(ES3Reader reader)
@@ -89,7 +89,7 @@ namespace ES3Types
 		protected override void WriteObject(object obj, ES3Writer writer)
 		{
 			var instance = (CodeStage.AntiCheat.ObscuredTypes.ObscuredString)obj;			var save = instance.save = (string)instance;
-			writer.WriteProperty("save", (System.String)save, ES3Type_string.Instance);
+			writer.WriteProperty("save", save, ES3Type_string.Instance);
 		}
 
 		protected override object ReadObject<T>(ES3Reader reader)
