@@ -62,7 +62,7 @@ public class BDUtils
 		Vector3 selfPosV3 = Vector3.zero;
 		// The ray starts 0.2 local units above the pivot. It is converted to world space, so the
 		// actor's scale changes that offset.
-		selfPosV3.y		  += 0.2f;
+		selfPosV3.y		  += BDConfig.RAYCAST_OFFSET_Y;
 		selfPosV3		   = _self.TransformPoint(selfPosV3);
 		
 		Vector2 selfPosV2 = new Vector2(selfPosV3.x, selfPosV3.y);

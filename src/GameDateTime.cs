@@ -68,7 +68,7 @@ public class GameDateTime
     /// </summary>
     public static float GetHour(int _second)
     {
-        return _second / 3600f;
+        return _second / (float)HOUS_SECOND;
     }
 
     public override string ToString()
