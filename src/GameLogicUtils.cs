@@ -201,11 +201,11 @@ public static class GameLogicUtils
         }
 
         Vector2 _dirV2 = _playerPosV3.x - _posV3.x > 0 ? Vector2.right : Vector2.left;
-        RaycastHit2D _boxV2 = Physics2D.Raycast((Vector2)_posV3, _dirV2,
+        RaycastHit2D _blockHit2D = Physics2D.Raycast((Vector2)_posV3, _dirV2,
             DROP_ADD_ABS_POS_X, 1 << LayerMask.NameToLayer("PhysicStaicBlock"));
-        if (_boxV2 && _boxV2.collider != null)
+        if (_blockHit2D && _blockHit2D.collider != null)
         {
-            if (_boxV2.collider.tag != "Wall")
+            if (_blockHit2D.collider.tag != "Wall")
             {
                 return false;
             }

@@ -86,9 +86,9 @@ public class VoManger
         var gen = new GenerateMapVoHelper();
         mapVo = gen.GenerateMapVo(3, 2);
 
-        BuildingVo nb = new BuildingVo();
-        nb.metaBuildingType = "Tutorial";
-        mapVo.currentEnterBuildVo = nb;
+        BuildingVo buildingVo = new BuildingVo();
+        buildingVo.metaBuildingType = "Tutorial";
+        mapVo.currentEnterBuildVo = buildingVo;
         #endregion
 
         #region stat
