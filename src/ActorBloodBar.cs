@@ -98,11 +98,11 @@ public class ActorBloodBar : MonoBehaviour
 	{
 		Color color = DurableProgress.GREEN_COLOR;
 		float value = progress.transform.localScale.x;
-		if(value <= 0.3f)
+		if(value <= DurableProgress.RED_PERCENT)
 		{
 			color = DurableProgress.RED_COLOR;
 		}
-		else if(value <= 0.5f)
+		else if(value <= DurableProgress.YELLOW_PERCENT)
 		{
 			color = DurableProgress.YELLOW_COLOR;
 		}
