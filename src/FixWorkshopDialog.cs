@@ -33,17 +33,17 @@ public class FixWorkshopDialog : CEDialogBasic
     // Icons beyond the cost list are hidden; costs beyond the icon array are neither shown nor
     // checked.
     for (int i = 0; i < levelupItemArray.Length; i++) {
-      ItemIcon cp = levelupItemArray [i];
+      ItemIcon icon = levelupItemArray [i];
       MetaCombineInfo itemCost = i >= meta.itemCost.Length ? null : meta.itemCost [i];
       if (itemCost != null) {
-        cp.gameObject.SetActive (true);
+        icon.gameObject.SetActive (true);
         // Only items without durability count toward the cost.
-        int num = VoManger.instance.playerVo.GetBagNoDurabilityItemNumByMetaID (itemCost.metaID);
-        ItemIcon.DisplayAsItemCostIcon (cp, itemCost.metaID, num, itemCost.num);
-        if (itemCost.num > num)
+        int haveNum = VoManger.instance.playerVo.GetBagNoDurabilityItemNumByMetaID (itemCost.metaID);
+        ItemIcon.DisplayAsItemCostIcon (icon, itemCost.metaID, haveNum, itemCost.num);
+        if (itemCost.num > haveNum)
           hasEnoughItem = false;
       } else
-        cp.gameObject.SetActive (false);
+        icon.gameObject.SetActive (false);
     }
     // Same energy rule as the red text above: current energy must be at least the cost.
     fixBtn.interactable = hasEnoughItem && VoManger.instance.playerVo.property.currentEnergy >= meta.energyCost;

@@ -25,10 +25,10 @@ public class GUIFlyMsgManger : MonoBehaviour
     private void DoFlyMsg(string _msg, bool _isError)
     {
         var go = GeneralUtils.CECloneFromPool(FlyMsgPrefab);
-        GUIFlyMsg msg = go.GetComponent<GUIFlyMsg>();
+        GUIFlyMsg flyMsg = go.GetComponent<GUIFlyMsg>();
         go.transform.SetParent(transform);
         // Position is set on every show because pooled objects keep their previous location.
         go.transform.position = flyMsgStartPH.transform.position;
-        msg.ShowError(_msg, _isError);
+        flyMsg.ShowError(_msg, _isError);
     }
 }
