@@ -10,8 +10,7 @@ public class CommonMsgDialog : CEDialogBasic
   /// </summary>
   public override void OnShow<T, U> (T _arg1, U _arg2)
   {
-    string msg = (string)(object)_arg1;
-    msgTF.text = msg;
+    msgTF.text = (string)(object)_arg1;
     mConfirmCallback = (System.Action)(object)_arg2;
   }
 
