@@ -66,11 +66,11 @@ public class ItemSwithDialog : CEDialogBasic
         {
             // The argument is cast to string; any other type passed to this overload throws an
             // invalid cast.
-            var typeID = (string)(object)_arg1;
+            var chestUID = (string)(object)_arg1;
 
             // chestVo is chosen before RefreshAllBtn runs, because the button state reads
             // chestVo.itemVoList.
-            chestVo = VoManger.instance.mapVo.currentEnterBuildVo.GetStuffVoByUID<ChestVo>(typeID);
+            chestVo = VoManger.instance.mapVo.currentEnterBuildVo.GetStuffVoByUID<ChestVo>(chestUID);
 
             RefreshAllBtn();
             CopyEngineFacade.NOTIFY.AddListener("nofiy::ChestVoChange", RefreshAllBtn);

@@ -33,9 +33,9 @@ public class NPCInteractiveBar : MonoBehaviour
 	public void OnClickAttackBtn()
 	{
 		Hide();
-		string str = CopyEngineFacade.I18N.GetText("Msg_AttackNPC");
+		string msg = CopyEngineFacade.I18N.GetText("Msg_AttackNPC");
 		// Attacking asks for confirmation first; only the confirm broadcasts the attack request.
-		CEDialogManger.instance.PopDialog<string, System.Action>( "CommonMsgDialog",str,OnConfirmAttackNPC );
+		CEDialogManger.instance.PopDialog<string, System.Action>( "CommonMsgDialog",msg,OnConfirmAttackNPC );
 	}
 	
 	public void OnClickTreadBtn()

@@ -58,8 +58,8 @@ public class TradeItemCellRender : MonoBehaviour
         // Locked cells only show a floating message and never move items.
         if(!isCanTrade)
         {
-            string text = CopyEngineFacade.I18N.GetText("FlyMsg_03");
-            CopyEngineFacade.NOTIFY.Broadcast("notfy::UICommonShowFlyMsg", text);
+            string msg = CopyEngineFacade.I18N.GetText("FlyMsg_03");
+            CopyEngineFacade.NOTIFY.Broadcast("notfy::UICommonShowFlyMsg", msg);
             return;
         }
 

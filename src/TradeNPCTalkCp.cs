@@ -45,8 +45,8 @@ public class TradeNPCTalkCp
             {
                 // Worn items are priced by remaining durability, per entry and ignoring num: value
                 // 50 at 60 of 120 durability counts as 25.
-                float durabilityStack = data.durability / (float)data.meta.durability;
-                return Mathf.CeilToInt(data.meta.tradeValue * durabilityStack);
+                float durabilityRate = data.durability / (float)data.meta.durability;
+                return Mathf.CeilToInt(data.meta.tradeValue * durabilityRate);
             }
         });
     }

@@ -21,9 +21,9 @@ namespace Code.GUI.Dialogs.ChoiceTools
                 }
 
                 var newItem = Object.Instantiate<GameObject>(this.CellRenderPrefab, listRootTrans);
-                var comp = newItem.GetComponent<ChoiceToolsListCellRender>();
-                comp.Initialize(item);
-                mAllCellRenderList.Add(comp);
+                var cellRender = newItem.GetComponent<ChoiceToolsListCellRender>();
+                cellRender.Initialize(item);
+                mAllCellRenderList.Add(cellRender);
             }
             SortCellRenderByOrder(); 
 		}

@@ -16,8 +16,8 @@ namespace Code.GUI.Dialogs.StartGame
         public void OnClickChoiceSkillBtn()
         {
             // Pressing skill choice only shows an error text as a message; no dialog opens.
-            var maxNum = CopyEngineFacade.I18N.GetText("Error_03");
-            CopyEngineFacade.NOTIFY.Broadcast("notify::UICommonShowErrorMsg", maxNum);
+            var desc = CopyEngineFacade.I18N.GetText("Error_03");
+            CopyEngineFacade.NOTIFY.Broadcast("notify::UICommonShowErrorMsg", desc);
         }
 
         public void OnClickStartNewGameBtn()
