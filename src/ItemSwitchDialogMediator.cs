@@ -53,20 +53,20 @@ public class ItemSwitchDialogMediator : CEMediatorBasic
     );
 
     //  这个方法类似于, 收取试试直到收取不了为止
-    bool hasCallError = false;
+    bool hasMovedAny = false;
     // Stops at the first stack that does not fully fit; stacks later in the order are not tried
     // even if lighter.
     while (_chestVo.itemVoList.Count > 0) {
-      // hasCallError is set on success, so the error shows only when nothing at all was moved.
+      // hasMovedAny is set on success, so the error shows only when nothing at all was moved.
       if (TryToMoveItemFromChestToBag (_chestVo, _chestVo.itemVoList [0])) {
-        hasCallError = true;
+        hasMovedAny = true;
         continue;
       } else {
         break;
       }
     }
 
-    if (hasCallError == false) {
+    if (hasMovedAny == false) {
       string desc = CopyEngineFacade.I18N.GetText ("Error_01");
       CopyEngineFacade.NOTIFY.Broadcast ("notify::UICommonShowErrorMsg", desc);
     }
@@ -95,13 +95,13 @@ public class ItemSwitchDialogMediator : CEMediatorBasic
   private bool TryToMoveItemFromChestToBag (ChestVo _chestVo, ItemVo _vo)
   {
     // Remaining capacity is clamped to zero so an already overweight bag takes nothing.
-    int weight = VoManger.instance.playerVo.property.maxWeight - VoManger.instance.playerVo.GetBagItemTotalWeight ();
-    weight = Mathf.Max (0, weight);
-    if (weight == 0) return false;
+    int freeWeight = VoManger.instance.playerVo.property.maxWeight - VoManger.instance.playerVo.GetBagItemTotalWeight ();
+    freeWeight = Mathf.Max (0, freeWeight);
+    if (freeWeight == 0) return false;
     // Whole units that fit; for example 7 free weight with weight 3 each gives 2. A meta weight of
     // zero divides by zero here.
-    int including = Mathf.FloorToInt ((float)weight / (float)_vo.meta.weight);
-    int finalNum = Mathf.Min (including, (int)_vo.num);
+    int fitNum = Mathf.FloorToInt ((float)freeWeight / (float)_vo.meta.weight);
+    int finalNum = Mathf.Min (fitNum, (int)_vo.num);
 
     if (finalNum == 0)
       return false;
