@@ -11,7 +11,7 @@ public class SkillTestBtn : MonoBehaviour {
 	public void OnClickSillTestBtn()
 	{
 		// Integer Random.Range excludes the max, so this yields 5, 6 or 7 zombies.
-		var rand_num = Random.Range (5,8);
+		var zombieNum = Random.Range (5,8);
 		var allZombieIDArray = new string[]{ "Z007" , "Z008" , "Z009" } ;
 
 		int add_pos_x_sign  = (Random.value>0.5f?1:-1)  ;
@@ -31,7 +31,7 @@ public class SkillTestBtn : MonoBehaviour {
 			return ; 
 		}
 		
-		for(int i = 0 ;i < rand_num ;i++ )
+		for(int i = 0 ;i < zombieNum ;i++ )
 		{
 			var zombie_id   = GeneralUtils.GetRandomElementInArray ( allZombieIDArray) ;
 			var prefab = CopyEngineFacade.RES.GetRes<GameObject>( MetaPrefabPath.instance.GetPath( zombie_id)    )  ;

@@ -46,19 +46,19 @@ public class WorkshopCombinListCp : CEDialogComponent
         // Previous cells are deactivated and dropped from the list before new ones are taken from
         // the pool.
         RecycleAllCellRender();
-        var mDlg = (ToolWorkshopDialog)mDialog;
+        var selfDlg = (ToolWorkshopDialog)mDialog;
         var list = MetaItemConfig.instance.GetMetaItemList();
         list.ForEach(meta =>
         {
             if (meta.workShopSubType == _workshopSubType)
             {
-                var go = GeneralUtils.CECloneFromPool(mDlg.CombineCellRenderPrefab);
+                var go = GeneralUtils.CECloneFromPool(selfDlg.CombineCellRenderPrefab);
                 var render = go.GetComponent<WorkshopCombineItemCellRender>();
                 render.Refresh(meta.ID);
                 mActiveCellRenderList.Add(render);
                 // With Unity's default SetParent, world scale is kept, so local scale is reset to
                 // one afterwards.
-                go.transform.SetParent(mDlg.combineListRoot.transform);
+                go.transform.SetParent(selfDlg.combineListRoot.transform);
                 go.transform.localScale = Vector3.one;
             }
         });

@@ -76,10 +76,10 @@ public class WorkshopCombineItemCellRender : MonoBehaviour
     private void RefreshEachGroup()
     {
         //如果当前Item是用钻石解锁的，则判断玩家是否已经解锁
-        bool dimondUnlock = (mCurrentMeta.isUnlockByDiamond == 1 && VoManger.instance.gameVo.unlockItemArray.Contains(mCurrentMeta.ID) == false);
+        bool isDiamondLocked = (mCurrentMeta.isUnlockByDiamond == 1 && VoManger.instance.gameVo.unlockItemArray.Contains(mCurrentMeta.ID) == false);
         // The diamond lock is checked before the workshop level. While it applies, the level lock
         // text stays hidden.
-        if (dimondUnlock)
+        if (isDiamondLocked)
         {
             diamondLockGroup.SetActive(true);
             normalGroup.SetActive(false);
