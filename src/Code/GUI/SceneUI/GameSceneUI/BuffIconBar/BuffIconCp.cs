@@ -40,8 +40,7 @@ namespace Code.GUI.SceneUI.GameSceneUI.BuffIconBar
                 // Clamped to zero so an overdue buff shows 0 rather than a negative time.
                 int remainTime = Math.Max(0, vo.finishTime - (int)VoManger.instance.gameVo.date.secondFromStart);
                 // The cover fills as time runs out, e.g. 30 left of 120 gives 0.75.
-                float n = 1 - ((float)remainTime / (float)vo.durationTime);
-                cdCover.fillAmount = n;
+                cdCover.fillAmount = 1 - ((float)remainTime / (float)vo.durationTime);
 
                 float hour = GameDateTime.GetHour(remainTime);                
                 // Rounds to one decimal, e.g. 2.46 hours shows as 2.5.
