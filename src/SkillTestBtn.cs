@@ -71,7 +71,7 @@ public class SkillTestBtn : MonoBehaviour {
 		// the player.
 		var dir = (_playerPosV3.x - _posV3.x) > 0 ?Vector2.right : Vector2.left   ; 
 		int cellLayer = (1 <<  LayerMask.NameToLayer ( "PhysicStaicBlock"))   ;
-		var hitCell = Physics2D.Raycast ( _posV3 ,  dir , 10  , cellLayer) ; 
+		var hitCell = Physics2D.Raycast ( _posV3 ,  dir , DROP_ADD_ABS_POS_X  , cellLayer) ; 
 		// Only colliders tagged "Wall" may lie in the way; any other static block rejects the
 		// spot.
 		if (hitCell && hitCell.collider != null   && hitCell.collider.tag  != "Wall")
