@@ -34,16 +34,16 @@ public class TradeSmallStuffCp
             mDTO.dialog.relationshipTF.text = CopyEngineFacade.I18N.GetText("Dialog_TradeNPC_06");
         }
 
-        int pacValue = VoManger.instance.playerVo.GetBagItemTotalWeight();
-        ObscuredInt maxValue = VoManger.instance.playerVo.property.maxWeight;
+        int bagWeight = VoManger.instance.playerVo.GetBagItemTotalWeight();
+        ObscuredInt maxWeight = VoManger.instance.playerVo.property.maxWeight;
         // Weight above the maximum is shown in red but does not block trading here.
-        if (pacValue <= maxValue)
+        if (bagWeight <= maxWeight)
         {
-            mDTO.dialog.weightTF.text = pacValue + "/" + maxValue;
+            mDTO.dialog.weightTF.text = bagWeight + "/" + maxWeight;
         }
         else
         {
-            mDTO.dialog.weightTF.text = "<color=red>" + pacValue + "</color>/" + maxValue;
+            mDTO.dialog.weightTF.text = "<color=red>" + bagWeight + "</color>/" + maxWeight;
         }
     }
 }
