@@ -11,7 +11,7 @@ public class SkillTestBtn : MonoBehaviour {
 	public void OnClickSillTestBtn()
 	{
 		// Integer Random.Range excludes the max, so this yields 5, 6 or 7 zombies.
-		var rand_num = Random.Range (5,8);
+		var zombieNum = Random.Range (5,8);
 		var allZombieIDArray = new string[]{ "Z007" , "Z008" , "Z009" } ;
 
 		int add_pos_x_sign  = (Random.value>0.5f?1:-1)  ;
@@ -31,7 +31,7 @@ public class SkillTestBtn : MonoBehaviour {
 			return ; 
 		}
 		
-		for(int i = 0 ;i < rand_num ;i++ )
+		for(int i = 0 ;i < zombieNum ;i++ )
 		{
 			var zombie_id   = GeneralUtils.GetRandomElementInArray ( allZombieIDArray) ;
 			var prefab = CopyEngineFacade.RES.GetRes<GameObject>( MetaPrefabPath.instance.GetPath( zombie_id)    )  ;
@@ -71,7 +71,7 @@ public class SkillTestBtn : MonoBehaviour {
 		// the player.
 		var dir = (_playerPosV3.x - _posV3.x) > 0 ?Vector2.right : Vector2.left   ; 
 		int cellLayer = (1 <<  LayerMask.NameToLayer ( "PhysicStaicBlock"))   ;
-		var hitCell = Physics2D.Raycast ( _posV3 ,  dir , 10  , cellLayer) ; 
+		var hitCell = Physics2D.Raycast ( _posV3 ,  dir , DROP_ADD_ABS_POS_X  , cellLayer) ; 
 		// Only colliders tagged "Wall" may lie in the way; any other static block rejects the
 		// spot.
 		if (hitCell && hitCell.collider != null   && hitCell.collider.tag  != "Wall")
