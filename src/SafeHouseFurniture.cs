@@ -120,7 +120,7 @@ public class SafeHouseFurniture : MonoBehaviour,IInteractiveable
 	/// </summary>
 	private IEnumerator PlayRepairFX()
 	{
-		GameObject fx = GameObject.Instantiate(RepairFXPrefab) as GameObject;
+		GameObject fx = GameObject.Instantiate(RepairFXPrefab);
 		fx.transform.position = this.transform.position;
 		yield return new WaitForSeconds(1f);
 		DoRefreshDisplay();

@@ -127,7 +127,7 @@ public class SceneDoorStuff : SceneActiveCreateStuffBasic,IInteractiveable,IAtta
 		vo.blood-= _hitInfo.attackValue;
 		if(vo.blood <= 0)
 		{
-			GameObject fx = GameObject.Instantiate(this.ExplodePrefab)as GameObject;
+			GameObject fx = GameObject.Instantiate(this.ExplodePrefab);
 			fx.transform.position = this.transform.position;
 			SetDoorAnimationByVo();
 			SoundManger.instance.PlayFX(SoundManger.FX.BrokenDoor);

@@ -59,7 +59,7 @@ public class SceneGenZombie : SceneGenBasic
 			
 			GameObject res = CopyEngineFacade.RES.GetRes<GameObject>(
 			                                                         MetaPrefabPath.instance.GetPath(actorInfo.prefabID));
-			var actorObj = GameObject.Instantiate(res, mDTO.actorRootTrans) as GameObject;
+			var actorObj = GameObject.Instantiate(res, mDTO.actorRootTrans);
 			actorObj.transform.position = GeneralUtils.GetRandomElementInList(_list).GetRandomPos();
 			enemyValue -= actorInfo.enemyValue;
 		}

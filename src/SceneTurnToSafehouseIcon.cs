@@ -57,7 +57,7 @@ public class SceneTurnToSafehouseIcon : MonoBehaviour, IInteractiveable
 	/// </summary>
 	private IEnumerator  TurnToSafeHouse()
 	{
-		GameObject fx  = GameObject.Instantiate(SmokeFXPrefab, this.transform.parent.parent) as GameObject;
+		GameObject fx  = GameObject.Instantiate(SmokeFXPrefab, this.transform.parent.parent);
 		fx.transform.localPosition = new Vector3(0.43f, 0, 0);
 		yield return new WaitForSeconds(0.2f);
 		CopyEngineFacade.NOTIFY.Broadcast("notify::CallToMoveSafeHouse");

@@ -37,7 +37,7 @@ public class StreetGeneratorFacade
 			
 			GameObject res = CopyEngineFacade.RES.GetRes<GameObject>(
 				MetaPrefabPath.instance.GetPath(actorInfo.prefabID));
-			var actorObj = GameObject.Instantiate(res, actorRootTrans) as GameObject;
+			var actorObj = GameObject.Instantiate(res, actorRootTrans);
 			actorObj.transform.position = GetRandomPos();
 			enemyValue -= actorInfo.enemyValue;
 		}

@@ -20,7 +20,7 @@ namespace Code.InGame.GamePlay.Actor.Common.AttackProxy
         public override void SkillAttack(IAttackableObject _target)
         {
             //实例化炸弹
-            GameObject skillBulletGo = GameObject.Instantiate(SkillBulletPrefab) as GameObject;
+            GameObject skillBulletGo = GameObject.Instantiate(SkillBulletPrefab);
             skillBulletGo.transform.position = mSkillBulletPH.position;
             Rigidbody2D thrownObjectRG = skillBulletGo.GetComponent<Rigidbody2D>();
             IThrowableObject thrownObject = skillBulletGo.GetComponent<IThrowableObject>();
