@@ -29,7 +29,7 @@ public class TurnFaceToTargetBD : BehaviorDesigner.Runtime.Tasks.Action
 		var dis = bodyObjectHolder.actorCommand.TargetPosV3.x - transform.position.x > 0 ? 1 : -1;
 		// The sign is inverted when the prefab's art faces the other way; originalFaceTo 0 maps to
 		// -1.
-		var newFaceTo = (int) bodyObjectHolder.metaActorProperty.originalFaceTo == 0 ? -1 : 1;
+		var newFaceTo = bodyObjectHolder.metaActorProperty.originalFaceTo == GlobalConfig.DIRECTION_2D.LEFT ? -1 : 1;
 		newFaceTo *= dis;
 
 		transform.localScale = new Vector2(newFaceTo, 1);

@@ -35,7 +35,7 @@ namespace Code.InGame.GamePlay.Actor.Task.Action.Zombie
 			// Equal x counts as left.
 			var dis = target.transform.position.x - transform.position.x > 0 ? 1 : -1;
 			// originalFaceTo 0 flips the sign for art drawn facing the other way.
-			var newFaceTo = (int) bodyObjectHolder.metaActorProperty.originalFaceTo == 0 ? -1 : 1;
+			var newFaceTo = bodyObjectHolder.metaActorProperty.originalFaceTo == GlobalConfig.DIRECTION_2D.LEFT ? -1 : 1;
 			newFaceTo *= dis;
 
 			transform.localScale = new Vector2(newFaceTo, 1);
