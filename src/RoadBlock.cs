@@ -85,8 +85,8 @@ public class RoadBlock : SceneActiveCreateStuffBasic,IAttackableObject,IThrowabl
 				// A flash still running would keep writing to the destroyed sprites.
 				mFlashTween.Kill();
 			}
-			CEExplosion2D noticeCenter = GeneralUtils.CECloneFromPool(ExplodePrefab,transform.position).GetComponent<CEExplosion2D>();
-			noticeCenter.Explode();
+			CEExplosion2D explosion = GeneralUtils.CECloneFromPool(ExplodePrefab,transform.position).GetComponent<CEExplosion2D>();
+			explosion.Explode();
 			Destroy(gameObject);
 			VoManger.instance.mapVo.currentEnterBuildVo.TryToRemoveFromActiveStuffVo(mVo);
 		}

@@ -26,11 +26,11 @@ public class TurnFaceToTargetBD : BehaviorDesigner.Runtime.Tasks.Action
 	public override TaskStatus OnUpdate()
 	{
 		// A target at exactly the same x counts as left (-1).
-		var dis = bodyObjectHolder.actorCommand.TargetPosV3.x - transform.position.x > 0 ? 1 : -1;
+		var targetSide = bodyObjectHolder.actorCommand.TargetPosV3.x - transform.position.x > 0 ? 1 : -1;
 		// The sign is inverted when the prefab's art faces the other way; originalFaceTo 0 maps to
 		// -1.
 		var newFaceTo = bodyObjectHolder.metaActorProperty.originalFaceTo == GlobalConfig.DIRECTION_2D.LEFT ? -1 : 1;
-		newFaceTo *= dis;
+		newFaceTo *= targetSide;
 
 		transform.localScale = new Vector2(newFaceTo, 1);
 		return TaskStatus.Success;

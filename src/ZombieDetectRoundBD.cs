@@ -33,16 +33,16 @@ public class ZombieDetectRoundBD : BehaviorDesigner.Runtime.Tasks.Action {
 	
 	public override TaskStatus OnUpdate()
 	{
-		var body = mObjectHolder.metaActorProperty;
+		var actorProperty = mObjectHolder.metaActorProperty;
 		var detectPos = new Vector2(transform.position.x, transform.position.y);
 		detectPos.y += 0.5f;
 		
-		RaycastHit2D[] resultArray = Physics2D.RaycastAll(detectPos, Vector2.right, body.viewRange, mActorCheckLayer);		
+		RaycastHit2D[] resultArray = Physics2D.RaycastAll(detectPos, Vector2.right, actorProperty.viewRange, mActorCheckLayer);		
 		var firstTraget = FindFirtAttableTarget(resultArray);
 
 		if (firstTraget == null)
 		{
-			resultArray = Physics2D.RaycastAll(detectPos, Vector2.left, body.viewRange, mActorCheckLayer);		
+			resultArray = Physics2D.RaycastAll(detectPos, Vector2.left, actorProperty.viewRange, mActorCheckLayer);		
 			firstTraget = FindFirtAttableTarget(resultArray);
 		}
 

@@ -51,12 +51,12 @@ namespace Code.InGame.GamePlay.Actor.New.Brain.EatOrThrowItem
 
         private void EatItem(ItemVo _vo)
         {
-            PlayerCommandArgBD throwCommand = new PlayerCommandArgBD()
+            PlayerCommandArgBD eatCommand = new PlayerCommandArgBD()
             {
                 commandType = PlayerCommandArgBD.COMMAND_TYPE.USE_ITEM,
                 throwOrEatItemVo = _vo
             };
-            mBrain.PushNewCommand(throwCommand, true);
+            mBrain.PushNewCommand(eatCommand, true);
         }
     }
 }

@@ -33,10 +33,10 @@ namespace Code.InGame.GamePlay.Actor.Task.Action.Zombie
 			if (target == null) return TaskStatus.Failure;
 			
 			// Equal x counts as left.
-			var dis = target.transform.position.x - transform.position.x > 0 ? 1 : -1;
+			var targetSide = target.transform.position.x - transform.position.x > 0 ? 1 : -1;
 			// originalFaceTo 0 flips the sign for art drawn facing the other way.
 			var newFaceTo = bodyObjectHolder.metaActorProperty.originalFaceTo == GlobalConfig.DIRECTION_2D.LEFT ? -1 : 1;
-			newFaceTo *= dis;
+			newFaceTo *= targetSide;
 
 			transform.localScale = new Vector2(newFaceTo, 1);
 			return TaskStatus.Success;

@@ -36,9 +36,9 @@ namespace Code.InGame.GamePlay.Actor.Task.Special.Chief
 			if (mIsExploded)
 				return;
 			mIsExploded = true;
-			MolotovBulletGroup noticeCenter = GeneralUtils.CECloneFromPool(BulletPrefab, transform.position).GetComponent<MolotovBulletGroup>();
-			noticeCenter.attacker = mThrower;
-			noticeCenter.Explode();
+			MolotovBulletGroup bulletGroup = GeneralUtils.CECloneFromPool(BulletPrefab, transform.position).GetComponent<MolotovBulletGroup>();
+			bulletGroup.attacker = mThrower;
+			bulletGroup.Explode();
 			Destroy(gameObject);
 		}
 	}
