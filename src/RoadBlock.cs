@@ -72,12 +72,12 @@ public class RoadBlock : SceneActiveCreateStuffBasic,IAttackableObject,IThrowabl
 	public void OnReceiveHitInfo(HitInfoData _hitInfo)
 	{
 		// Assumes mVo is a ThrowableBlockVo, as made by CreateNewVo.
-		var VO = (ThrowableBlockVo) mVo;
+		var vo = (ThrowableBlockVo) mVo;
 		
-		VO.blood -= _hitInfo.attackValue;
+		vo.blood -= _hitInfo.attackValue;
 		// At zero or below the block explodes, is destroyed and is removed from the current
 		// building's saved stuff, so it does not come back.
-		if (VO.blood <= 0)
+		if (vo.blood <= 0)
 		{
 			//被破坏了
 			if (mFlashTween != null)

@@ -35,11 +35,11 @@ public class SceneGenStairs : SceneGenBasic
                 // The 0.2 margin keeps a lift sitting a little under its floor height from
                 // rounding down a floor; for example, y 9.4 gives (9.6 / 4.73) floored = 2.
                 int roomY = Mathf.FloorToInt((trans.transform.localPosition.y + 0.2f) / 4.73f);
-                SceneLift stairScript = trans.transform.Find("Stair").GetComponent<SceneLift>();
+                SceneLift lift = trans.transform.Find("Stair").GetComponent<SceneLift>();
                 // Each lift gets the shared array before lifts on later floors are added, so it
                 // must look neighbours up later, not copy them now.
-                stairScript.Initialize(roomY, allPortalDoors);
-                allPortalDoors[roomY] = stairScript;
+                lift.Initialize(roomY, allPortalDoors);
+                allPortalDoors[roomY] = lift;
             }
         }
     }
@@ -48,8 +48,8 @@ public class SceneGenStairs : SceneGenBasic
     {
 		GameObject go = MetaSceneGenerate.instance.GetNewRandomRoom("Lift",1);
         SetRoomAtTile(go, _tileX, _tileY, 1);
-        SceneLift stairScript = go.transform.Find("Stair").GetComponent<SceneLift>();
-        stairScript.Initialize(_tileY, _allPortalDoorArray);
-        _allPortalDoorArray[_tileY] = stairScript;
+        SceneLift lift = go.transform.Find("Stair").GetComponent<SceneLift>();
+        lift.Initialize(_tileY, _allPortalDoorArray);
+        _allPortalDoorArray[_tileY] = lift;
     }
 }

@@ -9,9 +9,9 @@ public class SceneGenZombie : SceneGenBasic
 	
 	public override void Generate()
 	{
-		List<DropRange> mZombieDropRange = new List<DropRange>();
-		PushZombieDropRange(mZombieDropRange);
-		CreateZombie(mZombieDropRange);
+		List<DropRange> zombieDropRanges = new List<DropRange>();
+		PushZombieDropRange(zombieDropRanges);
+		CreateZombie(zombieDropRanges);
 	}
 	
 	/// <summary>

@@ -13,10 +13,10 @@ public class ScenePassiveCreateStuffBasic : MonoBehaviour
 	/// </summary>
 	void Start () 
 	{
-		var mParentComp = transform.GetComponentInParent<SceneActiveCreateStuffBasic>();
-		if(mParentComp != null)
+		var parentStuff = transform.GetComponentInParent<SceneActiveCreateStuffBasic>();
+		if(parentStuff != null)
 		{
-			UID = mParentComp.GetUID() + "_" + GetSubID();
+			UID = parentStuff.GetUID() + "_" + GetSubID();
 		}
 		else
 		{

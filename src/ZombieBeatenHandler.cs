@@ -66,8 +66,8 @@ public class ZombieBeatenHandler : ActorBeatenHandlerBasic
                     // The explode path destroys the object and drops its vo from the active list.
                     // The chest path leaves both to the DIDE_CHEST command.
                     GameObject effect = GeneralUtils.CECloneFromPool(this.mBrain.objectHolder.ExplodPrefab, go.transform.position);
-                    CEExplosion2D cmp = effect.GetComponent<CEExplosion2D>();
-                    cmp.Explode();
+                    CEExplosion2D explosion = effect.GetComponent<CEExplosion2D>();
+                    explosion.Explode();
                     GameObject.Destroy(go);
                     VoManger.instance.mapVo.currentEnterBuildVo.TryToRemoveFromActiveStuffVo(vo);
                 }

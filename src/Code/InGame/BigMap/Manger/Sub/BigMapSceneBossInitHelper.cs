@@ -60,8 +60,8 @@ namespace Code.InGame.BigMap.Manger.Sub
             }
 
             ActorVo bossHolderVo = new ActorVo();
-            MetaActorInfo _metaBossInfo = MetaActorConfig.instance.GetActorInfo(_bossMetaID);
-            bossHolderVo.blood = _metaBossInfo.blood;
+            MetaActorInfo metaBossInfo = MetaActorConfig.instance.GetActorInfo(_bossMetaID);
+            bossHolderVo.blood = metaBossInfo.blood;
             bossHolderVo.prefabID = _bossMetaID;
 
             bossVo = new BigMapActorVo()

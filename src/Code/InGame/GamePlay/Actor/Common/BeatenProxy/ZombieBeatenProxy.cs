@@ -71,10 +71,10 @@ namespace Code.InGame.GamePlay.Actor.Common.BeatenProxy
                     }
                     
                     //被击打播完打断原动作的概率
-                    int Percent = UnityEngine.Random.Range(0,101);
+                    int percent = UnityEngine.Random.Range(0,101);
                     // Random.Range(0,101) gives 0..100, so this is 11 outcomes out of 101, about
                     // 11%.
-                    if (Percent <= 10)
+                    if (percent <= 10)
                     {
                         // The current command is pushed back first so it can resume after the
                         // BEATEN command pushed next; an idle brain has none, so the chase resumes.

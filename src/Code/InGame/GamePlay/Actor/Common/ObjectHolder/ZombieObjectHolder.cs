@@ -119,12 +119,12 @@ namespace Code.InGame.GamePlay.Actor.Common.ObjectHolder
 
         private string CreateUID()
         {
-            SceneActiveCreateStuffBasic bl = GetComponentInParent<SceneActiveCreateStuffBasic>();
+            SceneActiveCreateStuffBasic parentStuff = GetComponentInParent<SceneActiveCreateStuffBasic>();
             string markerUID;
-            if ( bl != null ) {
+            if ( parentStuff != null ) {
                 // Parent UID plus marker gives a stable ID; siblings under one parent need
                 // different uniqueMarker values.
-                markerUID = bl.GetUID() + "_" + uniqueMarker;
+                markerUID = parentStuff.GetUID() + "_" + uniqueMarker;
             }
             else
             {

@@ -22,12 +22,12 @@ namespace Code.InGame.GamePlay.Scene.Stuff.Sub
                 // Shuffles the shared config array in place, so its order changes for all later
                 // readers.
                 GeneralUtils.ShuffleArray(GlobalConfig.RANDOM_NPC_META_ID_ARRAY);
-                foreach (var pubID in GlobalConfig.RANDOM_NPC_META_ID_ARRAY)
+                foreach (var randomNpcID in GlobalConfig.RANDOM_NPC_META_ID_ARRAY)
                 {
-                    if (VoManger.instance.gameVo.alreadyUsedNpcIDList.Contains(pubID))
+                    if (VoManger.instance.gameVo.alreadyUsedNpcIDList.Contains(randomNpcID))
                         continue;
-                    npcMetaID = pubID;
-                    VoManger.instance.gameVo.alreadyUsedNpcIDList.Add(pubID);
+                    npcMetaID = randomNpcID;
+                    VoManger.instance.gameVo.alreadyUsedNpcIDList.Add(randomNpcID);
                     break;
                 }
             }

@@ -35,18 +35,18 @@ namespace Code.InGame.GamePlay.Actor.New.Task.Action.Logic
 			}
 
 			var itemRigidbody = itemToThrow.GetComponent<Rigidbody2D>();
-			var itemComponent = itemToThrow.GetComponent<IThrowableObject>();
-			itemComponent.thrower = this.gameObject;
+			var throwableItem = itemToThrow.GetComponent<IThrowableObject>();
+			throwableItem.thrower = this.gameObject;
 
 			// Facing right (positive x scale) throws at 60 degrees, facing left mirrors it to 120,
 			// so the arc always leans forward.
 			var dir = GeneralUtils.GetDirectionWithAngle2D(transform.localScale.x > 0 ? 60 : 120);
-			itemRigidbody.AddForce(dir * itemComponent.throwStrength, ForceMode2D.Impulse);
+			itemRigidbody.AddForce(dir * throwableItem.throwStrength, ForceMode2D.Impulse);
 
-			if (itemComponent.torqueStrength > 0)
+			if (throwableItem.torqueStrength > 0)
 			{
 				// Torque sign flips with facing so the item spins forward on either side.
-				itemRigidbody.AddTorque(transform.localScale.x > 0 ? -itemComponent.torqueStrength : itemComponent.torqueStrength);
+				itemRigidbody.AddTorque(transform.localScale.x > 0 ? -throwableItem.torqueStrength : throwableItem.torqueStrength);
 			}
 
 			PlayerVoHanlder.UseItem(bodyObjectHolder.CurrentCommand.throwOrEatItemVo, 1);
