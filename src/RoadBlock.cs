@@ -43,11 +43,10 @@ public class RoadBlock : SceneActiveCreateStuffBasic,IAttackableObject,IThrowabl
 	protected override BuildingStuffVoBasic CreateNewVo()
 	{
 		// A new block starts at full maxBlood.
-		ThrowableBlockVo res = new ThrowableBlockVo()
+		return new ThrowableBlockVo()
 		{
 			blood = maxBlood
 		};
-		return res;
 		
 	}
 

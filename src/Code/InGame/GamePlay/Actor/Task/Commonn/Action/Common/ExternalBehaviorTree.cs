@@ -20,8 +20,7 @@ namespace Code.InGame.GamePlay.Actor.Task.Commonn.Action.Common
             }
             else
             {
-                var dummy = CopyEngineFacade.RES.GetRes<ExternalBehavior>("BD/Dummy");
-                return new[] {dummy};
+                return new[] {CopyEngineFacade.RES.GetRes<ExternalBehavior>("BD/Dummy")};
             }
         }
     }
