@@ -33,10 +33,10 @@ namespace Code.InGame.GamePlay.Actor.New.Brain.SearchItem
 
             var newCommandArg = new PlayerCommandArgBD
             {
-                commandType = global::PlayerCommandArgBD.COMMAND_TYPE.EXPLORE,
+                commandType = PlayerCommandArgBD.COMMAND_TYPE.EXPLORE,
                 moveAimTarget = _target.transform,
                 targetType = PlayerCommandArgBD.TARGET_TYPE.TRANSFROM,
-                targetKind = global::PlayerCommandArgBD.TARGET_KIND.EXPLORE,
+                targetKind = PlayerCommandArgBD.TARGET_KIND.EXPLORE,
                 stopDistance = iInteractiveable.InteractiveRange,
                 searchItem = iInteractiveable,
                 searchItemGo = _target,

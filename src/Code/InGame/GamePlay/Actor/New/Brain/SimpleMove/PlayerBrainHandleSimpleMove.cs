@@ -38,9 +38,9 @@ namespace Code.InGame.GamePlay.Actor.New.Brain.SimpleMove
             // while the floor broadcast below carries only x and y.
             var newCommandArg = new PlayerCommandArgBD
             {
-                commandType = global::PlayerCommandArgBD.COMMAND_TYPE.MOVE,
+                commandType = PlayerCommandArgBD.COMMAND_TYPE.MOVE,
                 moveAimPosV3 = worldV3,
-                targetKind = global::PlayerCommandArgBD.TARGET_KIND.MOVE,
+                targetKind = PlayerCommandArgBD.TARGET_KIND.MOVE,
                 targetType = PlayerCommandArgBD.TARGET_TYPE.POS,
                 stopDistance = 0.4f,
             };
