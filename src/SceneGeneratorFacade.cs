@@ -132,7 +132,7 @@ public class SceneGeneratorFacade
 
     public int GetLightWorkingPrecent()
     {
-        return mDTO.metaBuildingInfo.openLightPrecent; ;
+        return mDTO.metaBuildingInfo.openLightPrecent;
     }
 
     public void AddZombineDropArea(Bounds _area)
