@@ -43,11 +43,10 @@ public class RoadBlock : SceneActiveCreateStuffBasic,IAttackableObject,IThrowabl
 	protected override BuildingStuffVoBasic CreateNewVo()
 	{
 		// A new block starts at full maxBlood.
-		ThrowableBlockVo res = new ThrowableBlockVo()
+		return new ThrowableBlockVo()
 		{
 			blood = maxBlood
 		};
-		return res;
 		
 	}
 
@@ -72,12 +71,12 @@ public class RoadBlock : SceneActiveCreateStuffBasic,IAttackableObject,IThrowabl
 	public void OnReceiveHitInfo(HitInfoData _hitInfo)
 	{
 		// Assumes mVo is a ThrowableBlockVo, as made by CreateNewVo.
-		var VO = (ThrowableBlockVo) mVo;
+		var vo = (ThrowableBlockVo) mVo;
 		
-		VO.blood -= _hitInfo.attackValue;
+		vo.blood -= _hitInfo.attackValue;
 		// At zero or below the block explodes, is destroyed and is removed from the current
 		// building's saved stuff, so it does not come back.
-		if (VO.blood <= 0)
+		if (vo.blood <= 0)
 		{
 			//被破坏了
 			if (mFlashTween != null)
@@ -85,8 +84,8 @@ public class RoadBlock : SceneActiveCreateStuffBasic,IAttackableObject,IThrowabl
 				// A flash still running would keep writing to the destroyed sprites.
 				mFlashTween.Kill();
 			}
-			CEExplosion2D noticeCenter = GeneralUtils.CECloneFromPool(ExplodePrefab,transform.position).GetComponent<CEExplosion2D>();
-			noticeCenter.Explode();
+			CEExplosion2D explosion = GeneralUtils.CECloneFromPool(ExplodePrefab,transform.position).GetComponent<CEExplosion2D>();
+			explosion.Explode();
 			Destroy(gameObject);
 			VoManger.instance.mapVo.currentEnterBuildVo.TryToRemoveFromActiveStuffVo(mVo);
 		}
