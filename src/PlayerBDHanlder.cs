@@ -39,7 +39,6 @@ public class PlayerBDHanlder
         this.mPlayer = _player;
         this.mWeaponRigTrans = this.mPlayer.transform.Find("weapon_rig");
         this.mSearchAnimation = this.mPlayer.transform.Find("searchsmoke").gameObject;
-        this.mSearchAnimation = this.mPlayer.transform.Find("searchsmoke").gameObject;
         this.mThrowPH = this.mPlayer.transform.Find("throwPH");
         // Register the event listener with the behavior tree
         BehaviorTree behaviorTree = _player.GetComponent<BehaviorTree>();
