@@ -91,7 +91,7 @@ public class PlayerCommandArgBD:ActorCommandArgBasic {
 				}
 				// The attack target must carry an IAttackableObject component, since its result is
 				// used without a null check.
-				IAttackableObject attackableObject = ( IAttackableObject ) currentAttackTarget.GetComponent<IAttackableObject>();
+				IAttackableObject attackableObject = currentAttackTarget.GetComponent<IAttackableObject>();
 				return !attackableObject.IsDead();
 
 				case TARGET_KIND.EXPLORE:
