@@ -82,8 +82,7 @@ public class PlayerAttackTargetBD : Action
         var spark = GeneralUtils.CECloneFromPool(bodyObjectHolder.CurrentCommand.weaponMeta.SparkPrefab,
             bodyObjectHolder.gunPointPH.transform.position);
         // A negative x scale mirrors the spark when firing left.
-        var localScaleVector3 = _shootDirV2 == Vector2.right ? Vector3.one : new Vector3(-1.0f, 1.0f, 1.0f);
-        spark.transform.localScale = localScaleVector3;
+        spark.transform.localScale = _shootDirV2 == Vector2.right ? Vector3.one : new Vector3(-1.0f, 1.0f, 1.0f);
     }
 
     private void DropWeaponDurabilityAndBullet()

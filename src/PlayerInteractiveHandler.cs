@@ -110,8 +110,7 @@ public class PlayerInteractiveHandler
         {
             // Guns take their ammo count from the bag count of their bullet item. Melee weapons
             // get -1, which marks "no bullets".
-            var num = VoManger.instance.playerVo.GetBagNoDurabilityItemNumByMetaID(mCurrentWeaponMeta.bulletMetaID);
-            mBDShareVo.bulletNum = num;
+            mBDShareVo.bulletNum = VoManger.instance.playerVo.GetBagNoDurabilityItemNumByMetaID(mCurrentWeaponMeta.bulletMetaID);
         }
         else
         {
