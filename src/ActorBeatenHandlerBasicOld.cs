@@ -70,9 +70,9 @@ public class ActorBeatenHandlerBasicOld
     private void PlayHitNumFX(int _value, bool _isCriticalHit)
     {
         // Spawned from the pool at the number anchor's current world position.
-        GameObject gameObject = GeneralUtils.CECloneFromPool(this.HitNumFxPrefab, this.mHitNumPlayPosPH.position);
-        ActorHitNumEffect component = gameObject.GetComponent<ActorHitNumEffect>();
-        component.PlayEffect(_value, _isCriticalHit);
+        GameObject hitNumFx = GeneralUtils.CECloneFromPool(this.HitNumFxPrefab, this.mHitNumPlayPosPH.position);
+        ActorHitNumEffect hitNumEffect = hitNumFx.GetComponent<ActorHitNumEffect>();
+        hitNumEffect.PlayEffect(_value, _isCriticalHit);
     }
 
     private void PlayBloodChangeEffect()

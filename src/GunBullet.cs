@@ -65,8 +65,8 @@ public class GunBullet : CERecyclableObject
         // A target destroyed during the flight takes no hit; the bullet still goes back to the pool.
         if (mTarget != null)
         {
-            IAttackableObject obj = mTarget.GetComponent<IAttackableObject>();
-            obj.OnReceiveHitInfo(mHitInfo);
+            IAttackableObject attackable = mTarget.GetComponent<IAttackableObject>();
+            attackable.OnReceiveHitInfo(mHitInfo);
         }
         GeneralUtils.CERecylseToPool(gameObject);
     }

@@ -59,23 +59,23 @@ public class PlayerBDHanlder
         GameObject prefab = (GameObject)_target;
         GameObject throwItem = GameObject.Instantiate(prefab);
         throwItem.transform.position = this.mThrowPH.position;
-        SceneActiveCreateStuffBasic t1 = throwItem.GetComponent<SceneActiveCreateStuffBasic>();
-        if(t1 != null)
+        SceneActiveCreateStuffBasic createStuff = throwItem.GetComponent<SceneActiveCreateStuffBasic>();
+        if(createStuff != null)
         {
-            t1.FirstTimeCreate();
+            createStuff.FirstTimeCreate();
         }
         Rigidbody2D body = throwItem.GetComponent<Rigidbody2D>();
         // Every thrown prefab must have IThrowableObject and Rigidbody2D, or the following lines
         // throw.
-        IThrowableObject script = throwItem.GetComponent<IThrowableObject>();
-        script.thrower = mPlayer.gameObject;
+        IThrowableObject throwable = throwItem.GetComponent<IThrowableObject>();
+        throwable.thrower = mPlayer.gameObject;
         // Throws at 60° when facing right (positive x scale) and 120° when facing left. Spin is
         // mirrored the same way.
         Vector3 dir = GeneralUtils.GetDirectionWithAngle2D((this.mPlayer.transform.localScale.x > 0) ? 60:120);
-        body.AddForce(dir * script.throwStrength,ForceMode2D.Impulse);
-        if (script.torqueStrength > 0)
+        body.AddForce(dir * throwable.throwStrength,ForceMode2D.Impulse);
+        if (throwable.torqueStrength > 0)
         {
-            body.AddTorque((this.mPlayer.transform.localScale.x > 0) ? -script.torqueStrength : script.torqueStrength);
+            body.AddTorque((this.mPlayer.transform.localScale.x > 0) ? -throwable.torqueStrength : throwable.torqueStrength);
         }
     }
 
@@ -93,8 +93,8 @@ public class PlayerBDHanlder
         // Resets the held weapon's offset that the search may have moved.
         if (mWeaponRigTrans.childCount > 0)
         {
-            Transform w = mWeaponRigTrans.GetChild(0);
-            w.localPosition = Vector3.zero;
+            Transform weapon = mWeaponRigTrans.GetChild(0);
+            weapon.localPosition = Vector3.zero;
         }
     }
 
@@ -145,8 +145,8 @@ public class PlayerBDHanlder
 
     private void DoColdWeaponAttack(GameObject _target)
     {
-        IAttackableObject t = _target.GetComponent<IAttackableObject>();
-        t.OnReceiveHitInfo(this.GetHitInfoData());
+        IAttackableObject attackable = _target.GetComponent<IAttackableObject>();
+        attackable.OnReceiveHitInfo(this.GetHitInfoData());
     }
 
     //=========================== 镜头接口
@@ -208,8 +208,8 @@ public class PlayerBDHanlder
 
     private HitInfoData GetHitInfoData()
     {
-        HitInfoData val = new HitInfoData();
-        val.attacker = this.mPlayer.gameObject;
+        HitInfoData hitInfo = new HitInfoData();
+        hitInfo.attacker = this.mPlayer.gameObject;
         //值算，攻击，暴击
         float missRate = this.mCurrentWeaponMeta.missRate;
         //体力值降低,未中率上升50%
@@ -220,21 +220,21 @@ public class PlayerBDHanlder
         if(UnityEngine.Random.Range(0.0f,1.0f) >= missRate)
         {
             //miss
-            val.attackValue = 0;
-            val.isCriticalHit = false;
+            hitInfo.attackValue = 0;
+            hitInfo.isCriticalHit = false;
         }
         else
         {
-            val.attackValue = this.mCurrentWeaponMeta.attackValue;
-            val.isCriticalHit = false;
+            hitInfo.attackValue = this.mCurrentWeaponMeta.attackValue;
+            hitInfo.isCriticalHit = false;
             if(UnityEngine.Random.Range(0.0f,1.0f) <= this.mCurrentWeaponMeta.criticalRate)
             {
                 Debug.Log("暴击了");
                 // A critical deals 1.5× damage rounded down. Attack 7 becomes 10.
-                val.attackValue = Mathf.FloorToInt(val.attackValue * 1.5f);
-                val.isCriticalHit = true;
+                hitInfo.attackValue = Mathf.FloorToInt(hitInfo.attackValue * 1.5f);
+                hitInfo.isCriticalHit = true;
             }
         }
-        return val;
+        return hitInfo;
     }
 }

@@ -48,25 +48,25 @@ public class PlayerEffectHandler
         if((int)vo.currentBlood > this.mLastCheckBlood)
         {
             GameObject effect = GeneralUtils.CECloneFromPool(this.mPlayer.HitNumFXPrefab, this.mPlayer.hitNumPlayPosPH.position);
-            ActorHitNumEffect cmp = effect.GetComponent<ActorHitNumEffect>();
-            string s1 = string.Format("<color=green>" + CopyEngineFacade.I18N.GetText("Common_Blood") + "+{0}", (int)vo.currentBlood - this.mLastCheckBlood);
-            cmp.PlayPositiveEffect(s1, order);
+            ActorHitNumEffect hitNumEffect = effect.GetComponent<ActorHitNumEffect>();
+            string popupText = string.Format("<color=green>" + CopyEngineFacade.I18N.GetText("Common_Blood") + "+{0}", (int)vo.currentBlood - this.mLastCheckBlood);
+            hitNumEffect.PlayPositiveEffect(popupText, order);
             order += delta;
         }
         if ((int)vo.currentEnergy > this.mLastCheckEnergy)
         {
             GameObject effect = GeneralUtils.CECloneFromPool(this.mPlayer.HitNumFXPrefab, this.mPlayer.hitNumPlayPosPH.position);
-            ActorHitNumEffect cmp = effect.GetComponent<ActorHitNumEffect>();
-            string s1 = string.Format("<#00aeff>" + CopyEngineFacade.I18N.GetText("Common_Energy") + "+{0}", (int)vo.currentEnergy - this.mLastCheckEnergy);
-            cmp.PlayPositiveEffect(s1, order);
+            ActorHitNumEffect hitNumEffect = effect.GetComponent<ActorHitNumEffect>();
+            string popupText = string.Format("<#00aeff>" + CopyEngineFacade.I18N.GetText("Common_Energy") + "+{0}", (int)vo.currentEnergy - this.mLastCheckEnergy);
+            hitNumEffect.PlayPositiveEffect(popupText, order);
             order += delta;
         }
         if ((int)vo.currentHungry > this.mLastCheckHungry )
         {
             GameObject effect = GeneralUtils.CECloneFromPool(this.mPlayer.HitNumFXPrefab, this.mPlayer.hitNumPlayPosPH.position);
-            ActorHitNumEffect cmp = effect.GetComponent<ActorHitNumEffect>();
-            string s1 = string.Format("<#ffc000>" + CopyEngineFacade.I18N.GetText("Common_Hungry") + "+{0}", (int)vo.currentHungry - this.mLastCheckHungry);
-            cmp.PlayPositiveEffect(s1, order);
+            ActorHitNumEffect hitNumEffect = effect.GetComponent<ActorHitNumEffect>();
+            string popupText = string.Format("<#ffc000>" + CopyEngineFacade.I18N.GetText("Common_Hungry") + "+{0}", (int)vo.currentHungry - this.mLastCheckHungry);
+            hitNumEffect.PlayPositiveEffect(popupText, order);
         }
         // Snapshots always update, even when nothing was shown, so each gain is counted once.
         this.mLastCheckBlood = (int)vo.currentBlood;

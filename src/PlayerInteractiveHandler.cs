@@ -215,9 +215,9 @@ public class PlayerInteractiveHandler
         {
             var com = new ActorCommand();
             com.type = ActorCommand.TYPE.MOVE;
-            var v3 = gesture.GetTouchToWorldPoint(0.0f);
+            var touchPos = gesture.GetTouchToWorldPoint(0.0f);
             // Z is dropped because movement is 2D.
-            com.aimPosV2 = new Vector2(v3.x, v3.y);
+            com.aimPosV2 = new Vector2(touchPos.x, touchPos.y);
             CopyEngineFacade.NOTIFY.Broadcast("notify::GameTapOnFloor", com.aimPosV2);
             // False discards the current order, so a new move replaces an attack or search instead
             // of queuing behind it.
