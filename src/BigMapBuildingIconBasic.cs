@@ -59,8 +59,8 @@ public class BigMapBuildingIconBasic : MonoBehaviour
 
     private void PlayShowUpAnimation()
     {
-        Transform mIconTf = GetIconTransform();
+        Transform iconTf = GetIconTransform();
         // Vertical scale shake for 0.5 s, strength 0.3, 10 vibrations, with fade-out on.
-        mIconTf.DOShakeScale(0.5f, Vector3.up * 0.3f, 10, -1f, true);
+        iconTf.DOShakeScale(0.5f, Vector3.up * 0.3f, 10, -1f, true);
     }
 }

@@ -38,8 +38,8 @@ public class PlayerAttackTargetBD : Action
 
     private void DoColdWeaponAttack(GameObject _target)
     {
-        var attacker = _target.GetComponent<IAttackableObject>();
-        attacker.OnReceiveHitInfo(GetHitInfoData());
+        var attackable = _target.GetComponent<IAttackableObject>();
+        attackable.OnReceiveHitInfo(GetHitInfoData());
     }
 
     private void DoShoot(Vector2 _shootDirV2, GameObject _target)

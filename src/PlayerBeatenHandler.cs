@@ -44,13 +44,13 @@ public class PlayerBeatenHandler: ActorBeatenHandlerBasic
         if (_hitInfo.attackValue > 0)
         {
             //有命中，先让玩家掉血, 减血后如果小于等于0，则死亡。这个任务结束，触发游戏失败
-            PlayerProperty _property = VoManger.instance.playerVo.property;
-            _property.SubBlood(_hitInfo.attackValue);
-            this.mBrain.bodyObjectHolder.bloodBar.Show((int)_property.currentBlood, (int)_property.maxBlood);
+            PlayerProperty property = VoManger.instance.playerVo.property;
+            property.SubBlood(_hitInfo.attackValue);
+            this.mBrain.bodyObjectHolder.bloodBar.Show((int)property.currentBlood, (int)property.maxBlood);
 
             // On death only the died notice is sent; the hit effects and the heavy-hit reaction
             // are skipped.
-            if ((int)_property.currentBlood <= 0)
+            if ((int)property.currentBlood <= 0)
             {
                 CopyEngineFacade.NOTIFY.Broadcast("notify::CallToHandlerPlayerDied");
             }

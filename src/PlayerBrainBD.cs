@@ -72,13 +72,13 @@ public class PlayerBrainBD : Conditional
         CopyEngineFacade.NOTIFY.AddListener("notify::InGameNotifyPlayerDied", OnReceivePlayerDiedNotify);
 
         //默认命令
-        var idleCommandArg = new PlayerCommandArgBD
+        var defaultCommandArg = new PlayerCommandArgBD
         {
             commandType = PlayerCommandArgBD.COMMAND_TYPE.CHANGE_WEAPON,
         };
         // Default command, so the first pop selects a weapon. It is not cached because nothing is
         // running yet.
-        PushNewCommand(idleCommandArg, false);
+        PushNewCommand(defaultCommandArg, false);
     }
 
     public override TaskStatus OnUpdate()
