@@ -38,8 +38,8 @@ public class PlayerAttackTargetBD : Action
 
     private void DoColdWeaponAttack(GameObject _target)
     {
-        var attacker = _target.GetComponent<IAttackableObject>();
-        attacker.OnReceiveHitInfo(GetHitInfoData());
+        var attackable = _target.GetComponent<IAttackableObject>();
+        attackable.OnReceiveHitInfo(GetHitInfoData());
     }
 
     private void DoShoot(Vector2 _shootDirV2, GameObject _target)
@@ -82,8 +82,7 @@ public class PlayerAttackTargetBD : Action
         var spark = GeneralUtils.CECloneFromPool(bodyObjectHolder.CurrentCommand.weaponMeta.SparkPrefab,
             bodyObjectHolder.gunPointPH.transform.position);
         // A negative x scale mirrors the spark when firing left.
-        var localScaleVector3 = _shootDirV2 == Vector2.right ? Vector3.one : new Vector3(-1.0f, 1.0f, 1.0f);
-        spark.transform.localScale = localScaleVector3;
+        spark.transform.localScale = _shootDirV2 == Vector2.right ? Vector3.one : new Vector3(-1.0f, 1.0f, 1.0f);
     }
 
     private void DropWeaponDurabilityAndBullet()
