@@ -22,6 +22,6 @@ public class BigMapActorVo {
     /// </summary>
     public BigMapActorVo()
     {
-        bossVo = new ActorVo(); ;
+        bossVo = new ActorVo();
     }
 }
